@@ -1,0 +1,1647 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using System.Linq;
+
+public class GameMaster : MonoBehaviour
+{
+    private static GameMaster instance;
+    
+    [SerializeField]
+    private GameObjectPool ballPool;
+    [SerializeField]
+    private GameObjectPool sparkPool;
+    [SerializeField]
+    private GameObjectPool sparkCoinPool;
+    [SerializeField]
+    private GameObjectPool bombSPool;
+    [SerializeField]
+    private GameObjectPool bombMPool;
+    [SerializeField]
+    private GameObjectPool bombLPool;
+    [SerializeField]
+    private GameObjectPool rockHitEffectPool;
+    
+    [SerializeField]
+    private GameObject objectsParent;
+    [SerializeField]
+    private GameObject bombSAreaPrefab;
+    [SerializeField]
+    private GameObject bombMAreaPrefab;
+    [SerializeField]
+    private GameObject bombLAreaPrefab;
+    [SerializeField]
+    private GameObject objPhysicFrames;
+    [SerializeField]
+    private GameObject objShuffleGauge;
+    [SerializeField]
+    private GameObject objWall;
+    [SerializeField]
+    private GameObject objFlower;
+    [SerializeField]
+    private GameObject objMissionClearEffect;
+    [SerializeField]
+    private GameObject objTouchBlockInvisibleFrame;
+    [SerializeField]
+    private GameObject objTouchBlockBlackFrame;
+    [SerializeField]
+    private GameObject objTutoboxButton;
+    [SerializeField]
+    private GameObject objTutoFrameButton;
+    [SerializeField]
+    private GameObject objImageBossHp;
+    [SerializeField]
+    private GameObject[] objImageUFOHps = new GameObject[5];
+    [SerializeField]
+    private GameObject objAllClearBlock;
+    [SerializeField]
+    private GameObject objAllClearBlockTop;
+    [SerializeField]
+    private GameObject objMissionStepTutoArrow;
+
+    //Effect
+    [SerializeField]
+    private GameObject[] objBombEffect = new GameObject[(int)DataMaster.BombType.End];
+
+    [SerializeField]
+    private SpriteRenderer spriteBossHPTen;
+    [SerializeField]
+    private SpriteRenderer spriteBossHPOne;
+    [SerializeField]
+    private SpriteRenderer spriteBG;
+    [SerializeField]
+    private SpriteRenderer spriteGround;
+    [SerializeField]
+    private SpriteRenderer[] spriteUFOHPTens = new SpriteRenderer[5];
+    [SerializeField]
+    private SpriteRenderer[] spriteUFOHPOnes = new SpriteRenderer[5];
+
+    //Ball
+    private DataMaster.BombType selectBomb;
+    private List<Ball> ballList = new List<Ball>();
+    private List<Ball> checkList = new List<Ball>();
+    private List<Ball> recommandList = new List<Ball>();
+    private List<Ball> recommandListTemp = new List<Ball>();
+    private List<Ball> rockList = new List<Ball>();
+    private List<Ball> rockCheckList = new List<Ball>();
+    private List<GameObject> wallList = new List<GameObject>();
+    private List<GameObject> seedList = new List<GameObject>();
+    private List<Ball> seedBallList = new List<Ball>();
+    private List<Ball> seedCheckList = new List<Ball>();
+    private List<Ball> seedDropList = new List<Ball>();
+
+    private Stack<Ball> deadList = new Stack<Ball>();
+    private Stack<Ball> bombList = new Stack<Ball>();
+
+    private Stack<GameObject> destroyEffectList = new Stack<GameObject>();
+    private Stack<GameObject> bombSEffectList = new Stack<GameObject>();
+    private Stack<GameObject> bombMEffectList = new Stack<GameObject>();
+    private Stack<GameObject> bombLEffectList = new Stack<GameObject>();
+    private Stack<GameObject> rockHitEffectList = new Stack<GameObject>();
+
+    private bool isTouched = false;
+    private bool isPlayable = false;
+    private bool isStageClear = false;
+    private bool isBombPlaying = false;
+    private bool isDestroyPlaying = false;
+    private bool isWarning = false;
+    private bool isClearStarGoal = false;
+    private bool isClearSpecialGoal = false;
+    private bool isClearScoreGoal = false;
+    private bool isClearBossGoal = false;
+    private bool isClearRockGoal = false;
+    private bool isClearJellyGoal = false;
+    private bool isClearDropGoal = false;
+    private bool isClearUFOGoal = false;
+    private bool isClearOverGoal = false;
+    private bool isClearComboGoal = false;
+    private bool isClearAllStarGoal = false;
+    private bool isTargetBoss = false;
+    private bool isTargetUFO = false;
+    private bool isFeverTime = false;
+    private bool isTuturialMission = false;
+    private bool isEnableRebornBall = false;
+    private bool isGameMode = false;
+    private bool isWaitGameOver = false;
+    private bool isWaitTurnDelay = false;
+    private bool isUseItemMode = false;
+    private bool isEnableFreeForce = false;
+    private bool isOpenNextStage = false;
+    private bool isComboMode = false;
+
+    [SerializeField]
+    private bool isDebugMode = false;
+
+    private bool isNewStageClear = false;
+
+    private int[] ballTypePerList = new int[(int)DataMaster.BallType.End];
+    private int[] ballTypeNumList = new int[(int)DataMaster.BallType.End];
+    private int[] bombGoalCounts = new int[(int)DataMaster.BombType.End];
+    private int[] bombGoalCountsMax = new int[(int)DataMaster.BombType.End];
+    private int[] starGoalCounts = new int[(int)DataMaster.BallType.End];
+    private int[] starGoalCountsMax = new int[(int)DataMaster.BallType.End];
+    private int[] ufoGoalCounts = new int[(int)DataMaster.BallType.End];
+    private int[] clearStarGoalCounts = new int[(int)DataMaster.BallType.End];
+    private int bossHp = 0;
+    private int leftBoss = 0;
+    private int ufoHpMax = 0;
+    private int leftUFOMax = 0;
+    private int ufoCountAll = 0;
+    private int leftUFO = 0;
+    private int overCountLine = 0;
+    private int leftOverMax = 0;
+    private int leftOver = 0;
+    private int autoFindTime = 0;
+    private int leftTurn = 0;
+    private int leftTurnMax = 0;
+    private int leftTime = 0;
+    private int leftTimeMax = 0;
+    private int ballCreateCount = 0;
+    private int ballTypePerSum = 0;
+    private int retryCount = 0;
+    private int shuffleCount = 0;
+    private int tutorialStep = 0;
+    private int rockGoalCount = 0;
+    private int rockGoalCountMax = 0;
+    private int jellyGoalCount = 0;
+    private int jellyGoalCountMax = 0;
+    private int dropGoalCount = 0;
+    private int dropGoalCountAll = 0;
+    private int dropGoalCountMax = 0;
+    private int comboGoalCountMax = 0;
+    private int rescueStarCount = 0;
+    private int findMatchDelay = 0;
+    private int seCount = 0;
+    private int getCoin = 0;
+    private int feverCount = 0;
+    private int comboCount = 0;
+    private int comboCountTemp = 0;
+    private int comboTimeCounter = 0;
+    private int comboTimeMax = 0;
+    private int failCount = 0;
+    private int seedTypeNum = 0;
+    private int scoreGoal = 0;
+    private int scoreMax = 0;
+    private int matchSuccessCount = 0;
+    private int missionStep = 0;
+    private int missionStepMax = 0;
+
+    private float shuffleGaugeValue = 0f;
+
+    private Vector2 clickPos;
+    private Vector2 createPos;
+
+    private RaycastHit2D hit;
+    private DataMaster.BallType lastBallType;
+    private DataMaster.RankGameType rankGameType = DataMaster.RankGameType.End;
+    private DataMaster.LimitType limitType;
+    private DataMaster.ItemType itemType;
+
+    private Ball touchBall;
+    private Ball lastCheckBall;
+    private Ball bossBall;
+
+    private System.Random rand = new System.Random();
+    private HashSet<DataMaster.GoalType> goalTypes;
+
+    [SerializeField]
+    private Animator aniHitBoss;
+    [SerializeField]
+    private Animator aniPokkiTime;
+    [SerializeField]
+    private Animator aniStarBombEffect;
+    [SerializeField]
+    private Animator aniMoonBombEffect;
+    [SerializeField]
+    private Animator aniSunBombEffect;
+    [SerializeField]
+    private Animator aniBombDestroy;
+    [SerializeField]
+    private Animator aniHitBossBomb;
+
+    public static GameMaster getInstance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = FindObjectOfType(typeof(GameMaster)) as GameMaster;
+            }
+            return instance;
+        }
+    }
+
+    public bool IsGameMode
+    {
+        get
+        {
+            return isGameMode;
+        }
+    }
+
+    public bool IsNewStageClear
+    {
+        get
+        {
+            return isNewStageClear;
+        }
+    }
+
+    private void Start()
+    {
+    }
+
+    private void OnApplicationPause(bool pauseState)
+    {
+        if (isPlayable && isGameMode)
+        {
+            if (pauseState)
+            {
+                OnClickedPauseButton();
+                objTouchBlockInvisibleFrame.SetActive(false);
+                objTouchBlockBlackFrame.SetActive(false);
+            }
+        }
+    }
+
+    private void FixedUpdate()
+    {
+        if (isPlayable && !isWaitGameOver && !isWaitTurnDelay)
+        {
+            CheckTouchInput();
+        }
+    }
+
+    private void SetBallTypePercent()
+    {
+        int count = 0;
+        for (int i = 0; i < starGoalCountsMax.Length; i++)
+        {
+            if (starGoalCountsMax[i] != 0)
+            {
+                count++;
+            }
+        }
+
+        int[] starBallStack = DBManager.getInstance.GetStarPerList(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum, missionStep);
+
+        for (int i = 0; i < starBallStack.Length; i++)
+        {
+            if (starBallStack[i] > 200)
+            {
+                float per = 1;
+
+                if (failCount >= 3)
+                {
+                    per = 1.15f;
+                }
+
+                if (PlayerInfoManager.getInstance.StageNum > 30)
+                {
+                    if (failCount >= 7)
+                    {
+                        per *= 1.15f;
+                    }
+                }
+                else if (PlayerInfoManager.getInstance.StageNum >= 16 && PlayerInfoManager.getInstance.StageNum <= 30)
+                {
+                    if (failCount >= 5)
+                    {
+                        per *= 1.15f;
+                    }
+                }
+                else if (PlayerInfoManager.getInstance.StageNum < 16)
+                {
+                    per *= 1.15f;
+                }
+
+                starBallStack[i] = Convert.ToInt32(200 * per);
+            }
+
+            ballTypeNumList[i] = Convert.ToInt32(starBallStack[i] * 45 * 0.001f);
+            ballTypePerSum += starBallStack[i];
+
+            if (ballTypePerList.Length > i)
+            {
+                ballTypePerList[i] = ballTypePerSum;
+            }
+        }
+    }
+
+    private void SaveGameData()
+    {
+        //GameProgress 를 사용한 클리어 저장
+
+        int before = PlayerPrefs.GetInt(string.Format("Stage_{0}_Star", PlayerInfoManager.getInstance.GetStageKey()), 0);
+        int after = PlayerInfoManager.getInstance.GetStarNum(scoreMax);
+
+        if (PlayerInfoManager.getInstance.StageNum < 98)
+        {
+            for (int i = 0; i < after; i++)
+            {
+                if (i >= before)
+                {
+                    switch (i)
+                    {
+                        case 0:
+                            GetCoin(2);
+                            break;
+                        case 1:
+                            GetCoin(3);
+                            break;
+                        case 2:
+                            GetCoin(5);
+                            break;
+                    }
+                }
+            }
+        }
+        else
+        {
+            after = 3;
+        }
+        
+        if (before < after)
+        {
+            PlayerPrefs.SetInt(string.Format("Stage_{0}_Star", PlayerInfoManager.getInstance.GetStageKey()), after);
+            PlayerPrefs.Save();
+
+            GameProgress.getInstance.InputData(PlayerInfoManager.getInstance.GetStageKey(), after);
+            PlayerInfoManager.getInstance.AddStarReward(after - before);
+        }
+        #if UNITY_ANDROID || UNITY_EDITOR || UNITY_IOS
+        string title = string.Format("{0}CH{1}CR"
+                                    , PlayerInfoManager.getInstance.StageNum
+                                    , PlayerInfoManager.getInstance.StepNum);
+
+        AnalyticsManager.getInstance.googleAnalytics.LogEvent(title, title, title, 1);
+        AnalyticsManager.getInstance.googleAnalytics.LogScreen(title);
+        #endif
+      
+        failCount = 0;
+        PlayerPrefs.SetInt("FailCount", failCount);
+
+        PlayerPrefs.Save();
+    }
+
+    private void SetGameLimitType()
+    {
+        limitType = DBManager.getInstance.GetLimitType(PlayerInfoManager.getInstance.StageNum
+            , PlayerInfoManager.getInstance.StepNum
+            , missionStep);
+
+        UIManager.getInstance.SetGameLimitUI(limitType);
+
+        if (limitType == DataMaster.LimitType.Turn)
+        {
+            objShuffleGauge.SetActive(true);
+        }
+        else
+        {
+            objShuffleGauge.SetActive(false);
+        }
+    }
+
+    private void SetBackground()
+    {
+        switch(DBManager.getInstance.GetDropType(PlayerInfoManager.getInstance.StageNum
+                                                 , PlayerInfoManager.getInstance.StepNum
+                                                 , missionStep))
+        {
+            case 'A':
+                spriteBG.sprite = ResourceManager.getInstance.seedModeBG;
+                spriteGround.sprite = ResourceManager.getInstance.groundSprites[1];
+                seedTypeNum = 0;
+                break;
+            case 'B':
+                spriteBG.sprite = ResourceManager.getInstance.flowerModeBG;
+                spriteGround.sprite = ResourceManager.getInstance.groundSprites[2];
+                seedTypeNum = 1;
+                break;
+            case 'C':
+                spriteBG.sprite = ResourceManager.getInstance.fruitsModeBG;
+                spriteGround.sprite = ResourceManager.getInstance.groundSprites[3];
+                seedTypeNum = 2;
+                break;
+            default:
+                spriteBG.sprite = ResourceManager.getInstance.normalModeBG;
+                spriteGround.sprite = ResourceManager.getInstance.groundSprites[1];
+                seedTypeNum = 0;
+                break;
+        }
+    }
+
+    private void SetGameGoalTypeMode()
+    {
+        goalTypes = DBManager.getInstance.GetGoalType(PlayerInfoManager.getInstance.StageNum 
+                                                    , PlayerInfoManager.getInstance.StepNum 
+                                                    , missionStep);
+
+        UIManager.getInstance.SetGameGoalUI(goalTypes);
+        UIManager.getInstance.SetRankGameGoalUI(rankGameType);
+    }
+
+    IEnumerator StartProcess()
+    {
+        bool isEnableFindMatch = false;
+
+        UIManager.getInstance.ShowReadyUI();
+
+        if (!isComboMode)
+        {
+            while (ballList.Count < ballCreateCount && ballList.Count < DataMaster.MaxBallCount)
+            {
+                yield return new WaitForSeconds((float)0.04f);
+
+                if (SceneMaster.getInstance.IsVisitUrl)
+                {
+                    yield break;
+                }
+                CreateTypeBall(DataMaster.BallType.Normal);
+            }
+        }
+        else
+        {
+            ballList[0].ShowComboGlowEffect();
+        }
+
+        while (!isPlayable)
+        {
+            yield return null;
+        }
+
+        if(isDebugMode)
+        {
+            StartCoroutine(DebugCounter());
+        }
+
+        if (DBManager.getInstance.GetStageTutoIsLink(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum)
+            && PlayerInfoManager.getInstance.StageNum < (int)DataMaster.MaxStageType.Type1
+            && !isTuturialMission)
+        {
+            for (int i = 0; i < ballList.Count; i++)
+            {
+                if(ballList[i].BallType == DataMaster.BallType.Normal)
+                {
+                    ChangeToLinkBall(ballList[i]);
+                    break;
+                }
+            }
+
+            ballCreateCount++;
+            StartCoroutine(PlayCreateUFOBall(2.6f));
+        }
+
+        if(goalTypes.Contains(DataMaster.GoalType.Score))
+        {
+            StartCoroutine(ScoreCounter());
+        }
+
+        if(goalTypes.Contains(DataMaster.GoalType.UFO))
+        {
+            StartCoroutine(PlayCreateUFOBall());
+        }
+
+        if(PlayerInfoManager.getInstance.AutoFilMatch)
+        {
+            StartCoroutine(PlayAutoFindMatchBall());
+        }
+
+        if(IsEndAllClearMission())
+        {
+            StartCoroutine(ClearAllBombPlay());
+            yield return new WaitForSeconds(0.5f);
+            isPlayable = false;
+            isStageClear = true;
+            HideNextMissionStepTutoArrow();
+            UIManager.getInstance.ShowNextMissionStepTutoArrow();
+            yield return new WaitForSeconds(3.25f);
+            GiveUpGame();
+            yield break;
+        }
+
+        AudioManager.getInstance.PlayGameBGM(PlayerInfoManager.getInstance.StageNum);
+
+        while (isPlayable)
+        {
+            if(isDebugMode)
+            {
+                yield return null;
+                continue;
+            }
+
+            if(ballList.Count <= 0)
+            {
+                if(!isStageClear)
+                {
+                    if (goalTypes.Contains(DataMaster.GoalType.Time))
+                    {
+                        GameOverTime();
+                        yield break;
+                    }
+                    else if (goalTypes.Contains(DataMaster.GoalType.Turn))
+                    {
+                        GameOverTurn();
+                        yield break;
+                    }
+                    else
+                    {
+                        RecoveryMoveMode();
+                    }
+                }
+            }
+
+            if (leftTime <= 7)
+            {
+                if(!isWarning)
+                {
+                    ShowWarningEffect();
+                }
+            }
+            else if (leftTurn <= 7)
+            {
+                if (!isWarning)
+                {
+                    ShowWarningEffect();
+                }
+            }
+
+            if (recommandList.Count >= matchSuccessCount)
+            {
+                isEnableFindMatch = true;
+            }
+            else
+            {
+                isEnableFindMatch = false;
+
+                if (limitType == DataMaster.LimitType.Move)
+                {
+                    if (goalTypes.Contains(DataMaster.GoalType.Time))
+                    {
+                        if (isWarning)
+                        {
+                            HideWarningEffect();
+                        }
+                    }
+                }
+            }
+
+            if(retryCount > 0)
+            {
+                isEnableFindMatch = true;
+            }
+
+            shuffleGaugeValue = Mathf.Clamp01(1f - ((float)leftTurn / (float)leftTurnMax));
+            UIManager.getInstance.SetShuffleGaugeValue(shuffleGaugeValue);
+
+            yield return null;
+        }
+    }
+
+    IEnumerator PlayCreateUFOBall(float delayTime = 1f)
+    {
+        yield return new WaitForSeconds(delayTime);
+
+        while (isPlayable)
+        {
+            if (ufoCountAll > 0)
+            {
+                if (isTuturialMission)
+                {
+                    CreateUFOBall(0);
+                }
+                else
+                {
+                    CreateUFOBall((int)goalTypes.Intersect(DataMaster.UFOGoalTypes).FirstOrDefault());
+                }
+            }
+            
+            if(ufoCountAll <= 0 && leftUFO <= 0)
+            {
+                yield break;
+            }
+
+            yield return new WaitForSeconds((float)3);
+        }
+    }
+
+    IEnumerator ScoreCounter()
+    {
+        while (isPlayable)
+        {
+            if(scoreMax >= scoreGoal && !isOpenNextStage)
+            {
+                OpenNextStage();
+                yield break;
+            }
+            yield return null;
+        }
+    }
+
+    IEnumerator PlayAutoFindMatchBall()
+    {
+        while (isPlayable)
+        {
+            if (recommandList.Count < matchSuccessCount)
+            {
+                yield return new WaitForSeconds((float)1);
+
+                if (recommandList.Count <= 0 && !isEnableFreeForce)
+                {
+                    if (isEnableRebornBall)
+                    {
+                        isEnableFreeForce = true;
+                        yield return StartCoroutine(PlayDestroyBallForce());
+                    }
+                    else
+                    {
+                        shuffleCount++;
+                        missionStepMax = DBManager.getInstance.GetMaxMissionStep(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum);
+                        if (limitType == DataMaster.LimitType.Turn)
+                        {
+                            if(!isComboMode)
+                            {
+                                //새로운 미션일 경우 턴 = 기본턴
+                                if(DBManager.getInstance.IsNewMissionStep(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum, missionStep))
+                                {
+                                    leftTurn = leftTurnMax = DBManager.getInstance.GetLimitValue(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum, missionStep);
+                                }
+                                else
+                                {
+                                    if(rankGameType == DataMaster.RankGameType.End)
+                                    {
+                                        bool check = false;
+                                        foreach (DataMaster.GoalType type in DataMaster.UFOGoalTypes)
+                                        {
+                                            if (goalTypes.Contains(type))
+                                            {
+                                                check = true;
+                                            }
+                                        }
+
+                                        if (check && (!PlayerInfoManager.getInstance.IsReleaseMission(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum)
+                                            || PlayerInfoManager.getInstance.bUfoModeTutoComplete == false))
+                                        {
+                                            AddTurn(3);
+                                        }
+                                        else if ((rescueStarCount + 1) < leftUFO)
+                                        {
+                                            AddTurn((int)(((float)(leftUFO + leftUFOMax) - ((float)(rescueStarCount + 1))) * 0.5f));
+                                        }
+                                        else
+                                        {
+                                            AddTurn();
+                                        }
+                                    }
+                                    else
+                                    {
+                                        leftTurn = leftTurnMax = DBManager.getInstance.GetLimitValue(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum, missionStep);
+                                    }
+                                }
+                            }
+
+                            UIManager.getInstance.SetGameLimitValueUI(leftTurn);
+                        }
+                        else
+                        {
+                            AddTurn();
+                            UIManager.getInstance.SetGameLimitValueUI(leftTurn);
+                        }
+
+                        if (shuffleCount == missionStepMax)
+                        {
+                            ChangeTurnMissionAhead();
+                        }
+                        
+                        yield return StartCoroutine(CreateBalls());
+                        
+                        yield return null;
+                    }
+                }
+            }
+            else
+            {
+                findMatchDelay++;
+            }
+
+            if(findMatchDelay >= 6)
+            {
+                for (int i = 0; i < ballList.Count; i++)
+                {
+                    if (!ballList[i].IsGlowEffect && ballList[i].BallType <= DataMaster.BallType.Star)
+                    {
+                        ballList[i].ShowGlowEffect();
+                    }
+                }
+                findMatchDelay = 0;
+            }
+            yield return null;
+        }
+    }
+    
+    private bool IsEndAllClearMission()
+    {
+        if (recommandList.Count >= matchSuccessCount)
+        {
+            return false;
+        }
+
+        bool isExistBomb = false;
+        bool isExistLink = false;
+        bool isExistMatch = false;
+
+        int[] balltype = new int[5];
+        int ballIndex = 0;
+        int totalBallCount = 0;
+
+        for (int i = 0; i < ballList.Count; i++)
+        {
+            if (!isExistBomb && ballList[i].BallType == DataMaster.BallType.Bomb)
+            {
+                isExistBomb = true;
+            }
+            else if (!isExistLink && ballList[i].BallType == DataMaster.BallType.Link)
+            {
+                isExistLink = true;
+            }
+
+            ballIndex = Convert.ToInt32(ballList[i].BallType);
+
+            if (Convert.ToInt32(DataMaster.BallType.End) > ballIndex && balltype.Length > ballIndex)
+            {
+                balltype[ballIndex]++;
+                totalBallCount++;
+            }
+        }
+
+        for (int i = 0; i < balltype.Length; i++)
+        {
+            if (!isExistMatch)
+            {
+                if (balltype[i] >= 3 && clearStarGoalCounts[i] > 0)
+                {
+                    isExistMatch = true;
+                    break;
+                }
+                else if (balltype[i] >= 6 && clearStarGoalCounts[i] <= 0)
+                {
+                    isExistMatch = true;
+                    break;
+                }
+            }
+        }
+        
+        return !(isExistBomb || isExistMatch || (isExistLink && totalBallCount >= 2)); 
+    }
+
+    IEnumerator TimeCounter()
+    {
+        const float delay = 1.85f;
+
+        while (leftTime > 0)
+        {
+            if(isPlayable)
+            {
+                leftTime--;
+                UIManager.getInstance.SetGameLimitValueUI(leftTime);
+            }
+
+            if (leftTime <= 30 && leftTime > 5)
+            {
+                if (!isWarning)
+                {
+                    ShowWarningEffect();
+                }
+            }
+            else if(leftTime == 5)
+            {
+                if (isWarning)
+                {
+                    AudioManager.getInstance.FadeOutWarningSE(delay, true);
+                    UIManager.getInstance.ShowWarnEffect(false);
+                }
+            }
+
+            yield return new WaitForSeconds((float)1);
+        }
+        GameOverTime();
+    }
+
+    IEnumerator ComboCounter()
+    {
+        while (comboTimeMax >= 0)
+        {
+            comboTimeCounter = comboTimeMax--;
+            UIManager.getInstance.SetComboGaugeValue(Mathf.Clamp((float)comboTimeCounter / (float)comboTimeMax, 0, 1));
+            yield return new WaitForSeconds((float)0.1f);
+        }
+        PlayerInfoManager.getInstance.AddCoin(100);
+        GameOverCombo();
+    }
+
+    private void ShowWarningEffect()
+    {
+        isWarning = true;
+
+        if (leftTime == 5 || leftTurn == 5)
+        {
+            UIManager.getInstance.ShowWarning(limitType);
+        }
+
+        if (limitType == DataMaster.LimitType.Turn)
+        {
+            UIManager.getInstance.ShowTimeWarnCharEffect();
+        }
+        AudioManager.getInstance.PlayWarningSE();
+    }
+
+    private void HideWarningEffect()
+    {
+        isWarning = false;
+        UIManager.getInstance.HideWarning();
+        AudioManager.getInstance.StopWarningSE();
+    }
+
+    IEnumerator DebugCounter()
+    {
+        while(true)
+        {
+            for (int i = 0; i < ballList.Count; i++)
+            {
+                if (!ballList[i].IsGlowEffect && ballList[i].BallType <= DataMaster.BallType.Star)
+                {
+                    ballList[i].ShowGlowEffect();
+                }
+            }
+            yield return new WaitForSeconds((float)3);
+        }
+    }
+
+    IEnumerator PlayDestroyBallForce()
+    {
+        yield break;
+    }
+
+    IEnumerator DestroyBallPlay(Stack<Ball> balls, bool isFastAni = false)
+    {
+        while (0 < balls.Count)
+        {
+            Ball ball = balls.Pop();
+            int removeCount = 0;
+
+            if (!ball || ball.IsPlayAni)
+            {
+                continue;
+            }
+
+            if (goalTypes.Contains(DataMaster.GoalType.Drop))
+            {
+                if (leftOver < leftOverMax)
+                {
+                    if (ball.transform.position.y < overCountLine)
+                    {
+                        ChangeOverGoalCount(1);
+                    }
+                }
+            }
+
+            for (int i = 0; i < ballList.Count;)
+            {
+                if (!ball || ballList[i].Seq == ball.Seq && !ballList[i].IsPlayAni)
+                {
+                    if (ball)
+                    {
+                        ballList.Remove(ball);
+                        removeCount++;
+                    }
+                    else
+                    {
+                        break;
+                    }
+                }
+                else
+                {
+                    i++;
+                }
+            }
+
+            if (removeCount < 1)
+            {
+                ball = null;
+                continue;
+            }
+
+            if ((int)ball.BallType <= Convert.ToInt32(DataMaster.BallType.Star))
+            {
+                starGoalCounts[(int)ball.BallType] += 1;
+            }
+
+            if (PlayerInfoManager.getInstance.StageNum != 4 || PlayerInfoManager.getInstance.StepNum != 2)
+            {
+                ball.PlayDestroyAniEvent();
+            }
+            else
+            {
+                ball.PlayTutoDestroyAniEvent();
+            }
+
+            if (ball.BallType == DataMaster.BallType.Drop)
+            {
+                seedDropList.Remove(ball);
+                seedBallList.Remove(ball);
+            }
+            else if (ball.BallType == DataMaster.BallType.Boss)
+            {
+                ChangeBossGoalCount(1);
+				#if UNITY_ANDROID || UNITY_EDITOR || UNITY_IOS
+				AnalyticsManager.getInstance.googleAnalytics.LogEvent("Event", "Boss Attack", "Boss Attack", 1);
+				#endif
+            }
+
+            if (isFastAni)
+            {
+                yield return new WaitForSeconds((float)0.025f);
+            }
+            else
+            {
+                yield return new WaitForSeconds((float)0.04f);
+            }
+        }
+    }
+
+    IEnumerator CreateBalls()
+    {
+        if (ufoCountAll > 0)
+        {
+            int removeCount = UnityEngine.Random.Range(0, 5);
+
+            CreateTypeBall(goalTypes.Intersect(DataMaster.UFOGoalTypes).FirstOrDefault());
+            ufoCountAll--;
+
+            if (limitType == DataMaster.LimitType.Move)
+            {
+                yield return new WaitForSeconds((float)0.3f);
+                for (int i = 0; i < removeCount; i++)
+                {
+                    if (rescueStarCount + 1 < leftUFO)
+                    {
+                        rescueStarCount++;
+                        UIManager.getInstance.ShowRescueStarCount(rescueStarCount);
+                        yield return new WaitForSeconds((float)0.1f);
+                    }
+                    else
+                    {
+                        break;
+                    }
+                }
+            }
+        }
+
+        int calcBallCount = ballCreateCount - ballList.Count;
+        if(0 >= calcBallCount)
+        {
+            yield return null;
+        }
+        else if(DataMaster.MaxBallCount <= ballList.Count + calcBallCount)
+        {
+            calcBallCount = (DataMaster.MaxBallCount - 1) - ballList.Count;
+        }
+        for (int i = 0; i < calcBallCount; i++)
+        {
+            if (ballCreateCount <= ballList.Count)
+            {
+                break;
+            }
+            if(DataMaster.MaxBallCount >= ballList.Count)
+            {
+                CreateTypeBall(GetRandomBallType());
+            }
+        }
+    }
+
+    private void CreateNormalBalls(int ballCount = 0)
+    {
+        for (int i = 0; i < ballCount; i++)
+        {
+            CreateTypeBall(GetRandomBallType());
+        }
+    }
+
+    private void CreateRockBall(int hp)
+    {
+        GameObject obj = ballPool.Pop();
+
+        if (!obj)
+        {
+            return;
+        }
+
+        Ball ball = obj.GetComponent<Ball>();
+        int tempHp = hp;
+
+        if (ball)
+        {
+            SetBallCreatePos(ball);
+
+            ball.InitRock(tempHp);
+
+            rockList.Add(ball);
+            ballList.Add(ball);
+        }
+    }
+
+    private Ball CreateUFOBall(int typeIndex)
+    {
+        GameObject obj = ballPool.Pop();
+
+        if (!obj)
+        {
+            return null;
+        }
+
+        Ball ball = obj.GetComponent<Ball>();
+
+        if (ball)
+        {
+            int targetHpIndex = 0;
+
+            for (int i = 0; i < objImageUFOHps.Length; i++)
+            {
+                if (!objImageUFOHps[i].activeSelf)
+                {
+                    targetHpIndex = i;
+                    break;
+                }
+            }
+
+            ball.InitUFO(typeIndex, ufoHpMax, targetHpIndex);
+            ball.transform.localPosition = new Vector2(-1.5f + (targetHpIndex % 3) * 2f, 4f);
+
+            ballList.Add(ball);
+            
+            SetUFOHpTarget(ball);
+            ChangeUFOHpUI(ball);
+
+            ufoCountAll--;
+        }
+        return ball;
+    }
+
+    public void Shuffle<T>(IList<T> list)
+    {
+        int n = list.Count;
+
+        while (n > 1)
+        {
+            n--;
+            int k = rand.Next(n + 1);
+            T value = list[k];
+            list[k] = list[n];
+            list[n] = value;
+        }
+    }
+    
+    IEnumerator AddBalls(int count = 1)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            if (0 <= --leftBoss)
+            {
+                CreateTypeBall(DataMaster.BallType.Boss);
+                
+                yield return new WaitForSeconds(0.05f);
+            }
+            else
+            {
+                break;
+            }
+        }
+    }
+    
+    IEnumerator ClearAllBombPlay()
+    {
+        objectsParent.SetActive(false);
+
+        while (ballList.Count > 0)
+        {
+            Ball target = ballList[ballList.Count - 1];
+			ShowMissionClearSparkEffect(target.transform.position, target.BallType);
+
+			ballList.Remove(target);
+            target.KillBall();
+            target.PlayTutoDestroyAniEvent();
+            yield return null;
+        }
+    }
+    
+    IEnumerator BombPlay()
+    {
+        objectsParent.SetActive(false);
+
+        Vector2 sunPos = new Vector2(1.1f, -4f);
+        Vector2 moonPos = new Vector2(-1.1f, -4f);
+        Vector2 starPos = new Vector2(0, -4f);
+        int count = bombList.Count;
+
+        for (int i = 0; i < count; i++)
+        {
+            Ball ball = bombList.Pop();
+
+            if (!ball || !ball.IsAlive)
+            {
+                continue;
+            }
+            if (goalTypes.Contains(DataMaster.GoalType.Drop))
+            {
+                if (leftOver < leftOverMax)
+                {
+                    if (ball.transform.position.y < overCountLine)
+                    {
+                        ChangeOverGoalCount(1);
+                    }
+                }
+            }
+
+            switch (ball.BallType)
+            {
+                case DataMaster.BallType.BombS:
+                    PlayHitBomb(ball);
+                    break;
+                case DataMaster.BallType.BombM:
+                    PlayHitBomb(ball);
+                    break;
+                case DataMaster.BallType.BombL:
+                    PlayHitBomb(ball);
+                    break;
+                case DataMaster.BallType.Drop:
+                    OnColEnterDropBall(ball);
+                    break;
+                case DataMaster.BallType.Sun:
+                    PlaySunBomb(ball, sunPos);
+                    StartProcess();
+                    break;
+                case DataMaster.BallType.Moon:
+                    PlayMoonBomb(ball, moonPos);
+                    StartProcess();
+                    break;
+                case DataMaster.BallType.Star:
+                    PlayStarBomb(ball, starPos);
+                    StartProcess();
+                    break;
+                case DataMaster.BallType.Boss:
+                    PlayHitBomb(ball);
+                    break;
+                default:
+                    PlayBomb(ball.transform.position, ball.BallType);
+                    break;
+            }
+
+            ball.KillBall();
+            UIManager.getInstance.ShowReleaseEffect(ball.BallType, ball.transform.position, null, DataMaster.BombType.End, destroyEffectList);
+            starGoalCounts[(int)ball.BallType] += 1;
+
+            for (int j = 0; j < ballList.Count;)
+            {
+                if (ballList[j].Seq == ball.Seq && !ballList[j].IsPlayAni)
+                {
+                    ballList.Remove(ball);
+                }
+                else
+                {
+                    j++;
+                }
+            }
+
+            ball.PlayTutoDestroyAniEvent();
+
+            if (ball.BallType == DataMaster.BallType.Normal
+                || ball.BallType == DataMaster.BallType.Moon
+                || ball.BallType == DataMaster.BallType.Star
+                || ball.BallType == DataMaster.BallType.Sun
+                || ball.BallType == DataMaster.BallType.Link)
+            {
+                yield return new WaitForSeconds((float)0.05f);
+            }
+            else
+            {
+                yield break;
+            }
+        }
+    }
+
+    private void DisableCheckCol(DataMaster.BallType type)
+    {
+        foreach (Ball ball in ballList)
+        {
+            if(ball.BallType >= DataMaster.BallType.Normal && ball.BallType <= DataMaster.BallType.Star)
+            {
+                if (ball.BallType != type)
+                {
+                    ball.DisableCheckCol();
+                }
+            }
+        }
+    }
+
+    private void EnableCheckCol()
+    {
+        foreach (Ball ball in ballList)
+        {
+            ball.EnableCheckCol();
+        }
+    }
+
+    private void ShowBossHitEffect(Ball ball)
+    {
+        StartCoroutine(PlayBossHitEffect(ball));
+    }
+
+    IEnumerator PlayBossHitEffect(Ball ball)
+    {
+        if (aniHitBoss)
+        {
+            UIManager.getInstance.ShowFeverHitBossEffect(ball);
+            AudioManager.getInstance.PlayBattleSE();
+        }
+
+        yield return new WaitForSeconds((float)0.25f);
+
+        if (aniHitBoss)
+        {
+            UIManager.getInstance.HideFeverHitBossEffect();
+        }
+    }
+
+    private void ShowRockHitEffect(Ball ball)
+    {
+        StartCoroutine(PlayRockHitEffect(ball));
+    }
+
+    IEnumerator PlayRockHitEffect(Ball ball)
+    {
+        GameObject obj = rockHitEffectPool.Pop();
+        if (obj)
+        {
+            rockHitEffectList.Push(obj);
+            obj.transform.position = ball.transform.position;
+
+            yield return new WaitForSeconds(0.3f);
+
+            if(rockHitEffectList.Contains(obj))
+            {
+                rockHitEffectList.Pop();
+            }
+            rockHitEffectPool.Push(obj);
+        }
+    }
+
+    private void ShowBossHitBombEffect(Ball ball)
+    {
+        StartCoroutine(PlayBossHitBombEffect(ball));
+    }
+
+    IEnumerator PlayBossHitBombEffect(Ball ball)
+    {
+        if (aniHitBossBomb)
+        {
+            UIManager.getInstance.ShowFeverHitBossBombEffect(ball);
+            AudioManager.getInstance.PlayBattleSE();
+        }
+
+        yield return new WaitForSeconds((float)0.25f);
+
+        if (aniHitBossBomb)
+        {
+            UIManager.getInstance.HideFeverHitBossBombEffect();
+        }
+    }
+
+    private bool IsAttackRock(Ball ball)
+    {
+        Collider2D[] col = Physics2D.OverlapCircleAll(ball.transform.position, 0.8970001f, 256);
+        Ball tempBall;
+
+        foreach (Collider2D target in col)
+        {
+            tempBall = target.gameObject.GetComponent<Ball>();
+            if (tempBall && tempBall.BallType == DataMaster.BallType.Rock)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    private void CheckAttackBoss(Ball ball)
+    {
+        if (bossBall && !bossBall.IsDead && !isTargetBoss)
+        {
+            Collider2D[] col = Physics2D.OverlapCircleAll(ball.transform.position, 0.8970001f, 256);
+            Ball tempBall;
+
+            foreach (Collider2D target in col)
+            {
+                tempBall = target.gameObject.GetComponent<Ball>();
+                if (tempBall && tempBall.BallType == DataMaster.BallType.Boss)
+                {
+                    isTargetBoss = true;
+                    tempBall.ShowGlowEffect();
+                }
+            }
+        }
+    }
+
+    private void CheckAttackRock(Ball ball)
+    {
+        if (rockList.Count > 0)
+        {
+            Collider2D[] col = Physics2D.OverlapCircleAll(ball.transform.position, 0.8970001f, 256);
+            Ball tempBall;
+
+            foreach (Collider2D target in col)
+            {
+                tempBall = target.gameObject.GetComponent<Ball>();
+                if (tempBall && tempBall.BallType == DataMaster.BallType.Rock && !rockCheckList.Contains(tempBall))
+                {
+                    rockCheckList.Add(tempBall);
+                    tempBall.ShowGlowEffect();
+                }
+            }
+        }
+    }
+    private void CheckAttackSeed(Ball ball)
+    {
+        if (seedBallList.Count > 0)
+        {
+            Collider2D[] col = Physics2D.OverlapCircleAll(ball.transform.position, 0.8970001f, 256);
+            Ball tempBall;
+
+            foreach (Collider2D target in col)
+            {
+                tempBall = target.gameObject.GetComponent<Ball>();
+                if (tempBall && tempBall.BallType == DataMaster.BallType.Drop && !seedCheckList.Contains(tempBall) && tempBall.Hp > 1)
+                {
+                    seedCheckList.Add(tempBall);
+                    tempBall.ShowGlowEffect();
+                }
+            }
+        }
+    }
+
+    private void AttackRock(Ball ball)
+    {
+        if (!ball)
+        {
+            return;
+        }
+        bool isCoinBall = false;
+
+        AddScore(30);
+        UIManager.getInstance.ShowScoreUpUI(ball.transform.position, 30);
+
+        KillBall(ball);
+        AudioManager.getInstance.PlayRockSE();
+        ShowSparkEffect(ball.transform.position, ball.BallType);
+        ShowRockHitEffect(ball);
+        ChangeRockGoalCount(1);
+
+        if (isEnableRebornBall)
+        {
+            RebornBall(ball, isCoinBall);
+        }
+        else
+        {
+            DestroyBall(ball, isCoinBall);
+        }
+
+        CheckCompleteRockGoal();
+    }
+
+    private void AttackSeed(Ball ball)
+    {
+        if (!ball)
+        {
+            return;
+        }
+
+        if (ball.IsDead || ball.Hp < 2)
+        {
+            return;
+        }
+
+        AddScore(200);
+        UIManager.getInstance.ShowScoreUpUI(ball.transform.position, 200);
+        AudioManager.getInstance.PlayBubbleSE();
+        ball.Damage(1);
+        ball.HideGlowEffect();
+        ShowRockHitEffect(ball);
+
+        if(seedDropList.Contains(ball))
+        {
+            seedDropList.Remove(ball);
+            OnColEnterDropBall(ball);
+        }
+    }
+
+    private void BreakBall(Ball ball, bool isShowScore = true, bool isCoinBall = false)
+    {
+        if (!ball)
+        {
+            return;
+        }
+
+        AddScore(10);
+        KillBall(ball);
+
+        if(isShowScore)
+        {
+            UIManager.getInstance.ShowScoreUpUI(ball.transform.position, 10);
+        }
+
+        ShowSparkEffect(ball.transform.position, ball.BallType);
+        UIManager.getInstance.ShowReleaseEffect(ball.BallType, ball.transform.position, null, DataMaster.BombType.End, null);
+
+        if (isEnableRebornBall)
+        {
+            RebornBall(ball, isCoinBall);
+        }
+        else
+        {
+            DestroyBall(ball, isCoinBall);
+        }
+
+        ChangeGoalCount(ball.BallType, 1);
+    }
+
+    private void BreakRock(Ball ball)
+    {
+        if (!ball)
+        {
+            return;
+        }
+
+        if (!rockCheckList.Contains(ball))
+        {
+            AddScore(30);
+            UIManager.getInstance.ShowScoreUpUI(ball.transform.position, 30);
+
+            KillBall(ball);
+
+            if (isEnableRebornBall)
+            {
+                RebornBall(ball, false);
+            }
+            else
+            {
+                DestroyBall(ball, false);
+            }
+        }
+    }
+
+    private void ChangeToLinkBall(Ball ball)
+    {
+        if(!ball)
+        {
+            return;
+        }
+
+        ball.ChangeBallType(DataMaster.BallType.Link);
+
+        GameObject obj = bombSPool.Pop();
+
+        if(obj)
+        {
+            bombSEffectList.Push(obj);
+            obj.transform.position = ball.transform.position;
+
+            StartCoroutine(PlayBombEffect(obj, DataMaster.BombType.BombS));
+        }
+    }
+
+    private void ChangeToItemBomb(Ball ball)
+    {
+        if (!ball)
+        {
+            return;
+        }
+
+        AudioManager.getInstance.PlayLinkBallSE();
+        ball.ChangeBallType(DataMaster.ItemType.Bomb);
+        GameObject obj = bombSPool.Pop();
+
+        if (obj)
+        {
+            bombSEffectList.Push(obj);
+            obj.transform.position = ball.transform.position;
+
+            StartCoroutine(PlayBombEffect(obj, DataMaster.BombType.BombS));
+        }
+    }
+
+    private void AttackJelly(Ball ball, bool isPlaySE = true)
+    {
+        if (!ball)
+        {
+            return;
+        }
+        if(isPlaySE)
+        {
+            AudioManager.getInstance.PlayBlackJellySE();
+        }
+
+        AddScore(50);
+        UIManager.getInstance.ShowScoreUpUI(ball.transform.position, 50);
+
+        if(ball.Hp == 1)
+        {
+            ChangeJellyGoalCount(1);
+        }
+
+        ball.Damage(1);
+    }
+
+    private void CancelAttackBoss()
+    {
+        isTargetBoss = false;
+
+        if (bossBall)
+        {
+            bossBall.HideGlowEffect();
+        }
+    }
+
+    private void CancelAttackRock()
+    {
+        for (int i = 0; i < rockCheckList.Count; i++)
+        {
+            rockCheckList[i].HideGlowEffect();
+        }
+        rockCheckList.Clear();
+    }
+
+    private void CancelAttackSeed()
+    {
+        if(seedCheckList.Count < 1)
+        {
+            return;
+        }
+        for (int i = 0; i < seedCheckList.Count; i++)
+        {
+            seedCheckList[i].HideGlowEffect();
+        }
+        seedCheckList.Clear();
+    }
+
+    private void CheckAllAttackBoss()
+    {
+        CancelAttackBoss();
+
+        if (checkList.Count >= 3)
+        {
+            for (int i = 0; i < checkList.Count; i++)
+            {
+                CheckAttackBoss(checkList[i]);
+            }
+        }
+    }
+
+    private void CheckAllAttackRock()
+    {
+        CancelAttackRock();
+
+        if (checkList.Count >= 3)
+        {
+            for (int i = 0; i < checkList.Count; i++)
+            {
+                CheckAttackRock(checkList[i]);
+            }
+        }
+    }
+
+    private void CheckAllAttackSeed()
+    {
+        CancelAttackSeed();
+
+        if (checkList.Count >= 3)
+        {
+            for (int i = 0; i < checkList.Count; i++)
+            {
+                CheckAttackSeed(checkList[i]);
+            }
+        }
+    }
+    
+    private void FindMatchBalls(Ball ball, bool isGlowImmediately)
+    {
+        if (!ball)
+        {
+            return;
+        }
+
+        recommandList.Clear();
+
+        StartFindMatchBalls(ball, isGlowImmediately);
+    }
+}
