@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The game's shared enums and constants. The order of each enum is part of its meaning: the code
+/// compares values and indexes arrays with them.
+/// </summary>
+public static class DataMaster
+{
+    /// <summary>The most balls on the board at once.</summary>
+    public const int MaxBallCount = 50;
+
+    /// <summary>The goals that bring UFO balls onto the board.</summary>
+    public static readonly IEnumerable<GoalType> UFOGoalTypes = new GoalType[] { GoalType.UFO };
+
+    /// <summary>
+    /// The five colours come first (0 to 4) and index the per-colour sprites; Normal and Star can
+    /// be chained too. Below Horizon are the goal colours, below Over the plain matchable balls,
+    /// below UFO the ordinary ones; End counts the colour slots and also means "none".
+    /// </summary>
+    public enum BallType
+    {
+        Yellow, Green, Red, Puple, Blue,
+        Normal, Star, Sun, Moon, Horizon,
+        Over, Link, Rock, Boss, Drop,
+        UFO, Bomb, Bomb1, Bomb2, BombS, BombM, BombL, Gold_buster,
+        End
+    }
+
+    public enum BombType { BombS, BombM, BombL, End }
+
+    public enum GoalType { Star, Special, Rock, Jelly, Drop, Score, Boss, UFO, Over, ClearAllStar, Combo, Time, Turn, End }
+
+    /// <summary>Hammer to Bomb are the four item slots; End bounds them and means "no item".</summary>
+    public enum ItemType { Hammer, Rainbow, Pallette, Bomb, End, Hint4 }
+
+    public enum KillEffectType { Good, Amazing, Perfect }
+
+    /// <summary>Saved as an int. Eng is another name for English.</summary>
+    public enum LanguageType
+    {
+        English, Korean, ChineseSm, ChineseTr, Japanese, Spanish, Portuguese, Russian, Italian, German,
+        French, Indonesian, Thai, Arabic, Vietnamese, Eng = English
+    }
+
+    /// <summary>The stage data gives Move for a move limit, which the play code calls Turn: one value.</summary>
+    public enum LimitType { Turn, Time, End, Move = Turn }
+
+    public enum MaxStageType { Type1 = 98 }
+
+    public enum RankGameType { Time, Turn, Combo, Survive, Over, End }
+
+    public enum AdRequestType { Gold, ContinueGame, HeartCharge }
+}

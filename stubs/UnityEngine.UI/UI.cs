@@ -1,0 +1,99 @@
+// Stand-in for Unity's UI, event system and events (not a rebuild of them): plain state that the code
+// sets and reads back. Nothing is drawn; a button's handler is called by the host or a test.
+using System.Collections.Generic;
+
+namespace UnityEngine.UI
+{
+    public class Graphic : Behaviour
+    {
+        public Color color { get; set; } = Color.white;
+        public RectTransform rectTransform { get { return (RectTransform)transform; } }
+        public virtual void SetNativeSize() { }
+    }
+
+    public class Image : Graphic
+    {
+        public Sprite sprite { get; set; }
+        public float fillAmount { get; set; } = 1f;
+    }
+
+    public class Text : Graphic
+    {
+        public string text { get; set; } = "";
+    }
+
+    public class Button : Behaviour
+    {
+        public bool interactable { get; set; } = true;
+    }
+
+    public class CanvasScaler : Behaviour
+    {
+        public float matchWidthOrHeight { get; set; }
+        public Vector2 referenceResolution { get; set; } = new Vector2(800f, 600f);
+    }
+
+    public class ScrollRect : Behaviour
+    {
+        public float verticalNormalizedPosition { get; set; } = 1f;
+        public bool Dragging { get; private set; }
+        public virtual void OnBeginDrag(EventSystems.PointerEventData eventData) { Dragging = true; }
+        public virtual void OnEndDrag(EventSystems.PointerEventData eventData) { Dragging = false; }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class EventSystem : Behaviour
+    {
+        public int pixelDragThreshold { get; set; } = 10;
+    }
+
+    public class PointerEventData
+    {
+        public PointerEventData(EventSystem eventSystem) { }
+        public Vector2 position { get; set; }
+    }
+}
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public abstract class UnityEventBase { }
+
+    public class UnityEvent : UnityEventBase
+    {
+        readonly List<UnityAction> listeners = new List<UnityAction>();
+        public void AddListener(UnityAction call) { listeners.Add(call); }
+        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
+        public void RemoveAllListeners() { listeners.Clear(); }
+        public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager
+    {
+        /// <summary>Loads the scene at the start of the next frame, as Unity does.</summary>
+        public static void LoadScene(string sceneName) { Queue(sceneName, 1); }
+
+        /// <summary>The operation finishes over a few frames, then the scene is built.</summary>
+        public static AsyncOperation LoadSceneAsync(string sceneName)
+        {
+            var op = new AsyncOperation();
+            Queue(sceneName, 3);
+            Engine.pendingOperation = op;
+            return op;
+        }
+
+        static void Queue(string sceneName, int frames)
+        {
+            if (Engine.pendingOperation != null) Engine.pendingOperation.isDone = true;
+            Engine.pendingScene = sceneName;
+            Engine.pendingOperation = null;
+            Engine.pendingFrames = frames;
+        }
+    }
+}
