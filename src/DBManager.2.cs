@@ -4,10 +4,6 @@ using UnityEngine;
 
 public partial class DBManager : MonoBehaviour
 {
-    private Dictionary<int, StageInfo> stageInfos = null;
-    private Dictionary<int, StageInfo> stageInfosTwo = null;
-    private Dictionary<int, StageInfo> stageInfosThree = null;
-
     /// <summary>
     /// One stage record as parsed from a single '!'-separated chunk. Array fields are handed out
     /// only as clones, so callers cannot change the stored values.
@@ -272,9 +268,10 @@ public partial class DBManager : MonoBehaviour
         for (int i = 0; i < stageElem.Length; ++i)
         {
             lineElem = stageElem[i].Split('?');
-            if (lineElem.Length > 57)
+            if (lineElem.Length != 57)
             {
                 Debug.LogError(string.Format("InputDB Error, elements Length: {0} - {1}", lineElem.Length, i));
+                return;
             }
             for (int j = 0; j < lineElem.Length; ++j)
             {

@@ -11,11 +11,23 @@ public partial class DBManager : MonoBehaviour
     private Dictionary<int, StageInfo> stageInfosThree = new Dictionary<int, StageInfo>();
 
 	/// <summary>
-	/// Runs once when the scene starts, so advertising is prepared before any later frame uses it.
+	/// Runs once when the scene starts and loads the stage data before any later frame looks it up.
 	/// </summary>
 	void Start () {
         InitAdv();
 	}
+
+    /// <summary>
+    /// Loads the stage data that ships as Resources/StageData. CheckDBData only reports faults in
+    /// the text; InputDBData then fills the three stage tables.
+    /// </summary>
+    private void InitAdv()
+    {
+        string text = Resources.Load<TextAsset>("StageData").text;
+
+        CheckDBData(text);
+        InputDBData(text);
+    }
     
 
     static public DBManager getInstance
