@@ -658,7 +658,7 @@ public class GameMaster : MonoBehaviour
                     else
                     {
                         shuffleCount++;
-                        missionStepMax = DBManager.getInstance.GetMaxMissionStep(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum);
+                        missionStepMax = DBManager.getInstance.GetStepCount(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum);
                         if (limitType == DataMaster.LimitType.Turn)
                         {
                             if(!isComboMode)

@@ -1290,7 +1290,7 @@ public class MenuManager : MonoBehaviour
 
 	private void SetMissionInfoFrameUI(int missionStep)
 	{
-		long stepMaxScore = DBManager.getInstance.GetMaxScore (PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum);
+		long stepMaxScore = DBManager.getInstance.GetMaxScore (PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum, 0);
 		textScoreStar[0].text = string.Format("{0}", Convert.ToInt64(stepMaxScore * 0.33f));
 		textScoreStar[1].text = string.Format("{0}", Convert.ToInt64(stepMaxScore * 0.66f));
 		textScoreStar[2].text = string.Format("{0}", Convert.ToInt64(stepMaxScore * 1f));
