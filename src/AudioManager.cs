@@ -79,6 +79,9 @@ public class AudioManager : MonoBehaviour
     private AudioClip levelUpSE;
 
     [SerializeField]
+    private AudioClip destroySE;
+
+    [SerializeField]
     private AudioClip linkBallSE;
 
     [SerializeField]
@@ -390,6 +393,11 @@ public class AudioManager : MonoBehaviour
     public void PlayLevelUpSE()
     {
         StartCoroutine(PlaySEOnce(levelUpSE));
+    }
+
+    public void PlayDestroySE()
+    {
+        StartCoroutine(PlaySEOnce(destroySE));
     }
 
     public void PlayBallSE(int num)

@@ -733,6 +733,11 @@ public class Ball : MonoBehaviour
     #endregion
 
     #region About Glow
+    public bool IsGlowEffect
+    {
+        get { return spriteGlow.gameObject.activeSelf; }
+    }
+
     public void ShowGlowEffect()
     {
         // 하이라이트효과를 보여줄 필요가 없는 색에 대한 예외처리

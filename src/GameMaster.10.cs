@@ -29,12 +29,12 @@ public partial class GameMaster : MonoBehaviour
         // set by Init is in place.
         yield return new WaitForSeconds(0.5f);
 
-        StartCoroutine(CreateBalls()); //튜토리얼용 볼 생성
+        StartCoroutine(CreateStageMissionBall()); //튜토리얼용 볼 생성
         PlayGameMusic();
         isPlayable = true;
         isGameMode = true;
-        StartCoroutine(TimeCounter()); //시간 카운팅 시작
-        StartCoroutine(ScoreCounter());
+        StartCoroutine(CheckAutoPlay()); //시간 카운팅 시작
+        StartCoroutine(DrawCounter());
 
         yield return new WaitForSeconds(2f);
 
@@ -133,12 +133,12 @@ public partial class GameMaster : MonoBehaviour
 
         yield return new WaitForSeconds(0.5f);
 
-        StartCoroutine(CreateBalls()); //튜토리얼용 볼 생성
+        StartCoroutine(CreateStageMissionBall()); //튜토리얼용 볼 생성
         PlayGameMusic();
         isPlayable = true;
         isGameMode = true;
-        StartCoroutine(TimeCounter()); //시간 카운팅 시작
-        StartCoroutine(ScoreCounter());
+        StartCoroutine(CheckAutoPlay()); //시간 카운팅 시작
+        StartCoroutine(DrawCounter());
 
         yield return new WaitForSeconds(2f);
 
@@ -234,7 +234,7 @@ public partial class GameMaster : MonoBehaviour
         PlayGameMusic();
         isPlayable = true;
         isGameMode = true;
-        StartCoroutine(ScoreCounter());
+        StartCoroutine(DrawCounter());
         yield return new WaitForSeconds(1.5f);
 
         UIManager.getInstance.ShowTutoObject(6);

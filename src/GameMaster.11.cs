@@ -43,7 +43,7 @@ public partial class GameMaster : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
 
         // ShowStartUI takes 0 for a time-limited stage and 1 for any other limit type.
-        UIManager.getInstance.ShowStartUI(limitType == GameDataManager.LimitType.TIME ? 0 : 1);
+        UIManager.getInstance.ShowStartUI(limitType == DataMaster.LimitType.Time ? 0 : 1);
 
         UIManager.getInstance.ShowTutoSmallObject(0);
 
@@ -80,7 +80,7 @@ public partial class GameMaster : MonoBehaviour
 
         yield return new WaitForSeconds(0.5f);
 
-        UIManager.getInstance.ShowStartUI(limitType == GameDataManager.LimitType.TIME ? 0 : 1);
+        UIManager.getInstance.ShowStartUI(limitType == DataMaster.LimitType.Time ? 0 : 1);
 
         UIManager.getInstance.ShowTutoSmallObject(2);
 
@@ -117,7 +117,7 @@ public partial class GameMaster : MonoBehaviour
 
         yield return new WaitForSeconds(0.5f);
 
-        UIManager.getInstance.ShowStartUI(limitType == GameDataManager.LimitType.TIME ? 0 : 1);
+        UIManager.getInstance.ShowStartUI(limitType == DataMaster.LimitType.Time ? 0 : 1);
 
         UIManager.getInstance.ShowTutoSmallObject(1);
 
@@ -160,7 +160,7 @@ public partial class GameMaster : MonoBehaviour
 
         yield return new WaitForSeconds(0.5f);
 
-        UIManager.getInstance.ShowStartUI(limitType == GameDataManager.LimitType.TIME ? 0 : 1);
+        UIManager.getInstance.ShowStartUI(limitType == DataMaster.LimitType.Time ? 0 : 1);
 
         yield break;
     }
@@ -197,9 +197,9 @@ public partial class GameMaster : MonoBehaviour
 
         PlayGameMusic();
 
-        StartCoroutine(TimeCounter());
+        StartCoroutine(CheckAutoPlay());
 
-        StartCoroutine(ScoreCounter());
+        StartCoroutine(DrawCounter());
 
         StartCoroutine(CreateItemTutorialBalls(1));
 
@@ -294,7 +294,7 @@ public partial class GameMaster : MonoBehaviour
             }
         }
 
-        StartCoroutine(BombPlay());
+        StartCoroutine(BombFlowNew());
 
         yield return new WaitForSeconds(1.5f);
 
@@ -347,7 +347,7 @@ public partial class GameMaster : MonoBehaviour
 
         yield return new WaitForSeconds(0.5f);
 
-        UIManager.getInstance.ShowStartUI(limitType == GameDataManager.LimitType.TIME ? 0 : 1);
+        UIManager.getInstance.ShowStartUI(limitType == DataMaster.LimitType.Time ? 0 : 1);
 
         yield break;
     }
@@ -387,7 +387,7 @@ public partial class GameMaster : MonoBehaviour
 
         isGameMode = true;
 
-        StartCoroutine(ScoreCounter());
+        StartCoroutine(DrawCounter());
 
         yield return new WaitForSeconds(1.5f);
 
@@ -550,7 +550,7 @@ public partial class GameMaster : MonoBehaviour
 
         yield return new WaitForSeconds(0.5f);
 
-        UIManager.getInstance.ShowStartUI(limitType == GameDataManager.LimitType.TIME ? 0 : 1);
+        UIManager.getInstance.ShowStartUI(limitType == DataMaster.LimitType.Time ? 0 : 1);
     }
 
     /// <summary>
@@ -682,7 +682,7 @@ public partial class GameMaster : MonoBehaviour
 
         isTuturialMission = false;
 
-        UIManager.getInstance.ShowStartUI(limitType == GameDataManager.LimitType.TIME ? 0 : 1);
+        UIManager.getInstance.ShowStartUI(limitType == DataMaster.LimitType.Time ? 0 : 1);
 
         yield break;
     }

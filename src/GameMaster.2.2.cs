@@ -526,7 +526,7 @@ public partial class GameMaster : MonoBehaviour {
                 // with no group at all the force button is used.
                 if (autoFindTime == 1)
                 {
-                    StartCoroutine(PlayAutoFindMatchBall());
+                    StartCoroutine(AutoFindMatch());
                 }
                 else if (autoFindTime < 0)
                 {
@@ -534,7 +534,7 @@ public partial class GameMaster : MonoBehaviour {
                     {
                         if (!IsMatchedBalls(recommandList[0]))
                         {
-                            StartCoroutine(PlayAutoFindMatchBall());
+                            StartCoroutine(AutoFindMatch());
                         }
                     }
                     else if(isClearAllStarGoal)
@@ -701,11 +701,6 @@ public partial class GameMaster : MonoBehaviour {
             Debug.Log("bombList: " + bombList.Count.ToString());
             yield return delay;
         }
-    }
-
-    IEnumerator PlayAutoFindMatchBall()
-    {
-        yield return new WaitForSeconds(0f);
     }
 
     /// <summary>

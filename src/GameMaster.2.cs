@@ -510,7 +510,7 @@ public partial class GameMaster : MonoBehaviour {
 					CreateBomb(checkList[checkList.Count - 1], DataMaster.BombType.BombS);
 				}
 			}
-			StartCoroutine(DestroyBallPlay(deadList, isTargetBoss));
+			StartCoroutine(WaitBallReleaseComplete(deadList, isTargetBoss));
 			if (bossBall && bossHp > 0 && !bossBall.IsDead && isTargetBoss) {
 				if (bossBall.Hp <= 0) {
 					HitBoss(1);
@@ -666,7 +666,7 @@ public partial class GameMaster : MonoBehaviour {
 			UIManager.getInstance.DrawScoreUpExpect(ballsScore, targetBall.transform.position);
 
 			// Damage, then HitBoss: the boss takes a hit only if this match drained its Hp.
-			StartCoroutine(DestroyBallPlay(deadList, isTargetBoss));
+			StartCoroutine(WaitBallReleaseComplete(deadList, isTargetBoss));
 			if (bossBall && bossHp > 0 && !bossBall.IsDead && isTargetBoss) {
 				if(bossBall.Hp <= 0) {
 					HitBoss(1);
@@ -848,7 +848,7 @@ public partial class GameMaster : MonoBehaviour {
 	IEnumerator PlayWaitCheckGameOver() {
 		yield return new WaitForSeconds(0.6f);
 		if(!isStageClear) {
-			CheckGameOver();
+			StartCoroutine(GameSet());
 		}
 	}
 

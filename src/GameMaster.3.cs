@@ -463,6 +463,11 @@ public partial class GameMaster : MonoBehaviour
         StartCoroutine(PlayDestroyBossBall());
     }
 
+    private void SetActiveEffect(Transform effect, bool isActive)
+    {
+        effect.gameObject.SetActive(isActive);
+    }
+
     /// <summary>
     /// The large bomb effect plays to its end before the fever coin flags are raised. Every
     /// ColorWave in the scene is then removed, but only if the effect asset exists.
@@ -587,24 +592,8 @@ public partial class GameMaster : MonoBehaviour
         AnalyticsManager.getInstance.googleAnalytics.LogEvent(key, key, key, 1);
         AnalyticsManager.getInstance.googleAnalytics.LogScreen(key);
 
-        StartCoroutine(PlayContinue());
+        StartCoroutine(GameSetIn(true));
         PlayerInfoManager.getInstance.HideRewardStepPopup();
-    }
-
-    IEnumerator PlayContinue()
-    {
-        AdManager.getInstance.ShowRewardAD();
-
-        // The continue waits while the rewarded ad is playing. timeScale was already reset to 1 so
-        // this loop keeps running.
-        while (isPlayableAd)
-        {
-            yield return null;
-        }
-
-        // missionStep is set to 0 so that NextMission's increment lands on 1.
-        missionStep = 0;
-        NextMission();
     }
 
     void NextMission()
@@ -751,62 +740,7 @@ public partial class GameMaster : MonoBehaviour
     /// </summary>
     private void GameSetReady()
     {
-        StartCoroutine(PlayGameSetReady());
-    }
-
-    /// <summary>
-    /// 게임 시작 준비작업
-    /// </summary>
-	IEnumerator PlayGameSetReady()
-    {
-        yield return new WaitForSeconds(0.7f);
-
-        yield return new WaitForSeconds(1.5f);
-
-        MarkRandomBall();
-        UIManager.getInstance.ShowStageMission();
-
-        yield return new WaitForSeconds(0.2f);
-
-        // 구조물 타입 구해서 매핑
-        CheckMapStructure();
-        // 구조물을 블록에게 매핑 (벽오브젝트, 사다리)
-        SetMapStructureToBlock();
-
-        yield return new WaitForSeconds(1.2f);
-
-        // 스테이지 오픈 및 게임 시작
-        foreach (Ball block in ballList)
-        {
-            block.Show();
-        }
-
-        if (isEnableSeed)
-        {
-            SpreadSeed(1);
-        }
-
-        // Play is enabled only once the grid holds exactly blockWidth × blockHeight balls. Until
-        // then this waits frame by frame with no timeout.
-        while (ballList.Count != (blockWidth * blockHeight))
-        {
-            yield return null;
-        }
-
-        isWaitTurnDelay = false;
-        isPlayable = true;
-
-       
-        yield return new WaitForSeconds(1);
-
-        PlayGameMusic();
-
-        UIManager.getInstance.HideStageMission();
-
-        yield return new WaitForSeconds(0.5f);
-
-        // The back key is unblocked last, after the mission banner has gone.
-        PlayerInfoManager.getInstance.IsBackKeyBlock = false;
+        StartCoroutine(GameOutReady());
     }
 
     /// <summary>
@@ -824,11 +758,8 @@ public partial class GameMaster : MonoBehaviour
     {
         yield return new WaitForSeconds(1f);
 
-        MenuManager.getInstance.ShowFailPopup();
-        AdManager.getInstance.ShowAD();
+        StartCoroutine(GameOverProcess());
         PlayerInfoManager.getInstance.IsGaming = false;
-
-        SaveGameData();
     }
 
 
@@ -1107,279 +1038,17 @@ public partial class GameMaster : MonoBehaviour
     {
         yield return new WaitForSeconds(1f);
 
-        MenuManager.getInstance.ShowFailPopup();
+        StartCoroutine(RankGameClearProcess());
     }
 
     private void FinishRankGame()
     {
-        StartCoroutine(PlayFinishRankGame());
-    }
-
-    IEnumerator PlayFinishRankGame()
-    {
-        yield return new WaitForSeconds(1.5f);
-
-
-        UIManager.getInstance.HideLimitfFrame();
-
-        UIManager.getInstance.SetTimeCountAlpha(0.0f, 100);
-        UIManager.getInstance.SetTurnCountAlpha(0.0f, 100);
-
-        UIManager.getInstance.SetTimerCircle(false);
-
-        // Three rows are collapsed one after another. rowClearPosition moves down one row spacing
-        // after each row.
-        for (int i = 0; i < 3; i++)
-        {
-            objClearCursor.transform.position = objCursor.transform.position;
-
-            // The cursor eases 10% per frame toward the target and stops within 0.1 units (squared
-            // distance 0.01).
-            while ((objClearCursor.transform.position - rowClearPosition).sqrMagnitude > 0.01f)
-            {
-                objCursor.transform.position = Vector2.Lerp(objCursor.transform.position, objClearCursor.transform.position, 0.1f);
-
-                PoolRow row = GetCurrentPoolRow();
-
-                if (row)
-                {
-                    row.transform.localScale = Vector3.Lerp(row.transform.localScale, tutorial2BlockRowScale, 0.1f);
-                }
-
-                yield return null;
-            }
-
-            objCursor.transform.position = objClearCursor.transform.position;
-            AudioManager.getInstance.PlayIceCrashSE();
-
-            List<Ball> balls = GetBallsByRow(GetCurrentRow());
-
-            for (int j = 0; j < balls.Count; j++)
-            {
-                Ball ball = balls[j];
-
-                if (ball)
-                {
-                    while ((ball.transform.localScale - tutorial2BallScale).sqrMagnitude > 0.01f)
-                    {
-                        ball.transform.localScale = Vector3.Lerp(ball.transform.localScale, tutorial2BallScale, 0.2f);
-                        yield return null;
-                    }
-
-                    ball.transform.localScale = tutorial2BallScale;
-                }
-
-                // The block sprite is cleared even when the ball entry is null.
-                ChangeBlockSprite(ball, null);
-            }
-
-            SetColorBlockByRow(GetCurrentRow(), false);
-
-            Vector2 centerPos = Vector2.zero;
-
-            for (int j = 0; j < balls.Count; j++)
-            {
-                Ball ball = balls[j];
-
-                if (ball)
-                {
-                    // centerPos is the origin. Each crash marker is placed halfway between the
-                    // ball and the origin, 0.3 units lower.
-                    UIManager.getInstance.ShowCrashBall((((Vector2)ball.transform.position + centerPos) / 2) + Vector2.down * 0.3f, j);
-
-                    while (((Vector2)ball.transform.position - centerPos).sqrMagnitude > 0.001f)
-                    {
-                        ball.transform.position = Vector2.Lerp(ball.transform.position, centerPos, 0.4f);
-                        yield return null;
-                    }
-
-                    ball.transform.position = centerPos;
-                }
-
-                DestroyBall(ball, false);
-            }
-
-            UIManager.getInstance.HideAllCrashBall();
-
-            rowClearPosition.y -= GetDistanceRow();
-        }
-
-        FinishGame();
-        IncreaseLevel();
+        StartCoroutine(RankGameClearDoProcess());
     }
 
     private void StageClear()
     {
-        StartCoroutine(PlayStageClear());
-    }
-
-    IEnumerator PlayStageClear()
-    {
-        // The time and busterTime countdowns tick with Time.deltaTime. getCoin counts item drops,
-        // capped at 10 per clear.
-        float time = 10f;
-        float busterTime = 10f;
-        int getCoin = 0;
-
-        yield return new WaitForSeconds(0.7f);
-
-        if (limitType == DataMaster.LimitType.Time)
-        {
-            GameObject effect = objFeverEffect;
-            effect.SetActive(true);
-
-            while(leftTime > 0)
-            {
-                time -= Time.deltaTime;
-                busterTime -= Time.deltaTime;
-
-                if(time <= 0 && getCoin < 10)
-                {
-                    time = 10f;
-                    getCoin++;
-
-                    UIManager.getInstance.ShowItemDrop(DataMaster.ItemType.Hint4, new Vector2(Screen.width / 2, -Screen.height / 2));
-                }
-
-                if (busterTime <= 0)
-                {
-                    busterTime = 10f;
-                    
-                    List<Ball> ballBuster = FindBallsByType(DataMaster.BallType.Gold_buster);
-                    if (ballBuster.Count > 0)
-                    {
-                        Ball randomBall = ballBuster[Random.Range(0, ballBuster.Count)];
-                        ActiveGoldBuster(randomBall.transform.position);
-
-                        GainBall(DataMaster.BallType.Gold_buster, -1, true);
-                    }
-                    else
-                    {
-                        // If no gold buster is on the board, another look is made after 0.5
-                        // seconds instead of 10.
-                        busterTime = 0.5f;
-                    }
-
-                }
-
-                ResetAutoFindMatchWait(false);
-
-
-                // Remaining time becomes score in chunks of at most 50 per loop. For example, 120
-                // goes 50, 50, 20.
-                if ((leftTime - 50) > 0)
-                {
-                    AddScore(50, true);
-                    leftTime -= 50;
-                }
-                else
-                {
-                    AddScore(leftTime, true);
-                    leftTime = 0;
-                }
-
-
-
-                UIManager.getInstance.DrawTimeCount(leftTime);
-
-                // Under 20 time left, the timer circle and fever sound are triggered again on
-                // every loop pass.
-                if (leftTime < 20)
-                {
-                    UIManager.getInstance.SetTimerCircle(true, 0.5f);
-                    AudioManager.getInstance.PlayFeverTimeSE();
-                }
-
-                // Three passes call MarkRandomBall with 3, 2 and 1.
-                for (int k = 0; k < 3; k++)
-                {
-                    MarkRandomBall(3 - k);
-                }
-
-                // AutoBomb sets bombedBomb when it returns true, and that bomb is set off through
-                // the normal Bomb path.
-                if (AutoBomb())
-                {
-                    Bomb(bombedBomb);
-                    ClearAllGlowBall();
-                }
-
-                ShowFastAnimFrame();
-                yield return new WaitForSeconds(0.01f);
-
-                yield return new WaitForSeconds(0.01f);
-            }
-
-            effect.SetActive(false);
-        }
-        else if (limitType == DataMaster.LimitType.Turn)
-        {
-            while (leftTurn > 0)
-            {
-                time -= Time.deltaTime;
-                busterTime -= Time.deltaTime;
-
-                if (time <= 0 && getCoin < 10)
-                {
-                    time = 10f;
-                    getCoin++;
-
-                    UIManager.getInstance.ShowItemDrop(DataMaster.ItemType.Hint4, new Vector2(Screen.width / 2, -Screen.height / 2));
-                }
-
-                if (busterTime <= 0)
-                {
-                    busterTime = 10f;
-
-                    List<Ball> ballBuster = FindBallsByType(DataMaster.BallType.Gold_buster);
-                    if (ballBuster.Count > 0)
-                    {
-                        Ball randomBall = ballBuster[Random.Range(0, ballBuster.Count)];
-                        ActiveGoldBuster(randomBall.transform.position);
-
-                        GainBall(DataMaster.BallType.Gold_buster, -1, true);
-                    }
-                    else
-                    {
-                        busterTime = 0.5f;
-                    }
-
-                }
-
-                AddScore(500, true);
-                // Each pass uses 10 turns for a flat 500 points, and the count is floored at 0.
-                leftTurn -= 10;
-
-                if (leftTurn <= 0) leftTurn = 0;
-                ChangeLeftTurn(0, false);
-
-                ResetAutoFindMatchWait(false);
-
-
-                for (int k = 0; k < 10; k++)
-                {
-                    // The argument runs from 3 down to -6 across the ten passes, with a 0.1-second
-                    // wait each time.
-                    MarkRandomBall(3 - k);
-                    yield return new WaitForSeconds(0.1f);
-                }
-
-
-                if (AutoBomb())
-                {
-                    Bomb(bombedBomb);
-                    ClearAllGlowBall();
-                }
-
-                ShowFastAnimFrame();
-                yield return new WaitForSeconds(0.01f);
-
-                yield return new WaitForSeconds(0.01f);
-            }
-        }
-
-        // GameClear runs only after the remaining time or turns are fully drained.
-        GameClear();
+        StartCoroutine(Stage1StartClearProcess());
     }
 
     /*******************************
@@ -1410,7 +1079,7 @@ public partial class GameMaster : MonoBehaviour
     /// </summary>
     IEnumerator PlayOpenNextStageInfo()
     {
-        MenuManager.getInstance.ShowStagePopup(false);
+        yield return StartCoroutine(NextStageProcess());
 
         GPGManager.getInstance.ProgressLoading(10);
 

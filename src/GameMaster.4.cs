@@ -145,7 +145,7 @@ public partial class GameMaster : MonoBehaviour {
 													this.SetBombArea(this.touchBall);
 
 													if (this.isFeverTime) {
-														this.StartCoroutine(this.BombPlay());
+														this.StartCoroutine(this.BombFlowNew());
 													} else {
 														this.touchBall.ShowBombFireMark();
 													}
@@ -405,7 +405,7 @@ public partial class GameMaster : MonoBehaviour {
 				// The armed bomb goes off on release, unless a bomb sequence is already playing.
 				if (!this.isBombPlaying) {
 					if (this.bombList.Count > 0) {
-						this.StartCoroutine(this.BombPlay());
+						this.StartCoroutine(this.BombFlowNew());
 					}
 				}
 
@@ -486,7 +486,7 @@ public partial class GameMaster : MonoBehaviour {
 										if ((int)this.touchBall.BallType < 5 || this.touchBall.BallType == DataMaster.BallType.Link || this.touchBall.BallType == DataMaster.BallType.UFO) {
 											this.DestroyMatchBalls(this.touchBall);
 											this.AddScore(this.GetBallsScore(this.deadList.Count));
-											this.StartCoroutine(this.DestroyBallPlay(this.deadList, true));
+											this.StartCoroutine(this.WaitBallReleaseComplete(this.deadList, true));
 										}
 									}
 								}
@@ -966,7 +966,7 @@ public partial class GameMaster : MonoBehaviour {
 	private void CheckCompleteAllGoal() {
 		// Completion is never triggered in debug mode, when play is not allowed, or during fever
 		// time. Flags already set stay set, so a later call can still finish the stage.
-		if (GameMaster.isDebugMode) {
+		if (this.isDebugMode) {
 			return;
 		}
 

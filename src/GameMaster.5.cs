@@ -340,28 +340,28 @@ public partial class GameMaster : MonoBehaviour
     {
         isPlayable = false;
 
-        UIManager.getInstance.SetTutorial1Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 1)
         {
             yield return null;
         }
 
-        UIManager.getInstance.SetTutorial1Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 2)
         {
             yield return null;
         }
 
-        UIManager.getInstance.SetTutorial1Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 3)
         {
             yield return null;
         }
 
-        UIManager.getInstance.SetTutorial1Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 4)
         {
@@ -372,7 +372,7 @@ public partial class GameMaster : MonoBehaviour
         // that are spawned next.
         isPlayable = true;
 
-        UIManager.getInstance.SetTutorial1Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         StartCoroutine(CreateTutorialBalls(8));
     }
@@ -385,7 +385,7 @@ public partial class GameMaster : MonoBehaviour
         // moves past 5.
         SetGameTimePass(false);
 
-        UIManager.getInstance.SetTutorial5Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 5)
         {
@@ -394,7 +394,7 @@ public partial class GameMaster : MonoBehaviour
 
         SetGameTimePass(true);
 
-        UIManager.getInstance.SetTutorial5Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 6)
         {
@@ -404,7 +404,7 @@ public partial class GameMaster : MonoBehaviour
         // The black frame dims the board while this page is waiting for the force button, which
         // advances step 7.
         UIManager.getInstance.SetActiveAllBlackFrame(true);
-        UIManager.getInstance.SetTutorial8Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 7)
         {
@@ -412,7 +412,7 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.SetActiveAllBlackFrame(false);
-        UIManager.getInstance.SetTutorial8Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         isPlayable = true;
     }
@@ -421,7 +421,7 @@ public partial class GameMaster : MonoBehaviour
     {
         isPlayable = false;
 
-        UIManager.getInstance.SetTutorial10Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 10)
         {
@@ -429,7 +429,7 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.SetActiveAllBlackFrame(true);
-        UIManager.getInstance.SetTutorial11Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 11)
         {
@@ -437,7 +437,7 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.SetActiveAllBlackFrame(false);
-        UIManager.getInstance.SetTutorial11Page(tutorialStep); 
+        UIManager.getInstance.ShowTutoObject(tutorialStep); 
         
         isPlayable = true;
     }
@@ -446,7 +446,7 @@ public partial class GameMaster : MonoBehaviour
     {
         isPlayable = false;
 
-        UIManager.getInstance.SetTutorial13Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 13)
         {
@@ -454,7 +454,7 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.SetActiveAllBlackFrame(true);
-        UIManager.getInstance.SetTutorial14Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 14)
         {
@@ -462,7 +462,7 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.SetActiveAllBlackFrame(false);
-        UIManager.getInstance.SetTutorial14Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         isPlayable = true;
     }
@@ -471,7 +471,7 @@ public partial class GameMaster : MonoBehaviour
     {
         isPlayable = false;
 
-        UIManager.getInstance.SetTutorial16Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 16)
         {
@@ -479,7 +479,7 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.SetActiveAllBlackFrame(true);
-        UIManager.getInstance.SetTutorial17Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 17)
         {
@@ -487,7 +487,7 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.SetActiveAllBlackFrame(false);
-        UIManager.getInstance.SetTutorial17Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         isPlayable = true;
     }
@@ -496,7 +496,7 @@ public partial class GameMaster : MonoBehaviour
     {
         isPlayable = false;
 
-        UIManager.getInstance.SetTutorial18Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 18)
         {
@@ -504,7 +504,7 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.SetActiveAllBlackFrame(true);
-        UIManager.getInstance.SetTutorial19Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 19)
         {
@@ -512,7 +512,7 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.SetActiveAllBlackFrame(false);
-        UIManager.getInstance.SetTutorial19Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         isPlayable = true;
     }
@@ -521,7 +521,7 @@ public partial class GameMaster : MonoBehaviour
     {
         isPlayable = false;
 
-        UIManager.getInstance.SetTutorial20Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 20)
         {
@@ -533,7 +533,7 @@ public partial class GameMaster : MonoBehaviour
         StartCoroutine(CreateItemTutorialBalls((int)DataMaster.ItemType.Rainbow));
 
         UIManager.getInstance.SetActiveAllBlackFrame(true);
-        UIManager.getInstance.SetTutorial21Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 21)
         {
@@ -541,7 +541,7 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.HideItemEffect();
-        UIManager.getInstance.SetTutorial21Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         isPlayable = true;
     }
@@ -550,7 +550,7 @@ public partial class GameMaster : MonoBehaviour
     {
         isPlayable = false;
 
-        UIManager.getInstance.SetTutorial23Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 23)
         {
@@ -558,14 +558,14 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.SetActiveAllBlackFrame(true);
-        UIManager.getInstance.SetTutorial24Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 24)
         {
             yield return null;
         }
 
-        UIManager.getInstance.SetTutorial24Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 25)
         {
@@ -573,7 +573,7 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.SetActiveAllBlackFrame(false);
-        UIManager.getInstance.SetTutorial24Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         isPlayable = true;
     }
@@ -582,7 +582,7 @@ public partial class GameMaster : MonoBehaviour
     {
         isPlayable = false;
 
-        UIManager.getInstance.SetTutorial25Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         // The balls start spawning at once and keep arriving while page 25 is shown.
         StartCoroutine(CreateTutorialBalls(20));
@@ -593,7 +593,7 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.SetActiveAllBlackFrame(true);
-        UIManager.getInstance.SetTutorial26Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 26)
         {
@@ -601,7 +601,7 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.SetActiveAllBlackFrame(false);
-        UIManager.getInstance.SetTutorial26Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         isPlayable = true;
     }
@@ -610,7 +610,7 @@ public partial class GameMaster : MonoBehaviour
     {
         isPlayable = false;
 
-        UIManager.getInstance.SetTutorial27Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 27)
         {
@@ -618,7 +618,7 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.SetActiveAllBlackFrame(true);
-        UIManager.getInstance.SetTutorial28Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 28)
         {
@@ -626,7 +626,7 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.SetActiveAllBlackFrame(false);
-        UIManager.getInstance.SetTutorial28Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         isPlayable = true;
     }
@@ -635,7 +635,7 @@ public partial class GameMaster : MonoBehaviour
     {
         isPlayable = false;
 
-        UIManager.getInstance.SetTutorial29Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 29)
         {
@@ -643,7 +643,7 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.SetActiveAllBlackFrame(true);
-        UIManager.getInstance.SetTutorial30Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         StartCoroutine(CreateTutorialBalls(50));
         // The UFO spiral and the normal balls run as two coroutines at the same time, and both add
@@ -656,7 +656,7 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.SetActiveAllBlackFrame(false);
-        UIManager.getInstance.SetTutorial30Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         isPlayable = true;
     }
@@ -665,7 +665,7 @@ public partial class GameMaster : MonoBehaviour
     {
         isPlayable = false;
 
-        UIManager.getInstance.SetTutorial31Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 31)
         {
@@ -673,7 +673,7 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.SetActiveAllBlackFrame(true);
-        UIManager.getInstance.SetTutorial32Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 32)
         {
@@ -681,9 +681,9 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.SetActiveAllBlackFrame(false);
-        UIManager.getInstance.SetTutorial32Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
-        UIManager.getInstance.SetTutorial35Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 35)
         {
@@ -691,7 +691,7 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.SetActiveAllBlackFrame(true);
-        UIManager.getInstance.SetTutorial38Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 38)
         {
@@ -699,9 +699,9 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.SetActiveAllBlackFrame(false);
-        UIManager.getInstance.SetTutorial38Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
-        UIManager.getInstance.SetTutorial39Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 39)
         {
@@ -709,7 +709,7 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.SetActiveAllBlackFrame(true);
-        UIManager.getInstance.SetTutorial40Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 40)
         {
@@ -717,7 +717,7 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.SetActiveAllBlackFrame(false);
-        UIManager.getInstance.SetTutorial40Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         isPlayable = true;
     }
@@ -726,7 +726,7 @@ public partial class GameMaster : MonoBehaviour
     {
         isPlayable = false;
 
-        UIManager.getInstance.SetTutorial41Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
         StartCoroutine(CreateTutorialBalls(20));
 
         while (tutorialStep == 41)
@@ -735,7 +735,7 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.SetActiveAllBlackFrame(true);
-        UIManager.getInstance.SetTutorial42Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 42)
         {
@@ -762,7 +762,7 @@ public partial class GameMaster : MonoBehaviour
             StartCoroutine(CreateItemTutorialBalls((int)DataMaster.ItemType.Hammer));
 
             UIManager.getInstance.SetActiveAllBlackFrame(true);
-            UIManager.getInstance.SetTutorial43Page(tutorialStep);
+            UIManager.getInstance.ShowTutoObject(tutorialStep);
 
             while (tutorialStep == 43)
             {
@@ -770,7 +770,7 @@ public partial class GameMaster : MonoBehaviour
             }
 
             UIManager.getInstance.HideItemEffect();
-            UIManager.getInstance.SetTutorial43Page(tutorialStep);
+            UIManager.getInstance.ShowTutoObject(tutorialStep);
 
             while (tutorialStep == 44)
             {
@@ -784,7 +784,7 @@ public partial class GameMaster : MonoBehaviour
             StartCoroutine(CreateItemTutorialBalls((int)DataMaster.ItemType.Rainbow));
 
             UIManager.getInstance.SetActiveAllBlackFrame(true);
-            UIManager.getInstance.SetTutorial46Page(tutorialStep);
+            UIManager.getInstance.ShowTutoObject(tutorialStep);
 
             while (tutorialStep == 46)
             {
@@ -792,7 +792,7 @@ public partial class GameMaster : MonoBehaviour
             }
 
             UIManager.getInstance.HideItemEffect();
-            UIManager.getInstance.SetTutorial46Page(tutorialStep);
+            UIManager.getInstance.ShowTutoObject(tutorialStep);
 
             while (tutorialStep == 47)
             {
@@ -806,7 +806,7 @@ public partial class GameMaster : MonoBehaviour
             StartCoroutine(CreateItemTutorialBalls((int)DataMaster.ItemType.Pallette));
 
             UIManager.getInstance.SetActiveAllBlackFrame(true);
-            UIManager.getInstance.SetTutorial49Page(tutorialStep);
+            UIManager.getInstance.ShowTutoObject(tutorialStep);
 
             while (tutorialStep == 49)
             {
@@ -814,7 +814,7 @@ public partial class GameMaster : MonoBehaviour
             }
 
             UIManager.getInstance.HideItemEffect();
-            UIManager.getInstance.SetTutorial49Page(tutorialStep);
+            UIManager.getInstance.ShowTutoObject(tutorialStep);
 
             while (tutorialStep == 50)
             {
@@ -828,7 +828,7 @@ public partial class GameMaster : MonoBehaviour
             StartCoroutine(CreateItemTutorialBalls((int)DataMaster.ItemType.Bomb));
 
             UIManager.getInstance.SetActiveAllBlackFrame(true);
-            UIManager.getInstance.SetTutorial52Page(tutorialStep);
+            UIManager.getInstance.ShowTutoObject(tutorialStep);
 
             while (tutorialStep == 52)
             {
@@ -836,7 +836,7 @@ public partial class GameMaster : MonoBehaviour
             }
 
             UIManager.getInstance.HideItemEffect();
-            UIManager.getInstance.SetTutorial52Page(tutorialStep);
+            UIManager.getInstance.ShowTutoObject(tutorialStep);
 
             while (tutorialStep == 53)
             {
@@ -856,7 +856,7 @@ public partial class GameMaster : MonoBehaviour
         StartCoroutine(CreateTutorialBalls(20));
 
         UIManager.getInstance.SetActiveAllBlackFrame(true);
-        UIManager.getInstance.SetTutorial54Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 54)
         {
@@ -864,14 +864,14 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.HideTutoObject();
-        UIManager.getInstance.SetTutorial55Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 55)
         {
             yield return null;
         }
 
-        UIManager.getInstance.SetTutorial56Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 56)
         {
@@ -890,7 +890,7 @@ public partial class GameMaster : MonoBehaviour
         StartCoroutine(CreateTutorialBalls(20));
 
         UIManager.getInstance.SetActiveAllBlackFrame(true);
-        UIManager.getInstance.SetTutorial57Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 57)
         {
@@ -898,7 +898,7 @@ public partial class GameMaster : MonoBehaviour
         }
 
         UIManager.getInstance.HideTutoObject();
-        UIManager.getInstance.SetTutorial58Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
         StartCoroutine(CreateTutorialBalls(16));
 
         while (tutorialStep == 58)
@@ -906,7 +906,7 @@ public partial class GameMaster : MonoBehaviour
             yield return null;
         }
 
-        UIManager.getInstance.SetTutorial59Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         // This coroutine never sets isPlayable back to true. The focus box button, together with
         // the extra step increment, hands control to the next stage of the tutorial.
@@ -918,28 +918,28 @@ public partial class GameMaster : MonoBehaviour
     {
         isPlayable = false;
 
-        UIManager.getInstance.SetTutorial60Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 60)
         {
             yield return null;
         }
 
-        UIManager.getInstance.SetTutorial63Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 63)
         {
             yield return null;
         }
 
-        UIManager.getInstance.SetTutorial64Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 64)
         {
             yield return null;
         }
 
-        UIManager.getInstance.SetTutorial67Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 67)
         {
@@ -959,35 +959,35 @@ public partial class GameMaster : MonoBehaviour
         isPlayable = false;
         UIManager.getInstance.HideTutoObject();
 
-        UIManager.getInstance.SetTutorial69Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 69)
         {
             yield return null;
         }
 
-        UIManager.getInstance.SetTutorial70Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 70)
         {
             yield return null;
         }
 
-        UIManager.getInstance.SetTutorial73Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 73)
         {
             yield return null;
         }
 
-        UIManager.getInstance.SetTutorial74Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 74)
         {
             yield return null;
         }
 
-        UIManager.getInstance.SetTutorial75Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 75)
         {
@@ -1001,7 +1001,7 @@ public partial class GameMaster : MonoBehaviour
     {
         isPlayable = false;
 
-        UIManager.getInstance.SetTutorial76Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         objTutoboxButton.SetActive(true);
 
@@ -1010,7 +1010,7 @@ public partial class GameMaster : MonoBehaviour
             yield return null;
         }
 
-        UIManager.getInstance.SetTutorial77Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 77)
         {
@@ -1027,7 +1027,7 @@ public partial class GameMaster : MonoBehaviour
     {
         SetGameTimePass(false);
 
-        UIManager.getInstance.SetTutorial78Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 78)
         {
@@ -1036,14 +1036,14 @@ public partial class GameMaster : MonoBehaviour
 
         SetGameTimePass(true);
 
-        UIManager.getInstance.SetTutorial81Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 81)
         {
             yield return null;
         }
 
-        UIManager.getInstance.SetTutorial85Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
     }
 
     IEnumerator PlayTutorial21()
@@ -1052,21 +1052,21 @@ public partial class GameMaster : MonoBehaviour
 
         objTutoboxButton.SetActive(false);
 
-        UIManager.getInstance.SetTutorial86Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 86)
         {
             yield return null;
         }
         
-        UIManager.getInstance.SetTutorial89Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 89)
         {
             yield return null;
         }
 
-        UIManager.getInstance.SetTutorial90Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 90)
         {
@@ -1080,21 +1080,21 @@ public partial class GameMaster : MonoBehaviour
     {
         isPlayable = false;
 
-        UIManager.getInstance.SetTutorial94Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 94)
         {
             yield return null;
         }
 
-        UIManager.getInstance.SetTutorial96Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
     }
 
     IEnumerator PlayTutorial23()
     {
         isPlayable = false;
 
-        UIManager.getInstance.SetTutorial98Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 98)
         {
@@ -1103,7 +1103,7 @@ public partial class GameMaster : MonoBehaviour
 
         objTutoFrameButton.SetActive(true);
 
-        UIManager.getInstance.SetTutorial99Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 99)
         {
@@ -1113,7 +1113,7 @@ public partial class GameMaster : MonoBehaviour
         objTutoFrameButton.SetActive(false);
         UIManager.getInstance.SetActiveAllBlackFrame(false);
 
-        UIManager.getInstance.SetTutorial102Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 102)
         {
@@ -1122,7 +1122,7 @@ public partial class GameMaster : MonoBehaviour
 
         SetGameTimePass(true);
 
-        UIManager.getInstance.SetTutorial105Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 105)
         {
@@ -1132,7 +1132,7 @@ public partial class GameMaster : MonoBehaviour
         UIManager.getInstance.SetActiveAllBlackFrame(true);
         SetGameTimePass(false);
 
-        UIManager.getInstance.SetTutorial108Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 108)
         {
@@ -1150,36 +1150,36 @@ public partial class GameMaster : MonoBehaviour
         switch (smallTutoNum)
         {
             case 0:
-                UIManager.getInstance.SetTutorial109Page(tutorialStep);
+                UIManager.getInstance.ShowTutoObject(tutorialStep);
 
                 while (tutorialStep == 109)
                 {
                     yield return null;
                 }
 
-                UIManager.getInstance.SetTutorial113Page(tutorialStep);
+                UIManager.getInstance.ShowTutoObject(tutorialStep);
                 break;
 
             case 1:
-                UIManager.getInstance.SetTutorial116Page(tutorialStep);
+                UIManager.getInstance.ShowTutoObject(tutorialStep);
 
                 while (tutorialStep == 116)
                 {
                     yield return null;
                 }
 
-                UIManager.getInstance.SetTutorial120Page(tutorialStep);
+                UIManager.getInstance.ShowTutoObject(tutorialStep);
                 break;
 
             case 2:
-                UIManager.getInstance.SetTutorial124Page(tutorialStep);
+                UIManager.getInstance.ShowTutoObject(tutorialStep);
 
                 while (tutorialStep == 124)
                 {
                     yield return null;
                 }
 
-                UIManager.getInstance.SetTutorial128Page(tutorialStep);
+                UIManager.getInstance.ShowTutoObject(tutorialStep);
                 break;
         }
 
@@ -1190,7 +1190,7 @@ public partial class GameMaster : MonoBehaviour
     {
         isPlayable = false;
 
-        UIManager.getInstance.SetTutorial138Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 138)
         {
@@ -1201,14 +1201,14 @@ public partial class GameMaster : MonoBehaviour
         UIManager.getInstance.ShowMoveMinusEffect();
         FinishTurn();
 
-        UIManager.getInstance.SetTutorial149Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 149)
         {
             yield return null;
         }
 
-        UIManager.getInstance.SetTutorial152Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         isPlayable = true;
     }
@@ -1217,28 +1217,28 @@ public partial class GameMaster : MonoBehaviour
     {
         isPlayable = false;
 
-        UIManager.getInstance.SetTutorial157Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 157)
         {
             yield return null;
         }
 
-        UIManager.getInstance.SetTutorial159Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 159)
         {
             yield return null;
         }
 
-        UIManager.getInstance.SetTutorial162Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 162)
         {
             yield return null;
         }
 
-        UIManager.getInstance.SetTutorial163Page(tutorialStep);
+        UIManager.getInstance.ShowTutoObject(tutorialStep);
         UIManager.getInstance.HideTutoObject();
     }
 
@@ -1292,7 +1292,7 @@ public partial class GameMaster : MonoBehaviour
             ufoBallTemp.transform.SetParent(objectsParent.transform);
 
             Ball ufoBall = ufoBallTemp.GetComponent<Ball>();
-            ufoBall.SetBallColor(DataMaster.BallType.UFO);
+            ufoBall.ChangeBallType(DataMaster.BallType.UFO);
 
             ballList.Add(ufoBall);
 
@@ -1400,7 +1400,7 @@ public partial class GameMaster : MonoBehaviour
 
             if (step == 0)
             {
-                ball.SetBallColor(DataMaster.BallType.Yellow);
+                ball.ChangeBallType(DataMaster.BallType.Yellow);
             }
 
             else if (step == (int)DataMaster.ItemType.Hammer)
@@ -1409,11 +1409,11 @@ public partial class GameMaster : MonoBehaviour
                 // yellow, and so on up to 70-79 blue.
                 if (count1 < 10 || (count1 > 19 && count1 < 30) || (count1 > 39 && count1 < 50) || (count1 > 59 && count1 < 70))
                 {
-                    ball.SetBallColor(DataMaster.BallType.Yellow);
+                    ball.ChangeBallType(DataMaster.BallType.Yellow);
                 }
                 else
                 {
-                    ball.SetBallColor(DataMaster.BallType.Blue);
+                    ball.ChangeBallType(DataMaster.BallType.Blue);
                 }
 
                 count1++;
@@ -1425,19 +1425,19 @@ public partial class GameMaster : MonoBehaviour
                 // fall through to Star.
                 if (count2 < 19)
                 {
-                    ball.SetBallColor(DataMaster.BallType.Yellow);
+                    ball.ChangeBallType(DataMaster.BallType.Yellow);
                 }
                 else if ((count2 > 19 && count2 < 38) || (count2 > 41 && count2 < 58) || (count2 > 63 && count2 < 78))
                 {
-                    ball.SetBallColor(DataMaster.BallType.Blue);
+                    ball.ChangeBallType(DataMaster.BallType.Blue);
                 }
                 else if ((count2 > 40 && count2 < 42) || (count2 > 59 && count2 < 63))
                 {
-                    ball.SetBallColor(DataMaster.BallType.Green);
+                    ball.ChangeBallType(DataMaster.BallType.Green);
                 }
                 else
                 {
-                    ball.SetBallColor(DataMaster.BallType.Star);
+                    ball.ChangeBallType(DataMaster.BallType.Star);
                 }
 
                 count2++;
@@ -1447,11 +1447,11 @@ public partial class GameMaster : MonoBehaviour
             {
                 if (count3 < 40)
                 {
-                    ball.SetBallColor(DataMaster.BallType.Yellow);
+                    ball.ChangeBallType(DataMaster.BallType.Yellow);
                 }
                 else if (count3 > 39)
                 {
-                    ball.SetBallColor(DataMaster.BallType.Blue);
+                    ball.ChangeBallType(DataMaster.BallType.Blue);
                 }
 
                 count3++;
@@ -1463,31 +1463,31 @@ public partial class GameMaster : MonoBehaviour
                 // prefab's default colour.
                 if (count4 < 3)
                 {
-                    ball.SetBallColor(DataMaster.BallType.Yellow);
+                    ball.ChangeBallType(DataMaster.BallType.Yellow);
                 }
                 else if (count4 > 2 && count4 < 6)
                 {
-                    ball.SetBallColor(DataMaster.BallType.Bomb2);
+                    ball.ChangeBallType(DataMaster.BallType.Bomb2);
                 }
                 else if (count4 > 5 && count4 < 44)
                 {
-                    ball.SetBallColor(DataMaster.BallType.Yellow);
+                    ball.ChangeBallType(DataMaster.BallType.Yellow);
                 }
                 else if (count4 > 43 && count4 < 46)
                 {
-                    ball.SetBallColor(DataMaster.BallType.Bomb2);
+                    ball.ChangeBallType(DataMaster.BallType.Bomb2);
                 }
                 else if (count4 > 45 && count4 < 50)
                 {
-                    ball.SetBallColor(DataMaster.BallType.Yellow);
+                    ball.ChangeBallType(DataMaster.BallType.Yellow);
                 }
                 else if (count4 > 49 && count4 < 52)
                 {
-                    ball.SetBallColor(DataMaster.BallType.Bomb1);
+                    ball.ChangeBallType(DataMaster.BallType.Bomb1);
                 }
                 else if (count4 > 53 && count4 < 78)
                 {
-                    ball.SetBallColor(DataMaster.BallType.Blue);
+                    ball.ChangeBallType(DataMaster.BallType.Blue);
                 }
 
                 count4++;

@@ -6,11 +6,11 @@ using UnityEngine.UI;
 public partial class GameMaster : MonoBehaviour
 {
     /// <summary>
-    /// Level start sequence, run as a coroutine by Unity. Step order matters: board and UI are
+    /// Level start sequence, run by StartGame, Retry and NextMission. Step order matters: board and UI are
     /// prepared, then tutorials, then bosses, drop balls and UFO balls, and only at the end are
     /// isPlayable and isGameMode set, so input and the timers never run during the intro.
     /// </summary>
-    IEnumerator Start()
+    IEnumerator StartProcess()
     {
         Init();
         if (DBManager.getInstance.GetWallCount(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum, missionStep) != 0)
@@ -34,7 +34,7 @@ public partial class GameMaster : MonoBehaviour
         // the existing board.
         if (missionStep == 0)
         {
-            StartCoroutine(CreateBalls());
+            StartCoroutine(CreateStageMissionBall());
             ResetGameLimiter();
         }
         PlayGameMusic();
@@ -310,12 +310,12 @@ public partial class GameMaster : MonoBehaviour
         {
             yield return new WaitForSeconds(1f);
         }
-        // From here on the player can act and the counters run. TimeCounter and ScoreCounter rely
+        // From here on the player can act and the counters run. CheckAutoPlay and DrawCounter rely
         // on isGameMode, which is set on the line after this.
         isPlayable = true;
         isGameMode = true;
-        StartCoroutine(TimeCounter());
-        StartCoroutine(ScoreCounter());
+        StartCoroutine(CheckAutoPlay());
+        StartCoroutine(DrawCounter());
         ResetFindMatchWaitTime();
         if (isDebugMode)
         {

@@ -55,11 +55,11 @@ public partial class GameMaster : MonoBehaviour
         UIManager.getInstance.SetActiveForceButtonEffect(false);
 
 
-        // TimeCounter and ScoreCounter are started fresh on every entry. Stopping the previous
+        // CheckAutoPlay and DrawCounter are started fresh on every entry. Stopping the previous
         // round's loops is left to whatever ended that round.
-        StartCoroutine(TimeCounter());
+        StartCoroutine(CheckAutoPlay());
 
-        StartCoroutine(ScoreCounter());
+        StartCoroutine(DrawCounter());
 
         ResetFindMatchWaitTime();
 
@@ -160,7 +160,7 @@ public partial class GameMaster : MonoBehaviour
 
             // A stage clear goes straight to the bomb sequence. The failure analytics, fail
             // counter and GameOver call below run only when the stage was not cleared.
-            StartCoroutine(ClearAllBombPlay());
+            StartCoroutine(BombFlow());
 		}
         else
         {
@@ -336,7 +336,7 @@ public partial class GameMaster : MonoBehaviour
 
         yield return new WaitForSeconds(0.5f);
 
-        StartCoroutine(ClearAllBombPlay());
+        StartCoroutine(BombFlow());
     }
 
     IEnumerator Stage1StartClearProcess()
@@ -586,7 +586,7 @@ public partial class GameMaster : MonoBehaviour
         isPlayable = true;
         isGameMode = true;
 
-        StartCoroutine(ScoreCounter());
+        StartCoroutine(DrawCounter());
 
         yield return new WaitForSeconds(1f);
 

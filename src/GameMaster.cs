@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Linq;
 
-public class GameMaster : MonoBehaviour
+public partial class GameMaster : MonoBehaviour
 {
     private static GameMaster instance;
     
@@ -187,6 +187,7 @@ public class GameMaster : MonoBehaviour
     private int matchSuccessCount = 0;
     private int missionStep = 0;
     private int missionStepMax = 0;
+    private int isItemTutorialStep = 0;
 
     private float shuffleGaugeValue = 0f;
 
@@ -247,10 +248,6 @@ public class GameMaster : MonoBehaviour
         {
             return isNewStageClear;
         }
-    }
-
-    private void Start()
-    {
     }
 
     private void OnApplicationPause(bool pauseState)
@@ -443,304 +440,6 @@ public class GameMaster : MonoBehaviour
         UIManager.getInstance.SetRankGameGoalUI(rankGameType);
     }
 
-    IEnumerator StartProcess()
-    {
-        bool isEnableFindMatch = false;
-
-        UIManager.getInstance.ShowReadyUI();
-
-        if (!isComboMode)
-        {
-            while (ballList.Count < ballCreateCount && ballList.Count < DataMaster.MaxBallCount)
-            {
-                yield return new WaitForSeconds((float)0.04f);
-
-                if (SceneMaster.getInstance.IsVisitUrl)
-                {
-                    yield break;
-                }
-                CreateTypeBall(DataMaster.BallType.Normal);
-            }
-        }
-        else
-        {
-            ballList[0].ShowComboGlowEffect();
-        }
-
-        while (!isPlayable)
-        {
-            yield return null;
-        }
-
-        if(isDebugMode)
-        {
-            StartCoroutine(DebugCounter());
-        }
-
-        if (DBManager.getInstance.GetStageTutoIsLink(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum)
-            && PlayerInfoManager.getInstance.StageNum < (int)DataMaster.MaxStageType.Type1
-            && !isTuturialMission)
-        {
-            for (int i = 0; i < ballList.Count; i++)
-            {
-                if(ballList[i].BallType == DataMaster.BallType.Normal)
-                {
-                    ChangeToLinkBall(ballList[i]);
-                    break;
-                }
-            }
-
-            ballCreateCount++;
-            StartCoroutine(PlayCreateUFOBall(2.6f));
-        }
-
-        if(goalTypes.Contains(DataMaster.GoalType.Score))
-        {
-            StartCoroutine(ScoreCounter());
-        }
-
-        if(goalTypes.Contains(DataMaster.GoalType.UFO))
-        {
-            StartCoroutine(PlayCreateUFOBall());
-        }
-
-        if(PlayerInfoManager.getInstance.AutoFilMatch)
-        {
-            StartCoroutine(PlayAutoFindMatchBall());
-        }
-
-        if(IsEndAllClearMission())
-        {
-            StartCoroutine(ClearAllBombPlay());
-            yield return new WaitForSeconds(0.5f);
-            isPlayable = false;
-            isStageClear = true;
-            HideNextMissionStepTutoArrow();
-            UIManager.getInstance.ShowNextMissionStepTutoArrow();
-            yield return new WaitForSeconds(3.25f);
-            GiveUpGame();
-            yield break;
-        }
-
-        AudioManager.getInstance.PlayGameBGM(PlayerInfoManager.getInstance.StageNum);
-
-        while (isPlayable)
-        {
-            if(isDebugMode)
-            {
-                yield return null;
-                continue;
-            }
-
-            if(ballList.Count <= 0)
-            {
-                if(!isStageClear)
-                {
-                    if (goalTypes.Contains(DataMaster.GoalType.Time))
-                    {
-                        GameOverTime();
-                        yield break;
-                    }
-                    else if (goalTypes.Contains(DataMaster.GoalType.Turn))
-                    {
-                        GameOverTurn();
-                        yield break;
-                    }
-                    else
-                    {
-                        RecoveryMoveMode();
-                    }
-                }
-            }
-
-            if (leftTime <= 7)
-            {
-                if(!isWarning)
-                {
-                    ShowWarningEffect();
-                }
-            }
-            else if (leftTurn <= 7)
-            {
-                if (!isWarning)
-                {
-                    ShowWarningEffect();
-                }
-            }
-
-            if (recommandList.Count >= matchSuccessCount)
-            {
-                isEnableFindMatch = true;
-            }
-            else
-            {
-                isEnableFindMatch = false;
-
-                if (limitType == DataMaster.LimitType.Move)
-                {
-                    if (goalTypes.Contains(DataMaster.GoalType.Time))
-                    {
-                        if (isWarning)
-                        {
-                            HideWarningEffect();
-                        }
-                    }
-                }
-            }
-
-            if(retryCount > 0)
-            {
-                isEnableFindMatch = true;
-            }
-
-            shuffleGaugeValue = Mathf.Clamp01(1f - ((float)leftTurn / (float)leftTurnMax));
-            UIManager.getInstance.SetShuffleGaugeValue(shuffleGaugeValue);
-
-            yield return null;
-        }
-    }
-
-    IEnumerator PlayCreateUFOBall(float delayTime = 1f)
-    {
-        yield return new WaitForSeconds(delayTime);
-
-        while (isPlayable)
-        {
-            if (ufoCountAll > 0)
-            {
-                if (isTuturialMission)
-                {
-                    CreateUFOBall(0);
-                }
-                else
-                {
-                    CreateUFOBall((int)goalTypes.Intersect(DataMaster.UFOGoalTypes).FirstOrDefault());
-                }
-            }
-            
-            if(ufoCountAll <= 0 && leftUFO <= 0)
-            {
-                yield break;
-            }
-
-            yield return new WaitForSeconds((float)3);
-        }
-    }
-
-    IEnumerator ScoreCounter()
-    {
-        while (isPlayable)
-        {
-            if(scoreMax >= scoreGoal && !isOpenNextStage)
-            {
-                OpenNextStage();
-                yield break;
-            }
-            yield return null;
-        }
-    }
-
-    IEnumerator PlayAutoFindMatchBall()
-    {
-        while (isPlayable)
-        {
-            if (recommandList.Count < matchSuccessCount)
-            {
-                yield return new WaitForSeconds((float)1);
-
-                if (recommandList.Count <= 0 && !isEnableFreeForce)
-                {
-                    if (isEnableRebornBall)
-                    {
-                        isEnableFreeForce = true;
-                        yield return StartCoroutine(PlayDestroyBallForce());
-                    }
-                    else
-                    {
-                        shuffleCount++;
-                        missionStepMax = DBManager.getInstance.GetStepCount(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum);
-                        if (limitType == DataMaster.LimitType.Turn)
-                        {
-                            if(!isComboMode)
-                            {
-                                //새로운 미션일 경우 턴 = 기본턴
-                                if(DBManager.getInstance.IsNewMissionStep(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum, missionStep))
-                                {
-                                    leftTurn = leftTurnMax = DBManager.getInstance.GetLimitValue(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum, missionStep);
-                                }
-                                else
-                                {
-                                    if(rankGameType == DataMaster.RankGameType.End)
-                                    {
-                                        bool check = false;
-                                        foreach (DataMaster.GoalType type in DataMaster.UFOGoalTypes)
-                                        {
-                                            if (goalTypes.Contains(type))
-                                            {
-                                                check = true;
-                                            }
-                                        }
-
-                                        if (check && (!PlayerInfoManager.getInstance.IsReleaseMission(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum)
-                                            || PlayerInfoManager.getInstance.bUfoModeTutoComplete == false))
-                                        {
-                                            AddTurn(3);
-                                        }
-                                        else if ((rescueStarCount + 1) < leftUFO)
-                                        {
-                                            AddTurn((int)(((float)(leftUFO + leftUFOMax) - ((float)(rescueStarCount + 1))) * 0.5f));
-                                        }
-                                        else
-                                        {
-                                            AddTurn();
-                                        }
-                                    }
-                                    else
-                                    {
-                                        leftTurn = leftTurnMax = DBManager.getInstance.GetLimitValue(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum, missionStep);
-                                    }
-                                }
-                            }
-
-                            UIManager.getInstance.SetGameLimitValueUI(leftTurn);
-                        }
-                        else
-                        {
-                            AddTurn();
-                            UIManager.getInstance.SetGameLimitValueUI(leftTurn);
-                        }
-
-                        if (shuffleCount == missionStepMax)
-                        {
-                            ChangeTurnMissionAhead();
-                        }
-                        
-                        yield return StartCoroutine(CreateBalls());
-                        
-                        yield return null;
-                    }
-                }
-            }
-            else
-            {
-                findMatchDelay++;
-            }
-
-            if(findMatchDelay >= 6)
-            {
-                for (int i = 0; i < ballList.Count; i++)
-                {
-                    if (!ballList[i].IsGlowEffect && ballList[i].BallType <= DataMaster.BallType.Star)
-                    {
-                        ballList[i].ShowGlowEffect();
-                    }
-                }
-                findMatchDelay = 0;
-            }
-            yield return null;
-        }
-    }
-    
     private bool IsEndAllClearMission()
     {
         if (recommandList.Count >= matchSuccessCount)
@@ -796,51 +495,6 @@ public class GameMaster : MonoBehaviour
         return !(isExistBomb || isExistMatch || (isExistLink && totalBallCount >= 2)); 
     }
 
-    IEnumerator TimeCounter()
-    {
-        const float delay = 1.85f;
-
-        while (leftTime > 0)
-        {
-            if(isPlayable)
-            {
-                leftTime--;
-                UIManager.getInstance.SetGameLimitValueUI(leftTime);
-            }
-
-            if (leftTime <= 30 && leftTime > 5)
-            {
-                if (!isWarning)
-                {
-                    ShowWarningEffect();
-                }
-            }
-            else if(leftTime == 5)
-            {
-                if (isWarning)
-                {
-                    AudioManager.getInstance.FadeOutWarningSE(delay, true);
-                    UIManager.getInstance.ShowWarnEffect(false);
-                }
-            }
-
-            yield return new WaitForSeconds((float)1);
-        }
-        GameOverTime();
-    }
-
-    IEnumerator ComboCounter()
-    {
-        while (comboTimeMax >= 0)
-        {
-            comboTimeCounter = comboTimeMax--;
-            UIManager.getInstance.SetComboGaugeValue(Mathf.Clamp((float)comboTimeCounter / (float)comboTimeMax, 0, 1));
-            yield return new WaitForSeconds((float)0.1f);
-        }
-        PlayerInfoManager.getInstance.AddCoin(100);
-        GameOverCombo();
-    }
-
     private void ShowWarningEffect()
     {
         isWarning = true;
@@ -879,153 +533,11 @@ public class GameMaster : MonoBehaviour
         }
     }
 
-    IEnumerator PlayDestroyBallForce()
-    {
-        yield break;
-    }
-
-    IEnumerator DestroyBallPlay(Stack<Ball> balls, bool isFastAni = false)
-    {
-        while (0 < balls.Count)
-        {
-            Ball ball = balls.Pop();
-            int removeCount = 0;
-
-            if (!ball || ball.IsPlayAni)
-            {
-                continue;
-            }
-
-            if (goalTypes.Contains(DataMaster.GoalType.Drop))
-            {
-                if (leftOver < leftOverMax)
-                {
-                    if (ball.transform.position.y < overCountLine)
-                    {
-                        ChangeOverGoalCount(1);
-                    }
-                }
-            }
-
-            for (int i = 0; i < ballList.Count;)
-            {
-                if (!ball || ballList[i].Seq == ball.Seq && !ballList[i].IsPlayAni)
-                {
-                    if (ball)
-                    {
-                        ballList.Remove(ball);
-                        removeCount++;
-                    }
-                    else
-                    {
-                        break;
-                    }
-                }
-                else
-                {
-                    i++;
-                }
-            }
-
-            if (removeCount < 1)
-            {
-                ball = null;
-                continue;
-            }
-
-            if ((int)ball.BallType <= Convert.ToInt32(DataMaster.BallType.Star))
-            {
-                starGoalCounts[(int)ball.BallType] += 1;
-            }
-
-            if (PlayerInfoManager.getInstance.StageNum != 4 || PlayerInfoManager.getInstance.StepNum != 2)
-            {
-                ball.PlayDestroyAniEvent();
-            }
-            else
-            {
-                ball.PlayTutoDestroyAniEvent();
-            }
-
-            if (ball.BallType == DataMaster.BallType.Drop)
-            {
-                seedDropList.Remove(ball);
-                seedBallList.Remove(ball);
-            }
-            else if (ball.BallType == DataMaster.BallType.Boss)
-            {
-                ChangeBossGoalCount(1);
-				#if UNITY_ANDROID || UNITY_EDITOR || UNITY_IOS
-				AnalyticsManager.getInstance.googleAnalytics.LogEvent("Event", "Boss Attack", "Boss Attack", 1);
-				#endif
-            }
-
-            if (isFastAni)
-            {
-                yield return new WaitForSeconds((float)0.025f);
-            }
-            else
-            {
-                yield return new WaitForSeconds((float)0.04f);
-            }
-        }
-    }
-
-    IEnumerator CreateBalls()
-    {
-        if (ufoCountAll > 0)
-        {
-            int removeCount = UnityEngine.Random.Range(0, 5);
-
-            CreateTypeBall(goalTypes.Intersect(DataMaster.UFOGoalTypes).FirstOrDefault());
-            ufoCountAll--;
-
-            if (limitType == DataMaster.LimitType.Move)
-            {
-                yield return new WaitForSeconds((float)0.3f);
-                for (int i = 0; i < removeCount; i++)
-                {
-                    if (rescueStarCount + 1 < leftUFO)
-                    {
-                        rescueStarCount++;
-                        UIManager.getInstance.ShowRescueStarCount(rescueStarCount);
-                        yield return new WaitForSeconds((float)0.1f);
-                    }
-                    else
-                    {
-                        break;
-                    }
-                }
-            }
-        }
-
-        int calcBallCount = ballCreateCount - ballList.Count;
-        if(0 >= calcBallCount)
-        {
-            yield return null;
-        }
-        else if(DataMaster.MaxBallCount <= ballList.Count + calcBallCount)
-        {
-            calcBallCount = (DataMaster.MaxBallCount - 1) - ballList.Count;
-        }
-        for (int i = 0; i < calcBallCount; i++)
-        {
-            if (ballCreateCount <= ballList.Count)
-            {
-                break;
-            }
-            if(DataMaster.MaxBallCount >= ballList.Count)
-            {
-                CreateTypeBall(GetRandomBallType());
-            }
-        }
-    }
-
     private void CreateNormalBalls(int ballCount = 0)
     {
         for (int i = 0; i < ballCount; i++)
         {
-            CreateTypeBall(GetRandomBallType());
+            CreateTypeBall(GetRandomBallType(false));
         }
     }
 
@@ -1120,117 +632,6 @@ public class GameMaster : MonoBehaviour
         }
     }
     
-    IEnumerator ClearAllBombPlay()
-    {
-        objectsParent.SetActive(false);
-
-        while (ballList.Count > 0)
-        {
-            Ball target = ballList[ballList.Count - 1];
-			ShowMissionClearSparkEffect(target.transform.position, target.BallType);
-
-			ballList.Remove(target);
-            target.KillBall();
-            target.PlayTutoDestroyAniEvent();
-            yield return null;
-        }
-    }
-    
-    IEnumerator BombPlay()
-    {
-        objectsParent.SetActive(false);
-
-        Vector2 sunPos = new Vector2(1.1f, -4f);
-        Vector2 moonPos = new Vector2(-1.1f, -4f);
-        Vector2 starPos = new Vector2(0, -4f);
-        int count = bombList.Count;
-
-        for (int i = 0; i < count; i++)
-        {
-            Ball ball = bombList.Pop();
-
-            if (!ball || !ball.IsAlive)
-            {
-                continue;
-            }
-            if (goalTypes.Contains(DataMaster.GoalType.Drop))
-            {
-                if (leftOver < leftOverMax)
-                {
-                    if (ball.transform.position.y < overCountLine)
-                    {
-                        ChangeOverGoalCount(1);
-                    }
-                }
-            }
-
-            switch (ball.BallType)
-            {
-                case DataMaster.BallType.BombS:
-                    PlayHitBomb(ball);
-                    break;
-                case DataMaster.BallType.BombM:
-                    PlayHitBomb(ball);
-                    break;
-                case DataMaster.BallType.BombL:
-                    PlayHitBomb(ball);
-                    break;
-                case DataMaster.BallType.Drop:
-                    OnColEnterDropBall(ball);
-                    break;
-                case DataMaster.BallType.Sun:
-                    PlaySunBomb(ball, sunPos);
-                    StartProcess();
-                    break;
-                case DataMaster.BallType.Moon:
-                    PlayMoonBomb(ball, moonPos);
-                    StartProcess();
-                    break;
-                case DataMaster.BallType.Star:
-                    PlayStarBomb(ball, starPos);
-                    StartProcess();
-                    break;
-                case DataMaster.BallType.Boss:
-                    PlayHitBomb(ball);
-                    break;
-                default:
-                    PlayBomb(ball.transform.position, ball.BallType);
-                    break;
-            }
-
-            ball.KillBall();
-            UIManager.getInstance.ShowReleaseEffect(ball.BallType, ball.transform.position, null, DataMaster.BombType.End, destroyEffectList);
-            starGoalCounts[(int)ball.BallType] += 1;
-
-            for (int j = 0; j < ballList.Count;)
-            {
-                if (ballList[j].Seq == ball.Seq && !ballList[j].IsPlayAni)
-                {
-                    ballList.Remove(ball);
-                }
-                else
-                {
-                    j++;
-                }
-            }
-
-            ball.PlayTutoDestroyAniEvent();
-
-            if (ball.BallType == DataMaster.BallType.Normal
-                || ball.BallType == DataMaster.BallType.Moon
-                || ball.BallType == DataMaster.BallType.Star
-                || ball.BallType == DataMaster.BallType.Sun
-                || ball.BallType == DataMaster.BallType.Link)
-            {
-                yield return new WaitForSeconds((float)0.05f);
-            }
-            else
-            {
-                yield break;
-            }
-        }
-    }
-
     private void DisableCheckCol(DataMaster.BallType type)
     {
         foreach (Ball ball in ballList)
@@ -1255,23 +656,7 @@ public class GameMaster : MonoBehaviour
 
     private void ShowBossHitEffect(Ball ball)
     {
-        StartCoroutine(PlayBossHitEffect(ball));
-    }
-
-    IEnumerator PlayBossHitEffect(Ball ball)
-    {
-        if (aniHitBoss)
-        {
-            UIManager.getInstance.ShowFeverHitBossEffect(ball);
-            AudioManager.getInstance.PlayBattleSE();
-        }
-
-        yield return new WaitForSeconds((float)0.25f);
-
-        if (aniHitBoss)
-        {
-            UIManager.getInstance.HideFeverHitBossEffect();
-        }
+        StartCoroutine(HitBoss(ball));
     }
 
     private void ShowRockHitEffect(Ball ball)
@@ -1299,23 +684,7 @@ public class GameMaster : MonoBehaviour
 
     private void ShowBossHitBombEffect(Ball ball)
     {
-        StartCoroutine(PlayBossHitBombEffect(ball));
-    }
-
-    IEnumerator PlayBossHitBombEffect(Ball ball)
-    {
-        if (aniHitBossBomb)
-        {
-            UIManager.getInstance.ShowFeverHitBossBombEffect(ball);
-            AudioManager.getInstance.PlayBattleSE();
-        }
-
-        yield return new WaitForSeconds((float)0.25f);
-
-        if (aniHitBossBomb)
-        {
-            UIManager.getInstance.HideFeverHitBossBombEffect();
-        }
+        StartCoroutine(HitBossBombNew(ball));
     }
 
     private bool IsAttackRock(Ball ball)

@@ -279,6 +279,20 @@ public class ResourceManager : MonoBehaviour
     [SerializeField]
     public Sprite restoreTextKR = null;
 
+    //폭탄 이펙트
+    [SerializeField]
+    public GameObject bombSMiniEffect = null;
+    [SerializeField]
+    public GameObject bombMMiniEffect = null;
+    [SerializeField]
+    public GameObject bombLMiniEffect = null;
+    [SerializeField]
+    public GameObject bombLEffect = null;
+
+    public bool effect_fever_coin1_on = false;
+    public bool effect_fever_coin2_on = false;
+    public bool effect_fever_coin3_on = false;
+
     void Start()
     {
 

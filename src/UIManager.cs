@@ -3027,6 +3027,12 @@ public class UIManager : MonoBehaviour {
         objItemFreeImage[index].SetActive(isOn);
     }
 
+    public void HideItemEffect() {
+        for(int i = 0; i < 4; i++) {
+            SetItemButtonEffect(i, false);
+        }
+    }
+
     /// <summary>
     /// Indexes 4 and above are ignored because there are only four item buttons. Items 0 and 2 show
     /// the clear hint and items 1 and 3 the replace hint. The general select text is always hidden
