@@ -1119,13 +1119,4 @@ public partial class DBManager : MonoBehaviour
 
         return 0;
     }
-
-    /// <summary>
-    /// True when missionStep is a later mission step with its own record, that is, one that a
-    /// repeated key started. The first mission step (0) is the stage itself and gives false.
-    /// </summary>
-    public bool IsNewMissionStep(int stageNum, int stepNum, int missionStep)
-    {
-        return missionStep > 0 && missionStep <= GetStepCount(stageNum, stepNum);
-    }
 }

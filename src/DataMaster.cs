@@ -1,17 +1,9 @@
-using System.Collections.Generic;
-
 /// <summary>
-/// The game's shared enums and constants. The order of each enum is part of its meaning: the code
-/// compares values and indexes arrays with them.
+/// The game's shared enums. The order of each enum is part of its meaning: the code compares
+/// values and indexes arrays with them.
 /// </summary>
-public static class DataMaster
+namespace DataMaster
 {
-    /// <summary>The most balls on the board at once.</summary>
-    public const int MaxBallCount = 50;
-
-    /// <summary>The goals that bring UFO balls onto the board.</summary>
-    public static readonly IEnumerable<GoalType> UFOGoalTypes = new GoalType[] { GoalType.UFO };
-
     /// <summary>
     /// The five colours come first (0 to 4) and index the per-colour sprites; Normal and Star can
     /// be chained too. Below Horizon are the goal colours, below Over the plain matchable balls,
@@ -44,8 +36,6 @@ public static class DataMaster
 
     /// <summary>The stage data gives Move for a move limit, which the play code calls Turn: one value.</summary>
     public enum LimitType { Turn, Time, End, Move = Turn }
-
-    public enum MaxStageType { Type1 = 98 }
 
     public enum RankGameType { Time, Turn, Combo, Survive, Over, End }
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using static DataMaster;
+using DataMaster;
 
 /// <summary>
 /// One stage slot on the selection map. Shows the earned stars or open marker, the goal icon, and

@@ -66,12 +66,8 @@ public class StageDataTests : Play
         Assert.Equal(1000, db.GetGoalScore(4, 3, 1));
         Assert.Equal(new[] { DataMaster.GoalType.Combo }, db.GetGoalType(4, 3, 2));
         Assert.Equal(3, db.GetComboGoalCount(4, 3, 2));
-        Assert.False(db.IsNewMissionStep(4, 3, 0));
-        Assert.True(db.IsNewMissionStep(4, 3, 1) && db.IsNewMissionStep(4, 3, 2));
-        Assert.False(db.IsNewMissionStep(4, 3, 3));
 
         Assert.Equal(1, db.GetStepCount(10, 10));
-        Assert.False(db.IsNewMissionStep(10, 10, 2));
         Assert.Equal(DataMaster.LimitType.End, db.GetLimitType(10, 10, 2));
         Assert.Equal(0, db.GetStepCount(1, 1));
     }
