@@ -87,6 +87,11 @@ public static partial class Scenes
         Set(menu, "tweenAlphaGetDailyRewards", Enumerable.Range(0, 7).Select(i => Child(menuUI, "DailyRewardAlpha" + i).AddComponent<TweenAlpha>()).ToArray());
         Set(menu, "tweenScaleGetDailyRewards", Enumerable.Range(0, 7).Select(i => Child(menuUI, "DailyRewardScale" + i).AddComponent<TweenScale>()).ToArray());
         Set(menu, "imageLangCheckMarks", Images(menuUI, "LangCheckMark", (int)DataMaster.LanguageType.Vietnamese + 1));
+        // The stage info popup: a slot for each of the five colours, and one more for "clear all".
+        Set(menu, "textGoalStarsCount", Texts(menuUI, "GoalStarsCount", 5));
+        Set(menu, "objInfoStarAllClearMark", Enumerable.Range(0, 5).Select(i => Child(menuUI, "InfoStarAllClearMark" + i)).ToArray());
+        Set(menu, "transSlotGoalStars", Enumerable.Range(0, 6).Select(i => (RectTransform)Child(menuUI, "SlotGoalStars" + i).transform).ToArray());
+        MenuObjects(menuUI, menu);
 
         // The board: inactive until a stage starts.
         var mainGame = new GameObject("MainGame");
@@ -107,6 +112,8 @@ public static partial class Scenes
         Set(game, "bombLAreaPrefab", BombArea(mainGame, "BombLArea", 2.4f));
         Set(game, "objWall", Engine.BuildAsset(() => new GameObject("Wall")));
         Set(game, "objFlower", Engine.BuildAsset(() => new GameObject("Flower")));
+        GameObjects(mainGame, game, gameUI, ui);
+        ServiceObjects(player, menu);
 
         Engine.RegisterPrefab("Prefabs/Ball", BallPrefab);
     }
