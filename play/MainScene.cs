@@ -55,7 +55,7 @@ public static partial class Scenes
 
         // The in-game screen.
         var gameUI = Child(canvas, "MainGameUI");
-        var ui = gameUI.AddComponent<UIManager>();
+        var ui = Child(canvas, "UIManager").AddComponent<UIManager>();
         Set(ui, "canvas", canvas.GetComponent<Canvas>());
         ui.starPool = Pool(gameUI, "StarPool", ReleaseEffectPrefab, 40);
         ui.scoreUpEffectPool = Pool(gameUI, "ScoreUpPool", () => { var g = new GameObject("ScoreUp"); g.AddComponent<Text>(); return g; }, 40);
@@ -69,7 +69,7 @@ public static partial class Scenes
 
         // The menu with the stage list.
         var menuUI = Child(canvas, "MainMenuUI");
-        var menu = menuUI.AddComponent<MenuManager>();
+        var menu = Child(canvas, "MenuManager").AddComponent<MenuManager>();
         Set(menu, "canvasScaler", scaler);
         Set(menu, "objCanvas", canvas);
         Set(menu, "objMainGameUI", gameUI);
