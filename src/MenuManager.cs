@@ -505,12 +505,12 @@ public class MenuManager : MonoBehaviour
 		yield return new WaitForSeconds(0f);
 		imageLoadBar.fillAmount = 0.6f;
 
+		PlayerInfoManager.getInstance.Init ();
 		SetLanguageUI ();
 
 		textNowLoading.gameObject.SetActive(true);
 
 		yield return new WaitForSeconds(0.1f);
-		PlayerInfoManager.getInstance.Init ();
 		AnalyticsManager.getInstance.googleAnalytics.StartSession();
 		if(AdManager.getInstance)
 		{
@@ -2198,7 +2198,6 @@ public class MenuManager : MonoBehaviour
     
 	public void OnClickedExitGameButton()
     {
-		Process.GetCurrentProcess().Kill();
 		Application.Quit();
     }
     
@@ -2210,6 +2209,7 @@ public class MenuManager : MonoBehaviour
 		ImageOptionLogin.sprite = GPGManager.getInstance.Authenticated ? ResourceManager.getInstance.LogoutSprite : ResourceManager.getInstance.LoginSprite;
 		SetOptionMusicButtonSprite ();
 		SetOptionSEButtonSprite ();
+		PlayerInfoManager.getInstance.ShowOptionPopup ();
     }
     
 	public void OnClickRankTurnGameButton()

@@ -301,9 +301,9 @@ public class PlayerInfoManager : MonoBehaviour {
     /// references must be assigned before this runs.
     /// </summary>
     public void Init() {
-        // A missing "Language" key gives 2, so system-language detection runs only when -1 was
-        // stored.
-        int langSaveType = PlayerPrefs.GetInt("Language", 2);
+        // A missing "Language" key gives -1, as in Title, so the first start takes the device
+        // language.
+        int langSaveType = PlayerPrefs.GetInt("Language", -1);
         Debug.Log(("默认语言" + langSaveType));
         if (langSaveType == -1) {
             SystemLanguage lang = Application.systemLanguage;
@@ -971,9 +971,10 @@ public class PlayerInfoManager : MonoBehaviour {
             openItemIndex[1] = 5;
         }
 
-        // When both draws match, the second index is lowered by one, so the two cards differ.
+        // When both draws match, the second index is lowered by one (0 wraps to 5), so the two
+        // cards differ.
         if (openItemIndex[0] == openItemIndex[1]) {
-            openItemIndex[1]--;
+            openItemIndex[1] = (openItemIndex[1] + 5) % 6;
         }
 
         Debug.Log(openItemIndex[0]);
