@@ -748,20 +748,8 @@ public partial class GameMaster : MonoBehaviour
     /// </summary>
     private void GameOver()
     {
-        StartCoroutine(PlayGameOver());
-    }
-
-    /// <summary>
-    /// 게임오버 연출
-    /// </summary>
-    IEnumerator PlayGameOver()
-    {
-        yield return new WaitForSeconds(1f);
-
         StartCoroutine(GameOverProcess());
-        PlayerInfoManager.getInstance.IsGaming = false;
     }
-
 
     /*******************************
     * 인게임 완료 로직 

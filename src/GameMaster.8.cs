@@ -76,9 +76,9 @@ public partial class GameMaster : MonoBehaviour {
 			
 		int failCount = 0;
 		for(int i = 0; i < ballList.Count; i++){
-			// Only plain coloured balls below Yellow with no Hp can carry a jelly cover; rocks,
+			// Only plain coloured balls (Yellow to Blue) with no Hp can carry a jelly cover; rocks,
 			// bosses and UFOs are skipped.
-			if (ballList [i].BallType >= DataMaster.BallType.Yellow || ballList[i].Hp > 0) {
+			if (ballList [i].BallType > DataMaster.BallType.Blue || ballList[i].Hp > 0) {
 				continue;
 			}
 
@@ -109,7 +109,7 @@ public partial class GameMaster : MonoBehaviour {
 		
 		if (isLeft) {
 			for (int i = 0; i < ballList.Count; i++) {
-				if (ballList[i].BallType >= DataMaster.BallType.Yellow || ballList[i].Hp > 0) {
+				if (ballList[i].BallType > DataMaster.BallType.Blue || ballList[i].Hp > 0) {
 					continue;
 				}
 				

@@ -111,8 +111,7 @@ namespace UnityEngine
 
         static IEnumerable<Collider2D> Colliders(int layerMask)
         {
-            return Engine.FindAll(typeof(Collider2D)).Cast<Collider2D>()
-                .Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0);
+            return Engine.colliders.Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && c.gameObject.activeInHierarchy);
         }
 
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = AllLayers)

@@ -14,6 +14,8 @@ namespace UnityEngine
 
         internal static readonly List<GameObject> live = new List<GameObject>();
         internal static readonly List<Object> destroyQueue = new List<Object>();
+        internal static readonly List<Collider2D> colliders = new List<Collider2D>();
+        internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<(float at, bool realtime, Action action)> scheduled = new List<(float, bool, Action)>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -50,7 +52,7 @@ namespace UnityEngine
             messagesOn = false;
             foreach (GameObject go in live.ToArray()) DestroyNow(go);
             messagesOn = true;
-            live.Clear(); destroyQueue.Clear(); scheduled.Clear(); prefabs.Clear();
+            live.Clear(); destroyQueue.Clear(); colliders.Clear(); behaviours.Clear(); scheduled.Clear(); prefabs.Clear();
             Coroutines.all.Clear();
             Log.Clear(); ExceptionCount = 0; QuitRequested = false; ActiveScene = "";
             pendingScene = null; pendingOperation = null; fixedAccumulator = 0f;
@@ -202,6 +204,8 @@ namespace UnityEngine
                             Send(mb, "OnDestroy");
                         }
                         c.destroyed = true;
+                        if (c is Collider2D col) colliders.Remove(col);
+                        if (c is MonoBehaviour b) behaviours.Remove(b);
                     }
                     g.destroyed = true;
                     live.Remove(g);
@@ -217,6 +221,8 @@ namespace UnityEngine
                 }
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
+                if (c is Collider2D col) colliders.Remove(col);
+                if (c is MonoBehaviour b) behaviours.Remove(b);
             }
             else obj.destroyed = true;
         }
@@ -231,8 +237,7 @@ namespace UnityEngine
 
         static IEnumerable<MonoBehaviour> Running()
         {
-            return live.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.components.ToArray())
-                .OfType<MonoBehaviour>().Where(b => b.started && b.enabled && !b.destroyed);
+            return behaviours.Where(b => b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy).ToArray();
         }
 
         /// <summary>One frame of the player loop.</summary>
@@ -249,7 +254,7 @@ namespace UnityEngine
             }
             else if (pendingOperation != null) pendingOperation.progress = Math.Min(0.9f, pendingOperation.progress + 0.3f);
 
-            foreach (MonoBehaviour mb in live.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.components.ToArray()).OfType<MonoBehaviour>().ToArray())
+            foreach (MonoBehaviour mb in behaviours.Where(b => b.startQueued).ToArray())
             {
                 if (!mb.startQueued || mb.destroyed || !mb.enabled || !mb.gameObject.activeInHierarchy) continue;
                 mb.startQueued = false; mb.started = true;

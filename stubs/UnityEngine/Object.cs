@@ -126,6 +126,8 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObjectValue = this;
             components.Add(c);
+            if (c is Collider2D col && !isAsset) Engine.colliders.Add(col);
+            if (c is MonoBehaviour mb && !isAsset) Engine.behaviours.Add(mb);
             return c;
         }
 
