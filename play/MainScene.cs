@@ -87,9 +87,7 @@ public static partial class Scenes
         Set(menu, "tweenAlphaGetDailyRewards", Enumerable.Range(0, 7).Select(i => Child(menuUI, "DailyRewardAlpha" + i).AddComponent<TweenAlpha>()).ToArray());
         Set(menu, "tweenScaleGetDailyRewards", Enumerable.Range(0, 7).Select(i => Child(menuUI, "DailyRewardScale" + i).AddComponent<TweenScale>()).ToArray());
         Set(menu, "imageLangCheckMarks", Images(menuUI, "LangCheckMark", (int)DataMaster.LanguageType.Vietnamese + 1));
-        // The stage info popup: a slot for each of the five colours, and one more for "clear all".
-        Set(menu, "textGoalStarsCount", Texts(menuUI, "GoalStarsCount", 5));
-        Set(menu, "objInfoStarAllClearMark", Enumerable.Range(0, 5).Select(i => Child(menuUI, "InfoStarAllClearMark" + i)).ToArray());
+        // The stage info popup: a goal slot for each of the five colours, and one more for "clear all".
         Set(menu, "transSlotGoalStars", Enumerable.Range(0, 6).Select(i => (RectTransform)Child(menuUI, "SlotGoalStars" + i).transform).ToArray());
         MenuObjects(menuUI, menu);
 

@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The blast area of an armed bomb ball. It is moved onto the bomb and holds the balls that its
-/// circle collider covers; those are the balls the explosion takes.
+/// circle collider covers; those are the balls the explosion takes. It shows while the bomb is
+/// armed.
 /// </summary>
 public class Bomb : MonoBehaviour
 {
@@ -42,6 +43,7 @@ public class Bomb : MonoBehaviour
         }
         areaBalls.Clear();
         syncBall = null;
+        gameObject.SetActive(false);
     }
 
     public void AddBombArea(Ball ball)
@@ -54,6 +56,7 @@ public class Bomb : MonoBehaviour
 
     public void ShowBombArea()
     {
+        gameObject.SetActive(true);
         foreach (Ball ball in areaBalls)
         {
             if (ball && !ball.IsDead)

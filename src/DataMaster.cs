@@ -5,17 +5,17 @@
 namespace DataMaster
 {
     /// <summary>
-    /// The five colours come first (0 to 4) and index the per-colour sprites; Normal and Star can
-    /// be chained too. Below Horizon are the goal colours, below Over the plain matchable balls,
-    /// below UFO the ordinary ones; End counts the colour slots and also means "none".
+    /// The five colours come first (0 to 4) and index the per-colour sprites and goals; End counts
+    /// them and also means "none", and Horizon is the same line between the colours and the rest.
+    /// A bomb (6) can be touched like a colour; below Over are the plain matchable balls, below
+    /// UFO the ordinary ones.
     /// </summary>
     public enum BallType
     {
         Yellow, Green, Red, Puple, Blue,
-        Normal, Star, Sun, Moon, Horizon,
-        Over, Link, Rock, Boss, Drop,
-        UFO, Bomb, Bomb1, Bomb2, BombS, BombM, BombL, Gold_buster,
-        End
+        End, Horizon = End, Bomb,
+        Over, Link, UFO, Rock, Boss, Drop,
+        Normal, Star, Sun, Moon, Bomb1, Bomb2, BombS, BombM, BombL, Gold_buster
     }
 
     public enum BombType { BombS, BombM, BombL, End }

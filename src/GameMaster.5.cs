@@ -269,12 +269,13 @@ public partial class GameMaster : MonoBehaviour
 
     void ResetTargetCount()
     {
-        // The star goal and clear-star lists hold one entry per colour, indexed by ball type.
+        // The star goal and clear-star lists are indexed by ball type and must be at least as long
+        // as starGoalCounts.
         int[] temp = DBManager.getInstance.GetStarGoalList(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum, missionStep);
         int[] temp2 = DBManager.getInstance.GetClearStarList(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum, missionStep);
 
         UIManager.getInstance.InitBallCountSlots(temp, temp2);
-        for (int i = 0; i < temp.Length; i++)
+        for (int i = 0; i < starGoalCounts.Length; i++)
         {
             starGoalCountsMax[i] = starGoalCounts[i] = temp[i];
             clearStarGoalCounts[i] = temp2[i];

@@ -636,7 +636,7 @@ public partial class GameMaster : MonoBehaviour
     {
         foreach (Ball ball in ballList)
         {
-            if(ball.BallType <= DataMaster.BallType.Star)
+            if(ball.BallType < DataMaster.BallType.End)
             {
                 if (ball.BallType != type)
                 {

@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class StagePlayTests : Play
+{
+    int[] Goals(GameMaster game) { return Field<int[]>(game, "starGoalCounts"); }
+
+    [Fact]
+    public void AMoveLimitedStageIsPlayedToItsClear()
+    {
+        GameMaster game = StartStage(1, 2);
+        int gold = PlayerInfoManager.getInstance.Gold;
+        for (int i = 0; i < 20 && !Field<bool>(game, "isStageClear"); i++)
+        {
+            Drag(Chain(game, 5, c => Goals(game)[(int)c] > 0) ?? Chain(game, 3, c => Goals(game)[(int)c] > 0));
+            Engine.Run(1.5f);
+        }
+        Assert.True(Engine.RunUntil(() => Obj("objGameClearFrame").activeSelf, 30f));
+        Assert.InRange(PlayerPrefs.GetInt("Stage_102_Star", 0), 1, 3);
+        Assert.Equal(0, PlayerPrefs.GetInt("FailCount", -1));
+        Assert.True(PlayerInfoManager.getInstance.Gold > gold);
+
+        Find<MenuManager>().OnClickStageEndButton();
+        Engine.Run(3f);
+        Assert.True(Obj("MainMenuUI").activeSelf);
+        Assert.False(Obj("MainGame").activeSelf);
+        SlotStage[] slots = Find<MenuManager>().slotStage;
+        Assert.True(slots[1].StarCount > 0 && slots[2].IsUnlock);
+        Assert.Equal(0, Engine.ExceptionCount);
+    }
+
+    [Fact]
+    public void AStageOutOfMovesOffersAContinueForGoldThenEndsInGameOver()
+    {
+        // The jelly goal of 3-2 is only met by linking covered balls, so linking bare ones never clears it.
+        GameMaster game = StartStage(3, 2);
+        PlayerInfoManager.getInstance.AddGold(1000 - PlayerInfoManager.getInstance.Gold);
+        UseAllMoves(game);
+        Assert.True(Engine.RunUntil(() => Obj("objGameContinueFrame").activeSelf, 10f));
+
+        game.OnClickedContinueButton();
+        Engine.Run(2f);
+        Assert.Equal(500, PlayerInfoManager.getInstance.Gold);
+        Assert.Equal(5, Field<int>(game, "leftTurn"));
+        Assert.True(Field<bool>(game, "isPlayable"));
+
+        UseAllMoves(game);
+        Assert.True(Engine.RunUntil(() => Obj("objGameContinueFrame").activeSelf, 10f));
+        game.OnClickedGiveUpButton();
+        Assert.True(Engine.RunUntil(() => Obj("objGameOverFrame").activeSelf, 5f));
+        Assert.Equal(0, PlayerPrefs.GetInt("Stage_302_Star", 0));
+        Assert.Equal(0, GameProgress.getInstance.GetData(3, 2));
+        Assert.Equal(2, PlayerPrefs.GetInt("FailCount", 0));
+    }
+
+    void UseAllMoves(GameMaster game)
+    {
+        while (Field<int>(game, "leftTurn") > 0)
+        {
+            Drag(Chain(game, 3));
+            Engine.Run(1f);
+        }
+    }
+
+    [Fact]
+    public void AFiveBallChainScoresTenTenTenTwentyThirty()
+    {
+        GameMaster game = StartStage(1, 2);
+        Drag(Chain(game, 5));
+        Engine.Run(1f);
+        Assert.Equal(80, PlayerInfoManager.getInstance.Score);
+        Assert.Equal(19, Field<int>(game, "leftTurn"));
+        Assert.Equal(45, Field<List<Ball>>(game, "ballList").Count);
+    }
+
+    [Fact]
+    public void ASixBallChainMakesABombThatTakesTheBallsInItsArea()
+    {
+        GameMaster game = StartStage(1, 2);
+        Drag(Chain(game, 6));
+        Engine.Run(1f);
+        Ball bomb = Field<List<Ball>>(game, "ballList").Single(b => b.BallType == DataMaster.BallType.Bomb);
+        Assert.Equal(DataMaster.BombType.BombS, bomb.BombType);
+
+        // The small bomb's area reaches 1.3 around it; each yellow and green ball in it counts for the goals.
+        int[] goals = Goals(game).ToArray();
+        List<Ball> area = Physics2D.OverlapCircleAll(bomb.transform.position, 1.3f, 256).Select(c => c.GetComponent<Ball>())
+            .Where(b => b != bomb && b.Hp == 0).ToList();
+        int score = PlayerInfoManager.getInstance.Score;
+        Drag(bomb);
+        Engine.Run(2f);
+        Assert.DoesNotContain(bomb, Field<List<Ball>>(game, "ballList"));
+        // 10 a ball, and the blast raises the running combo to two: times 1.2.
+        Assert.Equal(score + Convert.ToInt32(10 * area.Count * 1.2f), PlayerInfoManager.getInstance.Score);
+        foreach (var colour in new[] { DataMaster.BallType.Yellow, DataMaster.BallType.Green })
+            Assert.Equal(Math.Max(0, goals[(int)colour] - area.Count(b => b.BallType == colour)), Goals(game)[(int)colour]);
+        Assert.Equal(0, Engine.ExceptionCount);
+    }
+
+    [Fact]
+    public void AnItemIsRefilledForGoldAndUsed()
+    {
+        GameMaster game = StartStage(1, 2);
+        PlayerInfoManager.getInstance.AddGold(2000 - PlayerInfoManager.getInstance.Gold);
+        game.OnClickedUseItemButton(0);
+        Assert.True(Obj("objItemAddPopup").activeSelf);
+        PlayerInfoManager.getInstance.OnClickedReChargeButton();
+        Assert.Equal(3, PlayerInfoManager.getInstance.Item1Count);
+        Assert.Equal(500, PlayerInfoManager.getInstance.Gold);
+        Engine.Run(1f);
+
+        game.OnClickedUseItemButton(0);
+        Ball target = Chain(game, 1)[0];
+        Drag(target);
+        Engine.Run(1f);
+        Assert.Equal(2, PlayerInfoManager.getInstance.Item1Count);
+        Assert.True(target.IsDead || !Field<List<Ball>>(game, "ballList").Contains(target) || target.BallType == DataMaster.BallType.End);
+        Assert.Equal(0, Engine.ExceptionCount);
+    }
+}
