@@ -604,20 +604,24 @@ public class AdManager : MonoBehaviour
 			}
 		}
 
+		// The rewarded video itself: loaded, then shown once ready; its events give the reward.
+		StartCoroutine(RetryLoadRewardAds());
     }
 
 
     /// <summary>
     /// Waits up to 4.2 s in total: 0.2 s, then 2 s, then two more 1 s checks before it gives up.
+    /// The waits are realtime, so the video still comes while the game is paused (timeScale 0)
+    /// behind the continue or charge popup.
     /// </summary>
     IEnumerator RetryLoadRewardAds()
     {
 	    PreLoadRewardAD();
-	    yield return new WaitForSeconds(0.2f);
+	    yield return new WaitForSecondsRealtime(0.2f);
 	    // The black wait frame covers the screen while loading; ADOpenDelay or ADFailDelay clears
 	    // it later.
 	    MenuManager.getInstance.SetWaitFrameBlack(true);
-	    yield return new WaitForSeconds(2f);
+	    yield return new WaitForSecondsRealtime(2f);
 
 	    if(rewardBasedVideo.IsLoaded())
 	    {
@@ -628,7 +632,7 @@ public class AdManager : MonoBehaviour
 	    }
 	    else
 	    {
-		    yield return new WaitForSeconds(1f);
+		    yield return new WaitForSecondsRealtime(1f);
 
 		    if(rewardBasedVideo.IsLoaded())
 		    {
@@ -637,7 +641,7 @@ public class AdManager : MonoBehaviour
 		    }
 		    else
 		    {
-			    yield return new WaitForSeconds(1f);
+			    yield return new WaitForSecondsRealtime(1f);
 
 			    if(rewardBasedVideo.IsLoaded())
 			    {

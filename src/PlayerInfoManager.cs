@@ -1241,7 +1241,7 @@ public class PlayerInfoManager : MonoBehaviour {
     }
 
     public void OnClickedRewardToGoldButton() {
-        AdManager.getInstance.SetAdRequestType(DataMaster.AdRequestType.HeartCharge);
+        AdManager.getInstance.SetAdRequestType(DataMaster.AdRequestType.Gold);
         imageRewardStepIcon.sprite = ResourceManager.getInstance.RewardCoinSprite;
         imageRewardStepIcon.SetNativeSize();
         ShowRewardStepPopup();
