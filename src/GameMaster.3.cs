@@ -874,34 +874,35 @@ public partial class GameMaster : MonoBehaviour
             // Coins are given only the first time a stage is cleared; a replay gives 0.
             if (isNewStageClear)
             {
-                // Above 85 the reward is a flat 50.
+                // Each band adds to its base by how far the count is past the band's start; above
+                // 85 the reward is a flat 50.
                 if (feverCount > 85)
                 {
                     getCoin = 50;
                 }
                 else if (feverCount > 75)
                 {
-                    getCoin = 40 + (feverCount - 150);
+                    getCoin = 40 + (feverCount - 75);
                 }
                 else if (feverCount > 70)
                 {
-                    getCoin = 30 + (feverCount - 140);
+                    getCoin = 30 + (feverCount - 70);
                 }
                 else if (feverCount > 65)
                 {
-                    getCoin = 20 + (feverCount - 130);
+                    getCoin = 20 + (feverCount - 65);
                 }
                 else if (feverCount > 50)
                 {
-                    getCoin = 10 + System.Convert.ToInt32((feverCount - 100) * 0.33f);
+                    getCoin = 10 + System.Convert.ToInt32((feverCount - 50) * 0.33f);
                 }
                 else if (feverCount > 15)
                 {
-                    getCoin = 7 + System.Convert.ToInt32((feverCount - 70) * 0.1f);
+                    getCoin = 7 + System.Convert.ToInt32((feverCount - 15) * 0.1f);
                 }
                 else if (feverCount > 10)
                 {
-                    getCoin = 4 + System.Convert.ToInt32((feverCount - 40) * 0.06f);
+                    getCoin = 4 + System.Convert.ToInt32((feverCount - 10) * 0.06f);
                 }
                 else if (feverCount > 0)
                 {
