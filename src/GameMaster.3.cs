@@ -1005,7 +1005,7 @@ public partial class GameMaster : MonoBehaviour
                 {
                     PlayerPrefs.SetInt("RankOverMaxScore", PlayerInfoManager.getInstance.Score);
                     PlayerInfoManager.getInstance.SetRankOverMaxScore(PlayerInfoManager.getInstance.Score);
-                    GameProgress.getInstance.InputData(GameProgress.getInstance.GetStageKey(99, 4), PlayerInfoManager.getInstance.Score);
+                    GameProgress.getInstance.InputData(GameProgress.getInstance.GetStageKey(99, 5), PlayerInfoManager.getInstance.Score);
                     GPGManager.getInstance.AddLevelToLeaderBoardRankLink(PlayerInfoManager.getInstance.Score);
                 }
                 break;
@@ -1014,7 +1014,7 @@ public partial class GameMaster : MonoBehaviour
                 {
                     PlayerPrefs.SetInt("RankComboMaxScore", PlayerInfoManager.getInstance.Score);
                     PlayerInfoManager.getInstance.SetRankComboMaxScore(PlayerInfoManager.getInstance.Score);
-                    GameProgress.getInstance.InputData(GameProgress.getInstance.GetStageKey(99, 5), PlayerInfoManager.getInstance.Score);
+                    GameProgress.getInstance.InputData(GameProgress.getInstance.GetStageKey(99, 4), PlayerInfoManager.getInstance.Score);
                     GPGManager.getInstance.AddLevelToLeaderBoardRankCombo(PlayerInfoManager.getInstance.Score);
                 }
                 break;

@@ -664,10 +664,10 @@ public class MenuManager : MonoBehaviour
 		GameProgress.getInstance.InputData (GameProgress.getInstance.GetStageKey (99, 2), rankScore);
 		PlayerInfoManager.getInstance.SetRankTimeMaxScore (rankScore);
 		rankScore = PlayerPrefs.GetInt ("RankComboMaxScore", 0);
-		GameProgress.getInstance.InputData (GameProgress.getInstance.GetStageKey (99, 3), rankScore);
+		GameProgress.getInstance.InputData (GameProgress.getInstance.GetStageKey (99, 4), rankScore);
 		PlayerInfoManager.getInstance.SetRankComboMaxScore (rankScore);
 		rankScore = PlayerPrefs.GetInt ("RankSurviveMaxLevel", 0);
-		GameProgress.getInstance.InputData (GameProgress.getInstance.GetStageKey (99, 4), rankScore);
+		GameProgress.getInstance.InputData (GameProgress.getInstance.GetStageKey (99, 3), rankScore);
 		PlayerInfoManager.getInstance.SetRankSurviveLevelMax (rankScore);
 		rankScore = PlayerPrefs.GetInt ("RankOverMaxScore", 0);
 		GameProgress.getInstance.InputData (GameProgress.getInstance.GetStageKey (99, 5), rankScore);
@@ -695,10 +695,10 @@ public class MenuManager : MonoBehaviour
 		rankScore = GameProgress.getInstance.GetData (99, 2);
 		PlayerPrefs.SetInt ("RankTimeMaxScore", rankScore);
 		PlayerInfoManager.getInstance.SetRankTimeMaxScore (rankScore);
-		rankScore = GameProgress.getInstance.GetData (99, 3);
+		rankScore = GameProgress.getInstance.GetData (99, 4);
 		PlayerPrefs.SetInt ("RankComboMaxScore", rankScore);
 		PlayerInfoManager.getInstance.SetRankComboMaxScore (rankScore);
-		rankScore = GameProgress.getInstance.GetData (99, 4);
+		rankScore = GameProgress.getInstance.GetData (99, 3);
 		PlayerPrefs.SetInt ("RankSurviveMaxLevel", rankScore);
 		PlayerInfoManager.getInstance.SetRankSurviveLevelMax (rankScore);
 		rankScore = GameProgress.getInstance.GetData (99, 5);

@@ -27,13 +27,6 @@ public class MenuTests : Play
         Engine.Run(3f);
     }
 
-    void Restart()
-    {
-        Engine.Quit();
-        Engine.Reset();
-        StartMenu();
-    }
-
     static void BackKey()
     {
         Input.SetKey(KeyCode.Escape, true);
