@@ -12,5 +12,11 @@ public static partial class Scenes
         Set(menu, "objOptionPopup", option);
         Set(menu, "objOptionLangPopup", lang);
         Set(player, "objOptionLangPopup", lang);
+
+        // The title's decorations: a blinking eye and a shooting star.
+        var title = Child(menuUI, "TitleUI");
+        Set(menu, "ObjTitleUI", title);
+        Child(title, "TitleEyeBlink").AddComponent<EyeBlink>();
+        Child(title, "ShootingStar").AddComponent<ShootingStarRandomizer>();
     }
 }

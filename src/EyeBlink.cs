@@ -8,7 +8,7 @@ public class EyeBlink : MonoBehaviour
 
     void Start()
     {
-       
+        StartBlink();
     }
 
     public void StartBlink()

@@ -12,7 +12,7 @@ public class ShootingStarRandomizer : MonoBehaviour
 
     void Start()
     {
-
+        Init();
     }
     /// <summary>
     /// Disabling ends the loop; Init must be called again after re-enabling.

@@ -14,7 +14,7 @@ public class TitleManager : MonoBehaviour
 
     void Init()
     {
-
+        StartCoroutine(PlayBlinkEye());
     } // Init().
 
     /// <summary>
