@@ -208,6 +208,7 @@ public class ServiceTests : Play, IDisposable
         Engine.Run(1f);
         MenuManager menu = Find<MenuManager>();
         menu.OnClickSaveGameButton();
+        Engine.Step();
         Assert.NotEqual("", PlayerPrefs.GetString("LastSaveDay", ""));
         Assert.Equal(PlayerPrefs.GetString("LastSaveDay", ""), Field<Text>(menu, "textLastSaveDay").text);
         Assert.Equal(PlayerPrefs.GetString("LastSaveTime", ""), Field<Text>(menu, "textLastSaveTime").text);
@@ -220,6 +221,7 @@ public class ServiceTests : Play, IDisposable
         menu = Find<MenuManager>();
         Assert.Equal(0, menu.slotStage[0].StarCount);
         menu.OnClickLoadGameButton();
+        Engine.Step();
         Assert.Equal(new[] { 3, 2, 0 }, menu.slotStage.Take(3).Select(s => s.StarCount));
         Assert.Equal(3, PlayerPrefs.GetInt("Stage_101_Star"));
         Assert.Equal(4321, PlayerInfoManager.getInstance.Gold);

@@ -1,8 +1,8 @@
 // Stand-in for the Google Play Games service (sign-in, leaderboards, achievements, saved games): a local
 // player who is signed in at once, scores and achievements kept in memory, saved games kept in a local
 // JSON file (the GPG_SAVE_FILE environment variable names it, gpg.savedgames.json in the working folder
-// by default). Calls answer at once through their callbacks; each prints one line. Only what GPGManager
-// calls, plus readable state for tests.
+// by default). Calls answer through their callbacks, saved games on the next frame; each prints one
+// line. Only what GPGManager calls, plus readable state for tests.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -100,7 +100,8 @@ namespace GooglePlayGames
         public DateTime LastModified { get; set; }
     }
 
-    /// <summary>Saved games by slot name, in the file that GPG_SAVE_FILE names. Needs the player signed in.</summary>
+    /// <summary>Saved games by slot name, in the file that GPG_SAVE_FILE names. Needs the player signed in.
+    /// As the service does, it answers on a later frame, not inside the call.</summary>
     public class SavedGameClient
     {
         readonly PlayGamesPlatform platform;
@@ -129,7 +130,7 @@ namespace GooglePlayGames
             if (platform.Refuse("saved game")) { callback(false, null); return; }
             SavedGameMetadata meta = ReadFile().TryGetValue(name, out Slot slot) ? new SavedGameMetadata { Name = name, LastModified = slot.LastModified } : null;
             Debug.Log("GPG: saved game " + name + (meta == null ? " is empty" : " last saved " + meta.LastModified.ToString("s")));
-            callback(true, meta);
+            Answer(() => callback(true, meta));
         }
 
         /// <summary>Answers the slot's bytes, or null when the slot is empty.</summary>
@@ -138,7 +139,7 @@ namespace GooglePlayGames
             if (platform.Refuse("saved game")) { callback(false, null); return; }
             byte[] data = ReadFile().TryGetValue(name, out Slot slot) ? Convert.FromBase64String(slot.Data) : null;
             Debug.Log("GPG: saved game " + name + " read (" + (data == null ? "empty" : data.Length + " bytes") + ")");
-            callback(true, data);
+            Answer(() => callback(true, data));
         }
 
         public void Write(string name, byte[] data, Action<bool, SavedGameMetadata> callback)
@@ -149,7 +150,9 @@ namespace GooglePlayGames
             slots[name] = slot;
             File.WriteAllText(FilePath, JsonSerializer.Serialize(slots, new JsonSerializerOptions { WriteIndented = true }));
             Debug.Log("GPG: saved game " + name + " written (" + (data?.Length ?? 0) + " bytes)");
-            callback(true, new SavedGameMetadata { Name = name, LastModified = slot.LastModified });
+            Answer(() => callback(true, new SavedGameMetadata { Name = name, LastModified = slot.LastModified }));
         }
+
+        static void Answer(Action callback) { Engine.Schedule(Time.realtimeSinceStartup, true, callback); }
     }
 }
