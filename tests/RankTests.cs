@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -12,18 +13,11 @@ public class RankTests : Play
     [InlineData(4, "RankComboMaxScore", "textRankGameComboBest")]
     public void EachRankModeIsPlayedToItsResultAndKeepsItsBest(int step, string key, string bestText)
     {
-        foreach (var slot in Scenes.StageSlots)
-            PlayerPrefs.SetInt(string.Format("Stage_{0}_Star", slot.stage * 100 + slot.step), 3);
-        for (int special = 1; special <= 4; special++)
-            PlayerPrefs.SetInt(string.Format("Stage_{0}_Star", 9800 + special), 3);
-        PlayerPrefs.Save();
-        StartMenu();
+        // Every slot of the map and the four special stages cleared: every mode is open.
+        MenuManager menu = OpenMap(8, 1);
         GameMaster game = Find<GameMaster>();
-        SetField(game, "rand", new System.Random(1));
-        MenuManager menu = Find<MenuManager>();
-        menu.OnClickTitleButton();
-        Engine.Run(3f);
         menu.OnClickedOpenRankGameSelectPopup();
+        Assert.All(Field<GameObject[]>(menu, "objRankGameButtons").Take(4), button => Assert.True(button.activeSelf));
         Action[] modes = { menu.OnClickRankTurnGameButton, menu.OnClickRankTimeGameButton, menu.OnClickRankSurviveGameButton, menu.OnClickRankComboGameButton };
         modes[step - 1]();
         menu.OnClickStartRankGame();
