@@ -461,6 +461,7 @@ public partial class GameMaster : MonoBehaviour
     void DestroyBossBall()
     {
         StartCoroutine(PlayDestroyBossBall());
+        StartCoroutine(KillBoss());
     }
 
     private void SetActiveEffect(Transform effect, bool isActive)
@@ -531,14 +532,14 @@ public partial class GameMaster : MonoBehaviour
         UIManager.getInstance.SetActiveForceButton(true);
 
         // These stage and step pairs restart in their tutorial and return early, so StartProcess
-        // is not also started.
+        // is not also started; the UFO and drop stages show their help beside StartProcess.
         switch (PlayerInfoManager.getInstance.StageNum)
         {
             case 1:
                 switch (PlayerInfoManager.getInstance.StepNum)
                 {
                     case 1:
-                        StartCoroutine(PlayTutorial1());
+                        StartCoroutine(TutorialProcess());
                         return;
                 }
                 break;
@@ -546,7 +547,7 @@ public partial class GameMaster : MonoBehaviour
                 switch (PlayerInfoManager.getInstance.StepNum)
                 {
                     case 7:
-                        StartCoroutine(PlayTutorial12());
+                        StartCoroutine(SetTutorialItemPlay());
                         return;
                 }
                 break;
@@ -554,7 +555,7 @@ public partial class GameMaster : MonoBehaviour
                 switch (PlayerInfoManager.getInstance.StepNum)
                 {
                     case 4:
-                        StartCoroutine(PlayTutorial4());
+                        StartCoroutine(StartIceMessExtendMission());
                         return;
                 }
                 break;
@@ -562,16 +563,16 @@ public partial class GameMaster : MonoBehaviour
                 switch (PlayerInfoManager.getInstance.StepNum)
                 {
                     case 1:
-                        StartCoroutine(PlayTutorial16());
-                        return;
+                        StartCoroutine(SetTutorialUFOPlay());
+                        break;
                 }
                 break;
             case 11:
                 switch (PlayerInfoManager.getInstance.StepNum)
                 {
                     case 1:
-                        StartCoroutine(PlayTutorial3());
-                        return;
+                        StartCoroutine(StartRewardSeedMission());
+                        break;
                 }
                 break;
         }

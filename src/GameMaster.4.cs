@@ -1055,8 +1055,8 @@ public partial class GameMaster : MonoBehaviour {
 			case 1: {
 				if (PlayerInfoManager.getInstance.StepNum == 1) { // 1-1
 					// Tutorial stages start their own coroutine and return, so StartProcess is not
-					// run for them here.
-					this.StartCoroutine(this.PlayTutorial1());
+					// run for them here; the UFO and drop stages show their help beside StartProcess.
+					this.StartCoroutine(this.TutorialProcess());
 					return;
 				}
 			}
@@ -1064,7 +1064,7 @@ public partial class GameMaster : MonoBehaviour {
 
 			case 2: {
 				if (PlayerInfoManager.getInstance.StepNum == 7) { // 2-7
-					this.StartCoroutine(this.PlayTutorial12());
+					this.StartCoroutine(this.SetTutorialItemPlay());
 					return;
 				}
 			}
@@ -1072,7 +1072,7 @@ public partial class GameMaster : MonoBehaviour {
 
 			case 3: {
 				if (PlayerInfoManager.getInstance.StepNum == 4) { // 3-4
-					this.StartCoroutine(this.PlayTutorial4());
+					this.StartCoroutine(this.StartIceMessExtendMission());
 					return;
 				}
 			}
@@ -1080,27 +1080,23 @@ public partial class GameMaster : MonoBehaviour {
 
 			case 7: {
 				if (PlayerInfoManager.getInstance.StepNum == 1) { // 7-1
-					this.StartCoroutine(this.PlayTutorial16());
-					return;
+					this.StartCoroutine(this.SetTutorialUFOPlay());
 				}
 			}
 			break;
 
 			case 11: {
 				if (PlayerInfoManager.getInstance.StepNum == 1) { // 11-1
-					this.StartCoroutine(this.PlayTutorial3());
-					return;
+					this.StartCoroutine(this.StartRewardSeedMission());
 				}
 			}
 			break;
 
 			case 15: {
 				if (PlayerInfoManager.getInstance.StepNum == 1) { // 15-1
-					this.StartCoroutine(this.PlayTutorial3());
-					return;
+					this.StartCoroutine(this.StartRewardSeedMission());
 				} else if (PlayerInfoManager.getInstance.StepNum == 2) { // 15-2
-					this.StartCoroutine(this.PlayTutorial3());
-					return;
+					this.StartCoroutine(this.StartRewardSeedMission());
 				}
 			}
 			break;

@@ -1247,6 +1247,22 @@ public partial class GameMaster : MonoBehaviour
         tutorialStep++;
     }
 
+    // A tutorial ball takes the lowest free place of a pile on the floor, seven to a row, where
+    // it settles in the bowl; the tutorial pages point their hand there.
+    void SetTutorialBallPos(Ball ball)
+    {
+        for (int k = 0; ; k++)
+        {
+            Vector2 pos = new Vector2(0.8f * (k % 7) - 2.4f, -2.45f + 0.7f * (k / 7));
+
+            if (!ballList.Exists(b => b && b != ball && !b.IsDead && Vector2.Distance(b.transform.localPosition, pos) < 0.4f))
+            {
+                ball.transform.localPosition = pos;
+                return;
+            }
+        }
+    }
+
     //튜토리얼용 공 생성 코루틴
     IEnumerator CreateTutorialBalls(int count)
     {
@@ -1260,11 +1276,15 @@ public partial class GameMaster : MonoBehaviour
         for (int i = 0; i < count; i++)
         {
             yield return ballCheckDelayTuto;
+            // Tutorial balls are made only for a tutorial's own board, and no more once it hands
+            // over to the stage (isGameMode off).
+            if (!isTuturialMission || !isGameMode) yield break;
 
             GameObject ballTemp = Instantiate(Resources.Load("Prefabs/Ball")) as GameObject;
             ballTemp.transform.SetParent(objectsParent.transform);
 
             Ball ball = ballTemp.GetComponent<Ball>();
+            SetTutorialBallPos(ball);
             ballList.Add(ball);
         }
     }
@@ -1287,6 +1307,7 @@ public partial class GameMaster : MonoBehaviour
         for (int i = 0; i < ufoBallCount; i++)
         {
             yield return ballCheckDelayTuto;
+            if (!isTuturialMission || !isGameMode) yield break;
 
             GameObject ufoBallTemp = Instantiate(Resources.Load("Prefabs/Ball")) as GameObject;
             ufoBallTemp.transform.SetParent(objectsParent.transform);
@@ -1367,6 +1388,7 @@ public partial class GameMaster : MonoBehaviour
         for (int i = 0; i < count; i++)
         {
             yield return ballCheckDelayTuto;
+            if (!isTuturialMission || !isGameMode) yield break;
 
             GameObject ballTemp = Instantiate(Resources.Load("Prefabs/Ball")) as GameObject;
             ballTemp.transform.SetParent(objectsParent.transform);
@@ -1392,6 +1414,7 @@ public partial class GameMaster : MonoBehaviour
         for (int i = 0; i < 80; i++)
         {
             yield return ballCheckDelayTuto;
+            if (!isTuturialMission || !isGameMode) yield break;
 
             GameObject ballTemp = Instantiate(Resources.Load("Prefabs/Ball")) as GameObject;
             ballTemp.transform.SetParent(objectsParent.transform);
@@ -1493,6 +1516,7 @@ public partial class GameMaster : MonoBehaviour
                 count4++;
             }
 
+            SetTutorialBallPos(ball);
             ballList.Add(ball);
         }
     }
