@@ -83,6 +83,8 @@ public static partial class Scenes
         Set(menu, "objRankGameFrame", Named(menuUI, "RankGameFrame", "Button_Start", "Button_Share", "Button_Rank", "Button_Achievement", "Button_More", "Text_RankMode", "Button_Tip"));
         Obj("RankGameFrame").AddComponent<Image>();
         Obj("RankGameFrame").AddComponent<Button>();
+        // One rank mode button for each special stage; the fifth mode (Over) has no game and stays hidden.
+        Set(menu, "objRankGameButtons", Enumerable.Range(0, 5).Select(i => Child(menuUI, "RankGameButton" + i, i < 4)).ToArray());
         Set(menu, "objGetDailyRewardMarks", Enumerable.Range(0, 7).Select(i => Child(menuUI, "DailyRewardMark" + i)).ToArray());
         Set(menu, "tweenAlphaGetDailyRewards", Enumerable.Range(0, 7).Select(i => Child(menuUI, "DailyRewardAlpha" + i).AddComponent<TweenAlpha>()).ToArray());
         Set(menu, "tweenScaleGetDailyRewards", Enumerable.Range(0, 7).Select(i => Child(menuUI, "DailyRewardScale" + i).AddComponent<TweenScale>()).ToArray());

@@ -6,6 +6,16 @@ using Xunit;
 
 public class RankTests : Play
 {
+    [Fact]
+    public void TheRankSelectPopupShowsAModeForEachOpenSpecialStage()
+    {
+        // Up to 4-1: the special stages after stages 2 and 3 are open.
+        MenuManager menu = OpenMap(4, 1);
+        menu.OnClickedOpenRankGameSelectPopup();
+        Assert.Equal(new[] { true, true, false, false, false }, Field<GameObject[]>(menu, "objRankGameButtons").Select(b => b.activeSelf));
+        Assert.Equal(new[] { false, false, true, true }, Field<GameObject[]>(menu, "objRankGameFrames").Take(4).Select(f => f.activeSelf));
+    }
+
     [Theory]
     [InlineData(1, "RankTurnMaxScore", "textRankGameTurnBest")]
     [InlineData(2, "RankTimeMaxScore", "textRankGameTimeBest")]
@@ -17,7 +27,7 @@ public class RankTests : Play
         MenuManager menu = OpenMap(8, 1);
         GameMaster game = Find<GameMaster>();
         menu.OnClickedOpenRankGameSelectPopup();
-        Assert.All(Field<GameObject[]>(menu, "objRankGameButtons").Take(4), button => Assert.True(button.activeSelf));
+        Assert.Equal(new[] { true, true, true, true, false }, Field<GameObject[]>(menu, "objRankGameButtons").Select(b => b.activeSelf));
         Action[] modes = { menu.OnClickRankTurnGameButton, menu.OnClickRankTimeGameButton, menu.OnClickRankSurviveGameButton, menu.OnClickRankComboGameButton };
         modes[step - 1]();
         menu.OnClickStartRankGame();

@@ -33,6 +33,40 @@ public class StagePlayTests : Play
     }
 
     [Fact]
+    public void NextStagePauseAndRetryEachStartOrHoldTheBoardAsThePlayerAsks()
+    {
+        GameMaster game = StartStage(1, 2);
+        while (!Field<bool>(game, "isStageClear"))
+        {
+            Drag(Chain(game, 5, c => Goals(game)[(int)c] > 0) ?? Chain(game, 3, c => Goals(game)[(int)c] > 0));
+            Engine.Run(1.5f);
+        }
+        Assert.True(Engine.RunUntil(() => Obj("objGameClearFrame").activeSelf, 30f));
+        game.OnClickedNextStageButton();
+        Engine.Run(2f);
+        Assert.Equal((1, 3), (PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum));
+        Assert.True(Obj("objInfoPopup").activeSelf);
+        PlayerInfoManager.getInstance.OnClickStageStartButton();
+        Assert.True(Engine.RunUntil(() => Field<bool>(game, "isPlayable"), 15f));
+        Assert.Equal(new[] { 0, 0, 12, 0, 0 }, Goals(game));
+        Assert.Equal((0, 20, 45), (PlayerInfoManager.getInstance.Score, Field<int>(game, "leftTurn"), Field<List<Ball>>(game, "ballList").Count));
+
+        game.OnClickedPauseButton();
+        Assert.Equal(0f, Time.timeScale);
+        Assert.False(Field<bool>(game, "isPlayable"));
+        game.OnClickedResumeButton();
+        Assert.True(Field<bool>(game, "isPlayable"));
+
+        Drag(Chain(game, 3));
+        Engine.Run(1f);
+        Assert.Equal(19, Field<int>(game, "leftTurn"));
+        game.OnClickedRetryButton();
+        Assert.True(Engine.RunUntil(() => Field<bool>(game, "isPlayable"), 15f));
+        Assert.Equal((0, 20, 45), (PlayerInfoManager.getInstance.Score, Field<int>(game, "leftTurn"), Field<List<Ball>>(game, "ballList").Count));
+        Assert.Equal(0, Engine.ExceptionCount);
+    }
+
+    [Fact]
     public void AStageOutOfMovesOffersAContinueForGoldThenEndsInGameOver()
     {
         // The jelly goal of 3-2 is only met by linking covered balls, so linking bare ones never clears it.
