@@ -87,16 +87,10 @@ public class ServiceTests : Play, IDisposable
     [Fact]
     public void TheRewardVideoAtTheContinuePopupGivesFiveMoreMoves()
     {
-        GameMaster game = StartStage(1, 2);
-        // The moves go on colours that no goal counts, until none are left.
-        for (int i = 0; i < 30 && Field<int>(game, "leftTurn") > 0; i++)
-        {
-            int[] goals = Field<int[]>(game, "starGoalCounts");
-            Drag(Chain(game, 3, c => goals[(int)c] == 0) ?? Chain(game, 3));
-            Engine.Run(1f);
-        }
-        Engine.Run(5f);
-        Assert.True(Obj("objGameContinueFrame").activeSelf);
+        // The jelly goal of 3-2 is only met by linking covered balls, so linking bare ones uses up the moves.
+        GameMaster game = StartStage(3, 2);
+        UseAllMoves(game);
+        Assert.True(Engine.RunUntil(() => Obj("objGameContinueFrame").activeSelf, 10f));
 
         PlayerInfoManager.getInstance.OnClickedRewardToContinueButton();
         Find<AdManager>().LoadRewardAD();

@@ -90,15 +90,6 @@ public class StagePlayTests : Play
         Assert.Equal(2, PlayerPrefs.GetInt("FailCount", 0));
     }
 
-    void UseAllMoves(GameMaster game)
-    {
-        while (Field<int>(game, "leftTurn") > 0)
-        {
-            Drag(Chain(game, 3));
-            Engine.Run(1f);
-        }
-    }
-
     [Fact]
     public void AFiveBallChainScoresTenTenTenTwentyThirty()
     {
