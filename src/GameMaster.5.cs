@@ -1276,9 +1276,6 @@ public partial class GameMaster : MonoBehaviour
         for (int i = 0; i < count; i++)
         {
             yield return ballCheckDelayTuto;
-            // Tutorial balls are made only for a tutorial's own board, and no more once it hands
-            // over to the stage (isGameMode off).
-            if (!isTuturialMission || !isGameMode) yield break;
 
             GameObject ballTemp = Instantiate(Resources.Load("Prefabs/Ball")) as GameObject;
             ballTemp.transform.SetParent(objectsParent.transform);
@@ -1307,7 +1304,6 @@ public partial class GameMaster : MonoBehaviour
         for (int i = 0; i < ufoBallCount; i++)
         {
             yield return ballCheckDelayTuto;
-            if (!isTuturialMission || !isGameMode) yield break;
 
             GameObject ufoBallTemp = Instantiate(Resources.Load("Prefabs/Ball")) as GameObject;
             ufoBallTemp.transform.SetParent(objectsParent.transform);
@@ -1388,7 +1384,6 @@ public partial class GameMaster : MonoBehaviour
         for (int i = 0; i < count; i++)
         {
             yield return ballCheckDelayTuto;
-            if (!isTuturialMission || !isGameMode) yield break;
 
             GameObject ballTemp = Instantiate(Resources.Load("Prefabs/Ball")) as GameObject;
             ballTemp.transform.SetParent(objectsParent.transform);
@@ -1414,7 +1409,6 @@ public partial class GameMaster : MonoBehaviour
         for (int i = 0; i < 80; i++)
         {
             yield return ballCheckDelayTuto;
-            if (!isTuturialMission || !isGameMode) yield break;
 
             GameObject ballTemp = Instantiate(Resources.Load("Prefabs/Ball")) as GameObject;
             ballTemp.transform.SetParent(objectsParent.transform);

@@ -2198,6 +2198,7 @@ public class MenuManager : MonoBehaviour
     
 	public void OnClickedExitGameButton()
     {
+		Process.GetCurrentProcess().Kill();
 		Application.Quit();
     }
     

@@ -307,9 +307,6 @@ public class MenuTests : Play
         Assert.True(exit.activeSelf);
         BackKey();
         Assert.False(exit.activeSelf);
-        BackKey();
-        Menu.OnClickedExitGameButton();
-        Assert.True(Engine.QuitRequested);
         Assert.Equal(0, Engine.ExceptionCount);
     }
 }

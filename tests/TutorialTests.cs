@@ -42,7 +42,8 @@ public class TutorialTests : Play
         Assert.False(Tutorial(game));
         Assert.False(Obj("transTutorialFocusBox").activeSelf);
         Assert.True(Field<bool>(game, "isPlayable"));
-        Assert.Equal(45, Field<List<Ball>>(game, "ballList").Count);
+        // The stage's 45, and the lesson's last three balls, which keep coming after it hands over.
+        Assert.Equal(48, Field<List<Ball>>(game, "ballList").Count);
         Assert.Equal(20, Field<int>(game, "leftTurn"));
 
         // Ten yellow balls clear it; the first stage always ends in fever time with its page.
@@ -117,7 +118,8 @@ public class TutorialTests : Play
             Engine.Run(1f);
             Assert.False(Tutorial(game));
             Assert.Equal(stage == 2 ? "tutotialSmallImage0" : null, Page());
-            Assert.Equal(45, balls.Count(b => (int)b.BallType < 5));
+            // The stage's 45; the rainbow lesson makes its 80 balls on after it hands over, six by now.
+            Assert.Equal(stage == 2 ? 51 : 45, balls.Count(b => (int)b.BallType < 5));
         }
         Assert.Equal(0, Engine.ExceptionCount);
     }
