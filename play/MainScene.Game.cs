@@ -9,5 +9,13 @@ public static partial class Scenes
         var resources = Obj("ResourceManager").GetComponent<ResourceManager>();
         resources.tutotialImage = Sprites("tutotialImage", 25);
         resources.tutotialSmallImage = Sprites("tutotialSmallImage", 7);
+
+        // The bowl's physics frames: its floor, where a drop ball (layer 8) lands and is counted.
+        var frames = Child(mainGame, "PhysicFrames");
+        Set(game, "objPhysicFrames", frames);
+        var floor = Child(frames, "Floor");
+        floor.transform.localPosition = new Vector3(0f, -2.9f, 0f);
+        floor.AddComponent<Collider2D>();
+        floor.AddComponent<DropCollisionManager>();
     }
 }

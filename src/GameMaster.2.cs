@@ -678,9 +678,7 @@ public partial class GameMaster : MonoBehaviour {
 			if(leftUFO > 0 && isTargetUFO) {
 				//UFO찾기
 				List<Ball> tempLists = new List<Ball>();
-				// Each UFO in the chain takes one hit per non-UFO ball in the chain, at 30 points
-				// a hit. With no non-UFO balls it still takes 1, because PlayDamageUFO always hits
-				// once.
+				// Each UFO in the chain takes one hit per non-UFO ball in the chain (HitUFO).
 				int itemCount = 0;
 				for (int i = 0; i < checkList.Count; i++) {
 					if (checkList[i].BallType == DataMaster.BallType.UFO) {
@@ -763,7 +761,7 @@ public partial class GameMaster : MonoBehaviour {
 	}
 
 	private void DamageToUFO(Ball ball, int damage = 1) {
-		StartCoroutine(PlayDamageUFO(ball, damage));
+		StartCoroutine(HitUFO(ball, damage));
 	}
 
 	/// <summary>

@@ -145,4 +145,55 @@ public class StagePlayTests : Play
         Assert.True(target.IsDead || !Field<List<Ball>>(game, "ballList").Contains(target) || target.BallType == DataMaster.BallType.End);
         Assert.Equal(0, Engine.ExceptionCount);
     }
+    /// <summary>Three balls of the UFO's colour that a finger can draw, ending beside the UFO, and then the UFO.</summary>
+    static Ball[] UfoChain(GameMaster game)
+    {
+        List<Ball> balls = Field<List<Ball>>(game, "ballList");
+        Func<Ball, Ball, bool> near = (x, y) => Vector2.Distance(x.transform.localPosition, y.transform.localPosition) <= 1.3f;
+        foreach (Ball ufo in balls.Where(b => b.BallType == DataMaster.BallType.UFO && !b.IsDead))
+        {
+            List<Ball> mates = balls.Where(b => b.BallType == ufo.UFOType && b.Hp == 0 && !b.IsDead && TouchPoint(b, ufo.UFOType) != null).ToList();
+            foreach (Ball end in mates.Where(m => near(m, ufo)))
+            {
+                var path = new List<Ball> { end };
+                for (Ball next; path.Count < 3 && (next = mates.FirstOrDefault(m => !path.Contains(m) && near(m, path.Last()))) != null; ) path.Add(next);
+                if (path.Count == 3 && TouchPoint(path[2], null) != null)
+                {
+                    path.Reverse();
+                    path.Add(ufo);
+                    return path.ToArray();
+                }
+            }
+        }
+        return null;
+    }
+
+    [Fact]
+    public void LinksAloneTakeTheUFODownCountItsGoalAndClearTheStage()
+    {
+        // 7-2: one blue UFO of three hits; the map's slots end at 7-1, so it opens from its info popup.
+        OpenMap(7, 2).OnClickPopupItemButton(7, 2);
+        Engine.Run(1f);
+        PlayerInfoManager.getInstance.OnClickStageStartButton();
+        GameMaster game = Find<GameMaster>();
+        Assert.True(Engine.RunUntil(() => Field<bool>(game, "isPlayable"), 15f));
+        UnityEngine.UI.Text ufoGoal = Field<UnityEngine.UI.Text>(UIManager.getInstance, "targetUFOCount");
+        GameObject ufoClear = Field<GameObject>(UIManager.getInstance, "objUFOClearIcon");
+        Assert.Equal("1", ufoGoal.text);
+        // The UFO flies in after the board is ready.
+        Assert.True(Engine.RunUntil(() => Field<List<Ball>>(game, "ballList").Any(b => b.BallType == DataMaster.BallType.UFO), 5f));
+
+        for (int i = 0; i < 30 && !Field<bool>(game, "isStageClear"); i++)
+        {
+            Drag(UfoChain(game) ?? Chain(game, 5) ?? Chain(game, 3));
+            Engine.Run(1.5f);
+        }
+        Assert.Equal(0, Field<int>(game, "leftUFO"));
+        Assert.True(Field<bool>(game, "isClearUFOGoal"));
+        Assert.Equal("", ufoGoal.text);
+        Assert.True(ufoClear.activeSelf);
+        Assert.True(Engine.RunUntil(() => Obj("objGameClearFrame").activeSelf, 30f));
+        Assert.InRange(PlayerPrefs.GetInt("Stage_702_Star", 0), 1, 3);
+        Assert.Equal(0, Engine.ExceptionCount);
+    }
 }
