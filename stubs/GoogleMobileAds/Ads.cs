@@ -40,29 +40,20 @@ namespace GoogleMobileAds.Api
 
     public class AdSize
     {
-        public static readonly AdSize Banner = new AdSize("Banner", 320, 50);
-        public static readonly AdSize MediumRectangle = new AdSize("MediumRectangle", 300, 250);
+        public static readonly AdSize Banner = new AdSize("Banner");
+        public static readonly AdSize MediumRectangle = new AdSize("MediumRectangle");
 
         readonly string name;
-        public int Width { get; }
-        public int Height { get; }
 
-        AdSize(string name, int width, int height) { this.name = name; Width = width; Height = height; }
+        AdSize(string name) { this.name = name; }
         public override string ToString() { return name; }
     }
 
     public enum AdPosition { Top, Bottom }
 
-    public class AdFailedToLoadEventArgs : EventArgs
-    {
-        public string Message { get; set; }
-    }
+    public class AdFailedToLoadEventArgs : EventArgs { }
 
-    public class Reward : EventArgs
-    {
-        public string Type { get; set; }
-        public double Amount { get; set; }
-    }
+    public class Reward : EventArgs { }
 
     public class BannerView
     {
@@ -73,21 +64,20 @@ namespace GoogleMobileAds.Api
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
         public AdSize Size { get; }
-        public AdPosition Position { get; }
         public bool IsLoaded { get; private set; }
         public bool IsShowing { get; private set; }
-        public bool IsDestroyed { get; private set; }
+
+        bool destroyed;
 
         public BannerView(string adUnitId, AdSize size, AdPosition position)
         {
             Size = size;
-            Position = position;
             Created.Add(this);
         }
 
         public void LoadAd(AdRequest request)
         {
-            if (IsDestroyed) return;
+            if (destroyed) return;
             IsLoaded = true;
             Debug.Log("Ads: banner " + Size + " loaded");
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
@@ -95,7 +85,7 @@ namespace GoogleMobileAds.Api
 
         public void Show()
         {
-            if (IsDestroyed || !IsLoaded) { Debug.Log("Ads: banner " + Size + " not loaded, not shown"); return; }
+            if (destroyed || !IsLoaded) { Debug.Log("Ads: banner " + Size + " not loaded, not shown"); return; }
             IsShowing = true;
             Debug.Log("Ads: banner " + Size + " shown");
         }
@@ -109,7 +99,7 @@ namespace GoogleMobileAds.Api
         public void Destroy()
         {
             IsShowing = IsLoaded = false;
-            IsDestroyed = true;
+            destroyed = true;
             Debug.Log("Ads: banner " + Size + " destroyed");
         }
     }
@@ -193,7 +183,7 @@ namespace GoogleMobileAds.Api
             Debug.Log("Ads: rewarded video shown");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnAdStarted?.Invoke(this, EventArgs.Empty);
-            OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward());
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }

@@ -96,7 +96,6 @@ namespace GooglePlayGames
 
     public class SavedGameMetadata
     {
-        public string Name { get; set; }
         public DateTime LastModified { get; set; }
     }
 
@@ -124,11 +123,11 @@ namespace GooglePlayGames
             return JsonSerializer.Deserialize<Dictionary<string, Slot>>(File.ReadAllText(FilePath)) ?? new Dictionary<string, Slot>();
         }
 
-        /// <summary>Answers the slot's name and last-modified time, or null metadata when the slot is empty.</summary>
+        /// <summary>Answers the slot's last-modified time, or null metadata when the slot is empty.</summary>
         public void ReadMetadata(string name, Action<bool, SavedGameMetadata> callback)
         {
             if (platform.Refuse("saved game")) { callback(false, null); return; }
-            SavedGameMetadata meta = ReadFile().TryGetValue(name, out Slot slot) ? new SavedGameMetadata { Name = name, LastModified = slot.LastModified } : null;
+            SavedGameMetadata meta = ReadFile().TryGetValue(name, out Slot slot) ? new SavedGameMetadata { LastModified = slot.LastModified } : null;
             Debug.Log("GPG: saved game " + name + (meta == null ? " is empty" : " last saved " + meta.LastModified.ToString("s")));
             Answer(() => callback(true, meta));
         }
@@ -150,7 +149,7 @@ namespace GooglePlayGames
             slots[name] = slot;
             File.WriteAllText(FilePath, JsonSerializer.Serialize(slots, new JsonSerializerOptions { WriteIndented = true }));
             Debug.Log("GPG: saved game " + name + " written (" + (data?.Length ?? 0) + " bytes)");
-            Answer(() => callback(true, new SavedGameMetadata { Name = name, LastModified = slot.LastModified }));
+            Answer(() => callback(true, new SavedGameMetadata { LastModified = slot.LastModified }));
         }
 
         static void Answer(Action callback) { Engine.Schedule(Time.realtimeSinceStartup, true, callback); }

@@ -22,10 +22,7 @@ namespace UnityEngine.UI
         public string text { get; set; } = "";
     }
 
-    public class Button : Behaviour
-    {
-        public bool interactable { get; set; } = true;
-    }
+    public class Button : Behaviour { }
 
     public class CanvasScaler : Behaviour
     {
@@ -36,9 +33,8 @@ namespace UnityEngine.UI
     public class ScrollRect : Behaviour
     {
         public float verticalNormalizedPosition { get; set; } = 1f;
-        public bool Dragging { get; private set; }
-        public virtual void OnBeginDrag(EventSystems.PointerEventData eventData) { Dragging = true; }
-        public virtual void OnEndDrag(EventSystems.PointerEventData eventData) { Dragging = false; }
+        public virtual void OnBeginDrag(EventSystems.PointerEventData eventData) { }
+        public virtual void OnEndDrag(EventSystems.PointerEventData eventData) { }
     }
 }
 
@@ -52,7 +48,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData
     {
         public PointerEventData(EventSystem eventSystem) { }
-        public Vector2 position { get; set; }
     }
 }
 
@@ -66,8 +61,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
         public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
     }
 }
@@ -76,9 +69,6 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        /// <summary>Loads the scene at the start of the next frame, as Unity does.</summary>
-        public static void LoadScene(string sceneName) { Queue(sceneName, 1); }
-
         /// <summary>The operation finishes over a few frames, then the scene is built.</summary>
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {

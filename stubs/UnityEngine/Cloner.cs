@@ -15,7 +15,7 @@ namespace UnityEngine
         static readonly Dictionary<Type, FieldInfo[]> engineFields = new Dictionary<Type, FieldInfo[]>();
         static readonly HashSet<string> bookkeeping = new HashSet<string>
         {
-            "destroyed", "pendingDestroy", "gameObjectValue", "awoken", "started", "startQueued", "parentValue", "children",
+            "destroyed", "gameObjectValue", "awoken", "started", "startQueued", "parentValue", "children",
         };
 
         internal static IEnumerable<FieldInfo> AllFields(Type type)

@@ -8,14 +8,12 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
     }
 
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
     }
 
     public class AudioSource : Behaviour
@@ -23,36 +21,25 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
         public float volume { get; set; } = 1f;
-        public bool mute { get; set; }
         public bool isPlaying { get; private set; }
-        /// <summary>The clips that PlayOneShot was asked for, in order.</summary>
-        public readonly List<AudioClip> OneShots = new List<AudioClip>();
 
         public void Play() { isPlaying = clip != null; }
         public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { OneShots.Add(clip); }
-        public void PlayOneShot(AudioClip clip) { OneShots.Add(clip); }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        /// <summary>The state that Play last asked for.</summary>
-        public string CurrentState { get; private set; }
-
-        public void Play(string stateName, int layer, float normalizedTime) { CurrentState = stateName; }
-        public void Play(string stateName) { CurrentState = stateName; }
-        public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
+        public void Play(string stateName, int layer, float normalizedTime) { }
+        public void SetBool(string name, bool value) { }
     }
 
     /// <summary>Legacy animation: no clips here, so a clip ends as soon as it is played.</summary>
     public class Animation : Behaviour
     {
-        public string LastPlayed { get; private set; }
         public bool isPlaying { get { return false; } }
-        public bool Play() { LastPlayed = ""; return true; }
-        public bool Play(string animation) { LastPlayed = animation; return true; }
+        public bool Play() { return true; }
+        public bool Play(string animation) { return true; }
         public void Rewind() { }
     }
 
@@ -63,22 +50,17 @@ namespace UnityEngine
         public RigidbodyType2D bodyType { get; set; }
         public bool freezeRotation { get; set; }
         public float rotation { get; set; }
-        public Vector2 velocity { get; set; }
-        public void AddForce(Vector2 force) { velocity += force; }
+        public void AddForce(Vector2 force) { }
         public void MoveRotation(float angle) { rotation = angle; }
     }
 
     public class Collider2D : Behaviour
     {
         public bool isTrigger { get; set; }
-        public Vector2 offset { get; set; }
 
         // The collider's shape as a world-space circle (a plain Collider2D is a point).
         internal virtual float WorldRadius { get { return 0f; } }
-        internal Vector2 WorldCenter
-        {
-            get { Vector3 s = transform.lossyScale; return (Vector2)transform.position + new Vector2(offset.x * s.x, offset.y * s.y); }
-        }
+        internal Vector2 WorldCenter { get { return transform.position; } }
     }
 
     public class CircleCollider2D : Collider2D
@@ -99,9 +81,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
-        public float distance { get; internal set; }
-        public Transform transform { get { return collider ? collider.transform : null; } }
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider; }
     }
 
@@ -117,11 +96,6 @@ namespace UnityEngine
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = AllLayers)
         {
             return Colliders(layerMask).Where(c => Vector2.Distance(c.WorldCenter, point) <= radius + c.WorldRadius).ToArray();
-        }
-
-        public static Collider2D OverlapPoint(Vector2 point, int layerMask = AllLayers)
-        {
-            return OverlapCircleAll(point, 0f, layerMask).FirstOrDefault();
         }
 
         /// <summary>The nearest collider along the ray; a zero direction asks which collider holds the origin.
@@ -145,7 +119,7 @@ namespace UnityEngine
                 }
                 if (t > distance || t >= bestT) continue;
                 bestT = t;
-                best = new RaycastHit2D { collider = c, point = origin + d * t, distance = t };
+                best = new RaycastHit2D { collider = c };
             }
             return best;
         }

@@ -23,13 +23,10 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
-
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -37,7 +34,6 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal string methodName;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal IEnumerator Root;
         internal bool done;
         internal Func<bool> wait;
         internal bool endOfFrame;
@@ -56,7 +52,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, methodName = methodName, Root = routine };
+            var c = new Coroutine { owner = owner, methodName = methodName };
             c.stack.Push(routine);
             all.Add(c);
             Advance(c);
@@ -99,7 +95,6 @@ namespace UnityEngine
                     case WaitForEndOfFrame _: c.wait = null; c.endOfFrame = true; break;
                     case Coroutine other: c.wait = () => other.done; break;
                     case AsyncOperation op: c.wait = () => op.isDone; break;
-                    case CustomYieldInstruction cy: c.wait = () => !cy.keepWaiting; break;
                     default: c.wait = null; break;
                 }
                 return;
@@ -125,10 +120,5 @@ namespace UnityEngine
                 Advance(c);
             }
         }
-    }
-
-    public abstract class CustomYieldInstruction
-    {
-        public abstract bool keepWaiting { get; }
     }
 }

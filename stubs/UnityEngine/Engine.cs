@@ -21,7 +21,6 @@ namespace UnityEngine
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly Dictionary<string, Func<GameObject>> prefabBuilders = new Dictionary<string, Func<GameObject>>();
         static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
-        static long orderCounter;
         static float fixedAccumulator;
         internal static int buildingAsset;
         internal static bool messagesOn = true;
@@ -40,8 +39,6 @@ namespace UnityEngine
         static string startedScene;
         /// <summary>Prints each line as it is logged; the tests turn it off and read Log.</summary>
         public static bool Echo { get; set; } = true;
-
-        internal static long NextOrder() { return ++orderCounter; }
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
         public static void RegisterPrefab(string path, Func<GameObject> build) { prefabBuilders[path] = build; prefabs.Remove(path); }
@@ -143,11 +140,11 @@ namespace UnityEngine
             if (m != null) Call(c, m);
         }
 
-        internal static void Call(Component c, MethodInfo m, params object[] args)
+        internal static void Call(Component c, MethodInfo m)
         {
             try
             {
-                object result = m.Invoke(c, args.Length == 0 ? null : args);
+                object result = m.Invoke(c, null);
                 if (result is System.Collections.IEnumerator routine && c is MonoBehaviour mb) Coroutines.Start(mb, routine, null);
             }
             catch (TargetInvocationException e) { LogException(e.InnerException ?? e); }
@@ -244,7 +241,6 @@ namespace UnityEngine
         public static void Step()
         {
             Time.BeginFrame(FrameTime);
-            Input.BeginFrame();
             if (pendingScene != null && --pendingFrames <= 0)
             {
                 string name = pendingScene; AsyncOperation op = pendingOperation;
@@ -286,7 +282,6 @@ namespace UnityEngine
                 destroyQueue.Clear();
                 foreach (Object o in batch) DestroyNow(o);
             }
-            Input.EndFrame();
             if (startedScene != null && Time.frameCount > 0)
             {
                 string name = startedScene;
@@ -316,16 +311,6 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in live.ToArray().SelectMany(g => g.components.ToArray()).OfType<MonoBehaviour>().Where(b => b.awoken).ToArray())
                 Send(mb, "OnApplicationQuit");
             PlayerPrefs.Save();
-        }
-
-        /// <summary>Sends OnApplicationPause to every script, as the player does when the app goes to the background.</summary>
-        public static void Pause(bool paused)
-        {
-            foreach (MonoBehaviour mb in Running().ToArray())
-            {
-                MethodInfo m = mb.GetType().GetMethod("OnApplicationPause", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (m != null) Call(mb, m, paused);
-            }
         }
 
         /// <summary>The first live object of that name, active or not.</summary>

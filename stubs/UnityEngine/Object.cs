@@ -12,7 +12,6 @@ namespace UnityEngine
     public class Object
     {
         internal bool destroyed;
-        internal bool pendingDestroy;
         string objectName;
 
         public string name
@@ -52,7 +51,6 @@ namespace UnityEngine
         {
             if (!obj) return;
             if (t > 0f) { Engine.Schedule(Time.time + t, false, () => Destroy(obj)); return; }
-            obj.pendingDestroy = true;
             Engine.destroyQueue.Add(obj);
         }
 
@@ -63,7 +61,6 @@ namespace UnityEngine
         }
 
         public static Object FindObjectOfType(Type type) { return Engine.FindAll(type).FirstOrDefault(); }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
         public static T[] FindObjectsOfType<T>() where T : Object { return Engine.FindAll(typeof(T)).Cast<T>().ToArray(); }
     }
 
@@ -73,8 +70,6 @@ namespace UnityEngine
         internal bool activeSelfValue = true;
         internal bool isAsset;
         internal bool keepOnLoad;
-        internal bool awakeDone;
-        internal readonly long order;
 
         public GameObject() : this("New Game Object") { }
 
@@ -82,7 +77,6 @@ namespace UnityEngine
         {
             this.name = name;
             isAsset = Engine.buildingAsset > 0;
-            order = Engine.NextOrder();
             AddComponentInternal(typeof(RectTransform));
             if (!isAsset) Engine.live.Add(this);
         }
@@ -133,18 +127,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
-        public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
-
-        public T GetComponentInChildren<T>()
-        {
-            foreach (GameObject go in transform.Walk())
-            {
-                if (!go.activeInHierarchy) continue;
-                T c = go.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
     }
 
     public class Component : Object
@@ -155,9 +137,6 @@ namespace UnityEngine
         public string tag { get { return gameObjectValue.tag; } set { gameObjectValue.tag = value; } }
         public new string name { get { return gameObjectValue.name; } set { gameObjectValue.name = value; } }
         public T GetComponent<T>() { return gameObjectValue.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObjectValue.GetComponent(type); }
-        public T[] GetComponents<T>() { return gameObjectValue.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return gameObjectValue.GetComponentInChildren<T>(); }
     }
 
     public class Behaviour : Component
@@ -194,8 +173,6 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(string methodName) { Coroutines.Stop(this, c => c.methodName == methodName); }
-        public void StopCoroutine(Coroutine routine) { Coroutines.Stop(this, c => c == routine); }
-        public void StopCoroutine(System.Collections.IEnumerator routine) { Coroutines.Stop(this, c => c.Root == routine); }
         public void StopAllCoroutines() { Coroutines.Stop(this, c => true); }
 
         public void Invoke(string methodName, float time)
@@ -203,7 +180,5 @@ namespace UnityEngine
             var m = Engine.FindMethod(GetType(), methodName);
             Engine.Schedule(Time.time + time, false, () => { if (this) Engine.Call(this, m); });
         }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

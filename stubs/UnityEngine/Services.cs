@@ -13,7 +13,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -22,58 +21,40 @@ namespace UnityEngine
         internal static void BeginFrame(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt; unscaledTime += dt;
+            unscaledTime += dt;
             deltaTime = dt * timeScale; time += deltaTime;
         }
 
-        internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0f; timeScale = 1f; fixedDeltaTime = 0.02f; frameCount = 0; }
+        internal static void Reset() { time = deltaTime = unscaledTime = 0f; timeScale = 1f; fixedDeltaTime = 0.02f; frameCount = 0; }
     }
 
     public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32 }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public TouchPhase phase { get; set; }
     }
 
     /// <summary>Holds the state that the caller of the player loop (a test) sets.</summary>
     public static class Input
     {
         static readonly bool[] buttons = new bool[3];
-        static readonly bool[] buttonsBefore = new bool[3];
         static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
-        static readonly HashSet<KeyCode> keysBefore = new HashSet<KeyCode>();
-        static Touch[] touches = new Touch[0];
+        static readonly Touch[] touches = new Touch[0];
 
         public static Vector3 mousePosition { get; set; }
         public static int touchCount { get { return touches.Length; } }
         public static Touch GetTouch(int index) { return touches[index]; }
         public static bool GetMouseButton(int button) { return buttons[button]; }
-        public static bool GetMouseButtonDown(int button) { return buttons[button] && !buttonsBefore[button]; }
-        public static bool GetMouseButtonUp(int button) { return !buttons[button] && buttonsBefore[button]; }
         public static bool GetKey(KeyCode key) { return keys.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !keysBefore.Contains(key); }
 
         public static void SetMouseButton(int button, bool down) { buttons[button] = down; }
         public static void SetKey(KeyCode key, bool down) { if (down) keys.Add(key); else keys.Remove(key); }
-        public static void SetTouches(params Touch[] value) { touches = value ?? new Touch[0]; }
-
-        internal static void BeginFrame() { }
-
-        internal static void EndFrame()
-        {
-            Array.Copy(buttons, buttonsBefore, buttons.Length);
-            keysBefore.Clear(); keysBefore.UnionWith(keys);
-        }
 
         internal static void Reset()
         {
-            Array.Clear(buttons, 0, 3); Array.Clear(buttonsBefore, 0, 3);
-            keys.Clear(); keysBefore.Clear(); touches = new Touch[0]; mousePosition = Vector3.zero;
+            Array.Clear(buttons, 0, 3);
+            keys.Clear(); mousePosition = Vector3.zero;
         }
     }
 
@@ -88,7 +69,6 @@ namespace UnityEngine
     public static class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public static class QualitySettings
@@ -122,7 +102,6 @@ namespace UnityEngine
         /// <summary>The device language; the DEVICE_LANGUAGE environment variable names it (English by default).</summary>
         public static SystemLanguage systemLanguage { get; set; } = DeviceLanguage();
         public static int targetFrameRate { get; set; } = -1;
-        public static bool isPlaying { get { return true; } }
         public static readonly List<string> OpenedUrls = new List<string>();
 
         static SystemLanguage DeviceLanguage()
@@ -138,9 +117,7 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Write(message?.ToString() ?? "Null"); }
-        public static void LogWarning(object message) { Write("Warning: " + message); }
         public static void LogError(object message) { Write("Error: " + message); }
-        public static void LogException(Exception e) { Engine.LogException(e); }
 
         internal static void Write(string line)
         {
@@ -187,21 +164,15 @@ namespace UnityEngine
             return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number && e.TryGetInt32(out int v) ? v : defaultValue;
         }
 
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static float GetFloat(string key, float defaultValue)
         {
             return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? e.GetSingle() : defaultValue;
         }
 
-        public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue)
         {
             return Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue;
         }
-
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); }
 
         public static void Save()
         {
@@ -212,10 +183,8 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly byte[] data;
-        public TextAsset(string text) { data = System.Text.Encoding.UTF8.GetBytes(text); }
         internal TextAsset(byte[] bytes) { data = bytes; }
         public string text { get { return System.Text.Encoding.UTF8.GetString(data); } }
-        public byte[] bytes { get { return data; } }
     }
 
     /// <summary>A blank placeholder: no image data, only its name.</summary>

@@ -1,12 +1,11 @@
 // Stand-in for the Unity engine (not a rebuild of it): the transform hierarchy. A world position is the
 // parent's world position plus the local position scaled by the parent's world scale; rotation is kept
 // as state and does not move children.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Transform parentValue;
         internal readonly List<Transform> children = new List<Transform>();
@@ -22,8 +21,6 @@ namespace UnityEngine
         }
 
         public Transform root { get { Transform t = this; while (t.parentValue != null) t = t.parentValue; return t; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
 
         public Vector3 lossyScale
         {
@@ -57,9 +54,6 @@ namespace UnityEngine
             get { return parentValue == null ? localRotation : parentValue.rotation * localRotation; }
             set { localRotation = parentValue == null ? value : Quaternion.Inverse(parentValue.rotation) * value; }
         }
-
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
@@ -103,8 +97,6 @@ namespace UnityEngine
             rotation = Quaternion.Euler(0f, 0f, Mathf.Atan2(d.y, d.x) * Mathf.Rad2Deg);
         }
 
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-
         // This object and everything below it, parents first.
         internal IEnumerable<GameObject> Walk()
         {
@@ -117,6 +109,5 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
-        public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = value; } }
     }
 }

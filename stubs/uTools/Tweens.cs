@@ -15,16 +15,13 @@ namespace uTools
         float elapsed;
         bool forward = true;
 
-        /// <summary>How far along the tween is, 0 at `from` and 1 at `to`.</summary>
-        public float Factor { get; private set; }
-
+        /// <summary>Sets the value for how far along the tween is: 0 at `from`, 1 at `to`.</summary>
         protected abstract void Apply(float factor);
 
         public void ResetToBeginning()
         {
             elapsed = 0f;
-            Factor = forward ? 0f : 1f;
-            Apply(Factor);
+            Apply(forward ? 0f : 1f);
         }
 
         public void PlayForward() { Play(true); }
@@ -42,8 +39,7 @@ namespace uTools
             elapsed += Time.deltaTime;
             float t = duration <= 0f ? 1f : Mathf.Clamp01((elapsed - delay) / duration);
             if (elapsed < delay) return;
-            Factor = forward ? t : 1f - t;
-            Apply(Factor);
+            Apply(forward ? t : 1f - t);
             if (t >= 1f)
             {
                 enabled = false;
