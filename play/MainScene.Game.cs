@@ -10,7 +10,7 @@ public static partial class Scenes
         resources.tutotialImage = Sprites("tutotialImage", 25);
         resources.tutotialSmallImage = Sprites("tutotialSmallImage", 7);
 
-        // The bowl's physics frames: its floor, where a drop ball (layer 8) lands and is counted.
+        // The bowl's physics frames: its floor, which counts a drop ball (layer 8) that lands on it.
         var frames = Child(mainGame, "PhysicFrames");
         Set(game, "objPhysicFrames", frames);
         var floor = Child(frames, "Floor");

@@ -145,6 +145,7 @@ public class StagePlayTests : Play
         Assert.True(target.IsDead || !Field<List<Ball>>(game, "ballList").Contains(target) || target.BallType == DataMaster.BallType.End);
         Assert.Equal(0, Engine.ExceptionCount);
     }
+
     /// <summary>Three balls of the UFO's colour that a finger can draw, ending beside the UFO, and then the UFO.</summary>
     static Ball[] UfoChain(GameMaster game)
     {
