@@ -1372,6 +1372,7 @@ public class MenuManager : MonoBehaviour
 				}
 			}
 			transSlotGoalStars [transSlotGoalStars.Length - 1].gameObject.SetActive (isClearAllStar);
+			if (isClearAllStar) goalCount++;
 		}
 
 		if (goalType.Contains (DataMaster.GoalType.Special)) {

@@ -785,6 +785,8 @@ public class UIManager : MonoBehaviour {
     IEnumerator DrawScoreUpPlay(Text score)
     {
         yield return new WaitForSeconds(0.5f);
+        // A popup that ClearAllScoreUI has already returned is not pushed a second time.
+        if(!score.gameObject.activeSelf) yield break;
         score.gameObject.SetActive(false);
         scoreUpEffectPool.Push(score.gameObject);
     }
@@ -1299,7 +1301,7 @@ public class UIManager : MonoBehaviour {
 
         targetBossHpDamage.text = string.Format("-{0}", damage);
         StopCoroutine("PlayBossDamage");
-        StartCoroutine(PlayBossDamage());
+        StartCoroutine("PlayBossDamage");
     }
 
     IEnumerator PlayBossDamage() {
@@ -1545,7 +1547,7 @@ public class UIManager : MonoBehaviour {
         int goalKindCount = 0;
 
         // Uses the same all-clear rule as InitBallCountSlots. If every colour already has a
-        // non-zero clear count, only the last combined icon is shown.
+        // non-zero clear count, only the last combined icon is shown, and it takes one slot.
         if(goalTypes.Contains(DataMaster.GoalType.Star) || goalTypes.Contains(DataMaster.GoalType.ClearAllStar)) {
             int[] starGoalCount = DBManager.getInstance.GetStarGoalList(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum, missionStep);
             int[] starClearCount = DBManager.getInstance.GetClearStarList(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum, missionStep);
@@ -1576,6 +1578,7 @@ public class UIManager : MonoBehaviour {
             }
             
             imageGoalInfoStars[imageGoalInfoStars.Length - 1].gameObject.SetActive(isClear);
+            if(isClear) goalKindCount++;
         }
 
         if(goalTypes.Contains(DataMaster.GoalType.Special)) {
@@ -2254,9 +2257,14 @@ public class UIManager : MonoBehaviour {
         return new Vector2((_uiPos.x * (_pos.x - 0.5f)), (canvasScaler.referenceResolution.y * (_pos.y - 0.5f)));
     }
 
+    /// <summary>
+    /// Popups still showing go back to their pool, because Init stops the coroutines that would
+    /// return them.
+    /// </summary>
     public void ClearAllScoreUI() {
         while(scoreUpEffectList.Count > 0) {
-            scoreUpEffectList.Pop().SetActive(false);
+            GameObject _pop = scoreUpEffectList.Pop();
+            if(_pop.activeSelf) scoreUpEffectPool.Push(_pop);
         }
     }
 

@@ -126,6 +126,31 @@ public class MenuTests : Play
     }
 
     [Fact]
+    public void AnAllColoursClearGoalTakesItsOwnSlotBesideABossInTheStageAndMissionInfo()
+    {
+        // 3-6 read from a record whose goals are every colour cleared and a boss.
+        MenuManager menu = OpenMap(3, 6);
+        DBManager db = DBManager.getInstance;
+        Field<System.Collections.IDictionary>(db, "stageInfos").Remove(306);
+        typeof(DBManager).GetMethod("InputDBData", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            .Invoke(db, new object[] { "3?6?M?30" + string.Concat(Enumerable.Repeat("?200", 5)) + string.Concat(Enumerable.Repeat("?0", 27))
+                + "?1?300" + string.Concat(Enumerable.Repeat("?0", 12)) + string.Concat(Enumerable.Repeat("?1", 5)) + "?0?1200" });
+        Assert.Equal(new[] { DataMaster.GoalType.Boss, DataMaster.GoalType.ClearAllStar }, db.GetGoalType(3, 6, 0).OrderBy(g => g));
+
+        menu.OnClickPopupItemButton(3, 6);
+        RectTransform[] slots = Field<RectTransform[]>(menu, "transSlotGoalStars");
+        Assert.Equal(new[] { false, false, false, false, false, true }, slots.Select(t => t.gameObject.activeSelf));
+        Assert.Equal((-75f, 75f), (slots[5].localPosition.x, Field<RectTransform>(menu, "transSlotGoalBoss").localPosition.x));
+
+        menu.OnClickedStartGame();
+        Assert.True(Engine.RunUntil(() => Field<bool>(Find<GameMaster>(), "isPlayable"), 15f));
+        Image[] icons = Field<Image[]>(UIManager.getInstance, "imageGoalInfoStars");
+        Assert.Equal((-50f, 50f), (icons[5].rectTransform.localPosition.x, Field<Image>(UIManager.getInstance, "imageGoalInfoBoss").rectTransform.localPosition.x));
+        Engine.Run(3f);
+        Assert.Equal(0, Engine.ExceptionCount);
+    }
+
+    [Fact]
     public void TheDailyRewardGivesTheDaysPrizeOnceADayAndTheNextOneTheNextDay()
     {
         StartMenu();
