@@ -14,7 +14,7 @@ public partial class GameMaster : MonoBehaviour
         WaitForSeconds time = new WaitForSeconds(0.1f);
 
         // The force and item buttons stay locked during the tutorial so the only input that counts
-        // is the touch the tutorial asks for.
+        // is the touch the tutorial asks for; the mission's start unlocks them again.
         UIManager.getInstance.SetActiveForceButton(false);
         for (int i = 0; i < 4; i++)
         {
@@ -109,6 +109,12 @@ public partial class GameMaster : MonoBehaviour
 
         //게임 시작.
         UIManager.getInstance.ShowStartUI();
+        UIManager.getInstance.SetActiveForceButton(true);
+        //아이템 해금유무에 따라 버튼 활성화
+        UIManager.getInstance.SetItemButton(0, PlayerInfoManager.getInstance.Item1Unlock);
+        UIManager.getInstance.SetItemButton(1, PlayerInfoManager.getInstance.Item2Unlock);
+        UIManager.getInstance.SetItemButton(2, PlayerInfoManager.getInstance.Item3Unlock);
+        UIManager.getInstance.SetItemButton(3, PlayerInfoManager.getInstance.Item4Unlock);
     }
 
     private IEnumerator StartIceMessMission()

@@ -248,7 +248,10 @@ public partial class GameMaster : MonoBehaviour {
 			// their current one.
 			if (ball.BallType <= DataMaster.BallType.Over && ball.Hp > 0)
 			{
-				ball.ChangeBallType(GetRandomBallType(false, ball.BallType));
+				// A roll that matches nothing keeps the last type, so it is drawn again.
+				DataMaster.BallType newType;
+				do { newType = GetRandomBallType(false, ball.BallType); } while (newType == ball.BallType);
+				ball.ChangeBallType(newType);
 			}
 		}
 	}
@@ -582,11 +585,11 @@ public partial class GameMaster : MonoBehaviour {
 			// BombS.
 			isPerfect = deadCount >= 6;
 			if (deadCount >= 10) {
-				AudioManager.getInstance.PlayAmagingSE();
+				AudioManager.getInstance.PlayPerfectSE();
 				UIManager.getInstance.ShowChainEffect(DataMaster.KillEffectType.Perfect);
 				bombType = DataMaster.BombType.BombL;
 			} else if (deadCount >= 8) {
-				AudioManager.getInstance.PlayPerfectSE();
+				AudioManager.getInstance.PlayAmagingSE();
 				UIManager.getInstance.ShowChainEffect(DataMaster.KillEffectType.Amazing);
 				bombType = DataMaster.BombType.BombM;
 			} else if (deadCount >= 6) {

@@ -150,6 +150,7 @@ public partial class GameMaster : MonoBehaviour
                             if(isFeverBool)
                             {
                                 UIManager.getInstance.ShowGetCoinEffect(target.transform.position);
+                                isPlayCoinGet = true;
                             }
                             UIManager.getInstance.ShowReleaseEffect(target.BallType, target.transform.position, null, DataMaster.BombType.End);
                         }

@@ -402,8 +402,9 @@ public partial class GameMaster : MonoBehaviour
         }
 
         // The black frame dims the board while this page is waiting for the force button, which
-        // advances step 7.
+        // advances step 7; play is on so that the button answers.
         UIManager.getInstance.SetActiveAllBlackFrame(true);
+        isPlayable = true;
         UIManager.getInstance.ShowTutoObject(tutorialStep);
 
         while (tutorialStep == 7)
@@ -1393,7 +1394,7 @@ public partial class GameMaster : MonoBehaviour
         }
     }
 
-    IEnumerator CreateItemTutorialBalls(int step = 0)
+    IEnumerator CreateItemTutorialBalls(int step = -1)
     {
         int count1 = 0;
         int count2 = 0;
@@ -1415,7 +1416,7 @@ public partial class GameMaster : MonoBehaviour
 
             Ball ball = ballTemp.GetComponent<Ball>();
 
-            if (step == 0)
+            if (step < 0)
             {
                 ball.ChangeBallType(DataMaster.BallType.Yellow);
             }
@@ -1439,12 +1440,12 @@ public partial class GameMaster : MonoBehaviour
             else if (step == (int)DataMaster.ItemType.Rainbow)
             {
                 // In the rainbow pattern, index 0-18 is yellow. Indexes 19, 38-40, 58-59 and 78-79
-                // fall through to Star.
+                // fall through to Star; each blue run starts where a green one ends.
                 if (count2 < 19)
                 {
                     ball.ChangeBallType(DataMaster.BallType.Yellow);
                 }
-                else if ((count2 > 19 && count2 < 38) || (count2 > 41 && count2 < 58) || (count2 > 63 && count2 < 78))
+                else if ((count2 > 19 && count2 < 38) || (count2 > 41 && count2 < 58) || (count2 > 62 && count2 < 78))
                 {
                     ball.ChangeBallType(DataMaster.BallType.Blue);
                 }

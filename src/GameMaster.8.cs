@@ -229,6 +229,8 @@ public partial class GameMaster : MonoBehaviour {
 			obj.GetComponent<Animator> ().Play ("Hit Boss Bomb", -1, 0f);
 			yield return new WaitForSeconds (0.5f);
 			rockHitEffectPool.Push (obj);
+		} else if (obj) {
+			rockHitEffectPool.Push (obj);
 		}
 	}
 	

@@ -8,10 +8,9 @@ public partial class GameMaster : MonoBehaviour
 	#region FLOW
     IEnumerator GameSetIn(bool isContinue)
     {
-        // Each entry counts as a retry. GameOverProcess offers the continue screen only while
-        // retryCount is above -1, so the starting value set elsewhere decides how many continues
-        // are allowed.
-        retryCount++;
+        // Each entry uses up a retry. GameOverProcess offers the continue screen only while
+        // retryCount is above -1, so from the starting 0 one continue is allowed.
+        retryCount--;
 
         //게임 게속 UI 비활성화
         UIManager.getInstance.HideGameContinueUI();

@@ -676,7 +676,8 @@ public partial class GameMaster : MonoBehaviour
 
             if(rockHitEffectList.Contains(obj))
             {
-                rockHitEffectList.Pop();
+                // Only this effect leaves the list; a later hit's effect may be on top.
+                rockHitEffectList = new Stack<GameObject>(rockHitEffectList.Where(e => e != obj).Reverse());
             }
             rockHitEffectPool.Push(obj);
         }

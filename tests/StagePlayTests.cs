@@ -18,10 +18,16 @@ public class StagePlayTests : Play
             Drag(Chain(game, 5, c => Goals(game)[(int)c] > 0) ?? Chain(game, 3, c => Goals(game)[(int)c] > 0));
             Engine.Run(1.5f);
         }
+        // A first clear with moves to spare gives fever time; 80 balls popped in it pay 40 + 5 coins.
+        Assert.True(Engine.RunUntil(() => Field<bool>(game, "isFeverTime"), 10f));
+        SetField(game, "feverCount", 80);
         Assert.True(Engine.RunUntil(() => Obj("objGameClearFrame").activeSelf, 30f));
-        Assert.InRange(PlayerPrefs.GetInt("Stage_102_Star", 0), 1, 3);
+        int stars = PlayerPrefs.GetInt("Stage_102_Star", 0);
+        Assert.InRange(stars, 1, 3);
         Assert.Equal(0, PlayerPrefs.GetInt("FailCount", -1));
-        Assert.True(PlayerInfoManager.getInstance.Gold > gold);
+        // Besides, the stars pay 2, 3 and 5 coins.
+        Assert.Equal("45", Field<UnityEngine.UI.Text>(UIManager.getInstance, "textGetFeverCoin").text);
+        Assert.Equal(gold + 45 + new[] { 0, 2, 5, 10 }[stars], PlayerInfoManager.getInstance.Gold);
 
         Find<MenuManager>().OnClickStageEndButton();
         Engine.Run(3f);
@@ -67,7 +73,7 @@ public class StagePlayTests : Play
     }
 
     [Fact]
-    public void AStageOutOfMovesOffersAContinueForGoldThenEndsInGameOver()
+    public void AStageOutOfMovesOffersOneContinueForGoldThenEndsInGameOver()
     {
         // The jelly goal of 3-2 is only met by linking covered balls, so linking bare ones never clears it.
         GameMaster game = StartStage(3, 2);
@@ -81,10 +87,10 @@ public class StagePlayTests : Play
         Assert.Equal(5, Field<int>(game, "leftTurn"));
         Assert.True(Field<bool>(game, "isPlayable"));
 
+        // The continue is used up: out of moves again, the game is over.
         UseAllMoves(game);
-        Assert.True(Engine.RunUntil(() => Obj("objGameContinueFrame").activeSelf, 10f));
-        game.OnClickedGiveUpButton();
-        Assert.True(Engine.RunUntil(() => Obj("objGameOverFrame").activeSelf, 5f));
+        Assert.True(Engine.RunUntil(() => Obj("objGameOverFrame").activeSelf, 10f));
+        Assert.False(Obj("objGameContinueFrame").activeSelf);
         Assert.Equal(0, PlayerPrefs.GetInt("Stage_302_Star", 0));
         Assert.Equal(0, GameProgress.getInstance.GetData(3, 2));
         Assert.Equal(2, PlayerPrefs.GetInt("FailCount", 0));

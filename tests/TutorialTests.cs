@@ -59,6 +59,22 @@ public class TutorialTests : Play
         Assert.Equal(0, Engine.ExceptionCount);
     }
 
+    [Fact]
+    public void TheHammerLessonOf2_1BringsItsBallsTenYellowThenTenBlue()
+    {
+        OpenMap(2, 1).OnClickPopupItemButton(2, 1);
+        Engine.Run(1f);
+        PlayerInfoManager.getInstance.OnClickStageStartButton();
+        List<Ball> balls = Field<List<Ball>>(Find<GameMaster>(), "ballList");
+        Func<DataMaster.BallType, int> count = c => balls.Count(b => b.BallType == c);
+        // The stage's own 45 come first, with no blue among them.
+        Assert.True(Engine.RunUntil(() => balls.Count == 45, 10f));
+        int yellow = count(DataMaster.BallType.Yellow);
+        Assert.True(Engine.RunUntil(() => balls.Count == 65, 20f));
+        Assert.Equal((yellow + 10, 10), (count(DataMaster.BallType.Yellow), count(DataMaster.BallType.Blue)));
+        Assert.Equal(0, Engine.ExceptionCount);
+    }
+
     /// <summary>
     /// The tutorial of each later tutorial stage, as a player follows it: 2-7 teaches the rainbow
     /// item on its own board and hands over to the stage; 3-4 teaches bombs against the boss and
