@@ -877,21 +877,20 @@ public class PlayerInfoManager : MonoBehaviour {
         switch (starRewardCountNum) {
             case 0:
                 textstarRewardGame.text = textstarRewardMain.text = string.Format("{0} /{1}", starRewardCount, 5);
-                // The icon mark lights only when the count is strictly above the target, whereas
-                // opening is allowed at an exact match.
-                isBoxActive = starRewardCount > 5;
+                // The icon mark lights once the count reaches the target, as opening does.
+                isBoxActive = starRewardCount >= 5;
                 break;
             case 1:
                 textstarRewardGame.text = textstarRewardMain.text = string.Format("{0} /{1}", starRewardCount, 15);
-                isBoxActive = starRewardCount > 15;
+                isBoxActive = starRewardCount >= 15;
                 break;
             case 2:
                 textstarRewardGame.text  = textstarRewardMain.text = string.Format("{0} /{1}", starRewardCount, 30);
-                isBoxActive = starRewardCount > 30;
+                isBoxActive = starRewardCount >= 30;
                 break;
             default:
                 textstarRewardGame.text =  textstarRewardMain.text = string.Format("{0} /{1}", starRewardCount,50);
-                isBoxActive = starRewardCount > 50;
+                isBoxActive = starRewardCount >= 50;
                 break;
         }
         objStarRewardIconMark.SetActive(isBoxActive);
@@ -1626,8 +1625,8 @@ public class PlayerInfoManager : MonoBehaviour {
 
     /// <summary>
     /// Mirror of SetNextStageInit that steps back. Stepping back from step 1 of stage 3, 4, 5 or 6
-    /// goes to stage 98 with step 1 to 4, and from other stages to the last step of the previous
-    /// stage.
+    /// goes to stage 98 with step 1 to 4, from stage 98 step 1 to 4 to the last step of stage 2,
+    /// 3, 4 or 5, and from other stages to the last step of the previous stage.
     /// </summary>
     public void SetPrevStageInit() {
         if (stageNum < 98) {
@@ -1636,7 +1635,9 @@ public class PlayerInfoManager : MonoBehaviour {
 
         int maxLoop = 0;
 
-        switch (stageNum) {
+        // Stepping back past step 1 takes the step count of the stage before, whose last step
+        // comes next.
+        switch (stepNum < 1 ? stageNum - 1 : stageNum) {
             case 1:
                 maxLoop = 4;
                 break;
@@ -1704,20 +1705,20 @@ public class PlayerInfoManager : MonoBehaviour {
             case 98:
                 switch (stepNum) {
                     case 1:
-                        stageNum = 3;
-                        stepNum = 1;
+                        stageNum = 2;
+                        stepNum = 8;
                         break;
                     case 2:
-                        stageNum = 4;
-                        stepNum = 1;
+                        stageNum = 3;
+                        stepNum = 8;
                         break;
                     case 3:
-                        stageNum = 5;
-                        stepNum = 1;
+                        stageNum = 4;
+                        stepNum = 7;
                         break;
                     case 4:
-                        stageNum = 6;
-                        stepNum = 1;
+                        stageNum = 5;
+                        stepNum = 11;
                         break;
                     default:
                         break;

@@ -93,11 +93,7 @@ public class TextMaster : MonoBehaviour
                     switch(lang)
                     {
                         case DataMaster.LanguageType.English:
-                            // The English case returns the same Simplified Chinese string as
-                            // ChineseSm, and the same holds for every code below except Language.
-                            // English-language wording is returned only by the inner default
-                            // branch.
-                            return "恭喜！您已解锁新的游戏模式";
+                            return "Congratulation. A new mode is available";
                         case DataMaster.LanguageType.Korean:
                             return "축하합니다. 새로운 모드가 오픈되었습니다";
                         case DataMaster.LanguageType.ChineseSm:
@@ -139,7 +135,7 @@ public class TextMaster : MonoBehaviour
                     switch (lang)
                     {
                         case DataMaster.LanguageType.English:
-                            return "您喜欢这款游戏吗？";
+                            return "Do you like our game ?";
                         case DataMaster.LanguageType.Korean:
                             return "우리 게임이 마음에 드시나요?";
                         case DataMaster.LanguageType.ChineseSm:
@@ -178,7 +174,7 @@ public class TextMaster : MonoBehaviour
                     switch (lang)
                     {
                         case DataMaster.LanguageType.English:
-                            return "您愿意为本游戏打分并评论吗？";
+                            return "Would you like to rate & review game now ?";
                         case DataMaster.LanguageType.Korean:
                             return "이 게임을 지금 평가하고, 리뷰를 남기시겠습니까?";
                         case DataMaster.LanguageType.ChineseSm:
@@ -216,7 +212,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "恢复购买";
+						return "Restore";
 					case DataMaster.LanguageType.Korean:
 						return "구매복원";
 					case DataMaster.LanguageType.ChineseSm:
@@ -255,7 +251,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "清除广告";
+						return "Remove Ads";
 					case DataMaster.LanguageType.Korean:
 						return "광고제거";
 					case DataMaster.LanguageType.ChineseSm:
@@ -294,7 +290,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "尚未连接网络";
+						return "Internet not available";
 					case DataMaster.LanguageType.Korean:
 						return "네트워크에 연결되지 않았습니다";
 					case DataMaster.LanguageType.ChineseSm:
@@ -333,7 +329,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "恢复购买成功";
+						return "Your purchased has been restored!";
 					case DataMaster.LanguageType.Korean:
 						return "구매가 복구 되었습니다!";
 					case DataMaster.LanguageType.ChineseSm:
@@ -372,7 +368,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "挑战新的记录吧！";
+						return "Challenge New record!";
 					case DataMaster.LanguageType.Korean:
 						return "새로운 기록에 도전해 보세요!";
 					case DataMaster.LanguageType.ChineseSm:
@@ -411,7 +407,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "要载入保存的数据吗？";
+						return "Do you want to load the data?";
 					case DataMaster.LanguageType.Korean:
 						return "저장된 데이터를 불러오겠습니까?";
 					case DataMaster.LanguageType.ChineseSm:
@@ -450,7 +446,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "以后再说";
+						return "Later";
 					case DataMaster.LanguageType.Korean:
 						return "나중에요";
 					case DataMaster.LanguageType.ChineseSm:
@@ -489,13 +485,13 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "开始载入";
+						return "Rate now";
 					case DataMaster.LanguageType.Korean:
 						return "지금 할께요";
 					case DataMaster.LanguageType.ChineseSm:
-						return "开始载入";
+						return "立即评价";
 					case DataMaster.LanguageType.ChineseTr:
-						return "開始載入";
+						return "立即評價";
 					case DataMaster.LanguageType.Japanese:
 						return "今評価します";
 					case DataMaster.LanguageType.Spanish:
@@ -528,7 +524,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "任务失败";
+						return "Mission failed";
 					case DataMaster.LanguageType.Korean:
 						return "미션 실패";
 					case DataMaster.LanguageType.ChineseSm:
@@ -567,7 +563,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "您打算结束游戏吗？";
+						return "Are you sure want to quit?";
 					case DataMaster.LanguageType.Korean:
 						return "게임을 종료하시겠습니까?";
 					case DataMaster.LanguageType.ChineseSm:
@@ -591,8 +587,7 @@ public class TextMaster : MonoBehaviour
 					case DataMaster.LanguageType.Indonesian:
 						return "Apakah Anda yakin untuk keluar?";
 					case DataMaster.LanguageType.Thai:
-						// Thai returns the same string as Indonesian for this code.
-						return "Apakah Anda yakin untuk keluar?";
+						return "คุณแน่ใจหรือไม่ว่าต้องการออกจากเกม?";
 					case DataMaster.LanguageType.Arabic:
 						return "هل أنت متأكد من أنك تريد الخروج؟";
 					case DataMaster.LanguageType.Vietnamese:
@@ -607,7 +602,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "载入游戏成功";
+						return "Load data successful";
 					case DataMaster.LanguageType.Korean:
 						return "불러오기 성공";
 					case DataMaster.LanguageType.ChineseSm:
@@ -646,7 +641,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "保存成功";
+						return "Successfully  saved";
 					case DataMaster.LanguageType.Korean:
 						return "저장하기 성공";
 					case DataMaster.LanguageType.ChineseSm:
@@ -685,7 +680,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "新手奖励";
+						return "Welcome bonus";
 					case DataMaster.LanguageType.Korean:
 						return "신규보상";
 					case DataMaster.LanguageType.ChineseSm:
@@ -724,7 +719,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "您打算放弃游戏吗？";
+						return "Do you want to quit now?";
 					case DataMaster.LanguageType.Korean:
 						return "게임을 포기하겠습니까?";
 					case DataMaster.LanguageType.ChineseSm:
@@ -764,7 +759,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "*注意：删除游戏后数据将会丢失";
+						return "*notice: Play data will be lost as you delete the game";
 					case DataMaster.LanguageType.Korean:
 						return "*주의:게임 삭제시 플레이 데이터가 제거됩니다";
 					case DataMaster.LanguageType.ChineseSm:
@@ -803,7 +798,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "请定期联网保存游戏数据";
+						return "please save the data from time to time";
 					case DataMaster.LanguageType.Korean:
 						return "주기적으로 서버에 데이터를 저장해 주세요";
 					case DataMaster.LanguageType.ChineseSm:
@@ -842,7 +837,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "最后保存时间";
+						return "Last save time";
 					case DataMaster.LanguageType.Korean:
 						return "최종 저장 시간";
 					case DataMaster.LanguageType.ChineseSm:
@@ -881,7 +876,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "排位模式";
+						return "Rank mode";
 					case DataMaster.LanguageType.Korean:
 						return "랭크모드";
 					case DataMaster.LanguageType.ChineseSm:
@@ -920,7 +915,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "目标分数";
+						return "Target score";
 					case DataMaster.LanguageType.Korean:
 						return "목표 점수";
 					case DataMaster.LanguageType.ChineseSm:
@@ -959,7 +954,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "恭喜！您已解锁新的星系";
+						return "Congratulations! You opened a new constellation";
 					case DataMaster.LanguageType.Korean:
 						return "축하합니다. 새로운 별자리가 오픈되었습니다";
 					case DataMaster.LanguageType.ChineseSm:
@@ -998,7 +993,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "下一个";
+						return "Next";
 					case DataMaster.LanguageType.Korean:
 						return "다음";
 					case DataMaster.LanguageType.ChineseSm:
@@ -1037,7 +1032,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "正在加载";
+						return "Now loading";
 					case DataMaster.LanguageType.Korean:
 						return "로딩 중";
 					case DataMaster.LanguageType.ChineseSm:
@@ -1076,7 +1071,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "开始";
+						return "Play";
 					case DataMaster.LanguageType.Korean:
 						return "플레이";
 					case DataMaster.LanguageType.ChineseSm:
@@ -1117,17 +1112,15 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "一起去探险吧";
+						return "Pokki rescue mission!";
 					case DataMaster.LanguageType.Korean:
 						return "포키 구출 대작전!";
 					case DataMaster.LanguageType.ChineseSm:
 						return "一起去探险吧";
 					case DataMaster.LanguageType.ChineseTr:
-						// ChineseTr and Japanese return the same Simplified Chinese string as
-						// ChineseSm here.
-						return "一起去探险吧";
+						return "一起去探險吧";
 					case DataMaster.LanguageType.Japanese:
-						return "一起去探险吧";
+						return "一緒に冒険に行こう";
 					case DataMaster.LanguageType.Spanish:
 						return "¡Misión al Rescate de Pokkies!";
 					case DataMaster.LanguageType.Portuguese:
@@ -1158,7 +1151,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "锤子";
+						return "Hammer";
 					case DataMaster.LanguageType.Korean:
 						return "망치";
 					case DataMaster.LanguageType.ChineseSm:
@@ -1197,7 +1190,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "彩虹";
+						return "Rainbow";
 					case DataMaster.LanguageType.Korean:
 						return "무지개";
 					case DataMaster.LanguageType.ChineseSm:
@@ -1236,7 +1229,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "彩色闪电";
+						return "Color light";
 					case DataMaster.LanguageType.Korean:
 						return "컬러 번개";
 					case DataMaster.LanguageType.ChineseSm:
@@ -1275,7 +1268,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "炸弹";
+						return "Bomb";
 					case DataMaster.LanguageType.Korean:
 						return "폭탄";
 					case DataMaster.LanguageType.ChineseSm:
@@ -1314,7 +1307,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "可以清除布奇或道具";
+						return "Clears a Pokki or an item";
 					case DataMaster.LanguageType.Korean:
 						return "포키 또는 아이템을 터트려줍니다";
 					case DataMaster.LanguageType.ChineseSm:
@@ -1353,7 +1346,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "可以连接没有靠在一起的布奇";
+						return "You can connect Pokkies apart from each other";
 					case DataMaster.LanguageType.Korean:
 						return "서로 떨어진 포키를 연결시켜줍니다";
 					case DataMaster.LanguageType.ChineseSm:
@@ -1392,7 +1385,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "可以清除所有相同颜色的布奇";
+						return "You can eliminate all the Pokkies of one color";
 					case DataMaster.LanguageType.Korean:
 						return "같은색의 포키를 모두 터트려줍니다";
 					case DataMaster.LanguageType.ChineseSm:
@@ -1431,7 +1424,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "可以将布奇的周围清除";
+						return "You can eliminate all the Pokki within a certain range";
 					case DataMaster.LanguageType.Korean:
 						return "포키 주위를 터트려 줍니다";
 					case DataMaster.LanguageType.ChineseSm:
@@ -1471,7 +1464,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "请选择布奇或道具";
+						return "Select the pokki or the item";
 					case DataMaster.LanguageType.Korean:
 						return "포키 또는 아이템을 선택해 주세요";
 					case DataMaster.LanguageType.ChineseSm:
@@ -1510,7 +1503,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "请选择希望清除的布奇";
+						return "Select the pokki you want to clear";
 					case DataMaster.LanguageType.Korean:
 						return "클리어할 포키를 선택해 주세요";
 					case DataMaster.LanguageType.ChineseSm:
@@ -1549,7 +1542,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "请选择希望替换的布奇";
+						return "Select the pokki to be replaced";
 					case DataMaster.LanguageType.Korean:
 						return "교체할 포키를 선택해 주세요";
 					case DataMaster.LanguageType.ChineseSm:
@@ -1588,7 +1581,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "没有可连接的布奇";
+						return "No more pokki to connect";
 					case DataMaster.LanguageType.Korean:
 						return "연결할 포키가 없습니다";
 					case DataMaster.LanguageType.ChineseSm:
@@ -1627,13 +1620,13 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "无法使用新的道具";
+						return "New item now available";
 					case DataMaster.LanguageType.Korean:
 						return "새로운 아이템을 사용할 수 있습니다";
 					case DataMaster.LanguageType.ChineseSm:
-						return "无法使用新的道具";
+						return "可以使用新的道具";
 					case DataMaster.LanguageType.ChineseTr:
-						return "無法使用新的道具";
+						return "可以使用新的道具";
 					case DataMaster.LanguageType.Japanese:
 						return "新しいアイテムを使用することができます";
 					case DataMaster.LanguageType.Spanish:
@@ -1666,7 +1659,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "请连接规定数量以上的布奇";
+						return "Connect more Pokkies than the given number";
 					case DataMaster.LanguageType.Korean:
 						return "정해진 수 이상 포키를 연결해주세요";
 					case DataMaster.LanguageType.ChineseSm:
@@ -1705,7 +1698,7 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						return "选择语言";
+						return "Language Select";
 					case DataMaster.LanguageType.Korean:
 						return "언어선택";
 					case DataMaster.LanguageType.ChineseSm:
@@ -1746,9 +1739,8 @@ public class TextMaster : MonoBehaviour
 					switch (lang)
 					{
 					case DataMaster.LanguageType.English:
-						// This is the only code where the English case returns English text. Each
-						// case gives the language's own name as shown in a language picker, and
-						// the default also returns "English".
+						// Each case gives the language's own name as shown in a language picker,
+						// and the default also returns "English".
 						return "English";
 					case DataMaster.LanguageType.Korean:
 						return "한국어";
@@ -1789,7 +1781,7 @@ public class TextMaster : MonoBehaviour
                     switch (lang)
                     {
                         case DataMaster.LanguageType.English:
-                            return "在观看视频广告后获得以下奖励？";
+                            return "Get reward below after watching video Ad?";
                         case DataMaster.LanguageType.Korean:
                             return "동영상 시청후 아래 보상을 받으시겠습니까?";
                         case DataMaster.LanguageType.ChineseSm:

@@ -232,6 +232,7 @@ public class MenuTests : Play
         // No saved language: the device's (English) is taken and saved.
         Assert.Equal(0, PlayerPrefs.GetInt("Language", -1));
         Assert.Equal("newRankModeOpenTextEN", Field<Image>(Menu, "imageMultiLangNewMode").sprite.name);
+        Assert.Equal(("Play", "New item now available"), (MenuText("textPlay"), MenuText("textNewItem")));
         ToStageMap();
         Menu.OnClickedOptionButton();
         GameObject option = MenuObj("objOptionPopup");
@@ -249,6 +250,8 @@ public class MenuTests : Play
         Menu.OnClickedOpenLangPopup();
         Image[] marks = Field<Image[]>(Menu, "imageLangCheckMarks");
         Assert.True(MenuObj("objOptionLangPopup").activeSelf && marks[0].gameObject.activeSelf);
+        Menu.OnClickedChangeLang((int)DataMaster.LanguageType.ChineseSm);
+        Assert.Equal("可以使用新的道具", MenuText("textNewItem"));
         Menu.OnClickedChangeLang((int)DataMaster.LanguageType.Korean);
         Assert.Equal("플레이", MenuText("textPlay"));
         Assert.True(marks[1].gameObject.activeSelf && !marks[0].gameObject.activeSelf);

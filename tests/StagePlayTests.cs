@@ -72,6 +72,23 @@ public class StagePlayTests : Play
         Assert.Equal(0, Engine.ExceptionCount);
     }
 
+    /// <summary>Next leaves the player on the next stage's ready popup; closing it steps back to the last step of the stage before.</summary>
+    [Theory]
+    [InlineData(2, 1, "objInfoPopup", 1, 4)]
+    [InlineData(98, 1, "objRankGamePopup", 2, 8)]
+    public void ClosingTheNextStagesReadyPopupStepsBackToTheStepBefore(int stage, int step, string popup, int backStage, int backStep)
+    {
+        StartStage(1, 2);
+        PlayerInfoManager.getInstance.InitStageInfo(stage, step);
+        Find<MenuManager>().OnClickPopupItemButton(stage, step);
+        Assert.True(Obj(popup).activeSelf);
+        PlayerInfoManager.getInstance.OnClickedCloseReadyInfoButton();
+        Assert.Equal((backStage, backStep), (PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum));
+        Engine.Run(3f);
+        Assert.True(Obj("MainMenuUI").activeSelf);
+        Assert.Equal(0, Engine.ExceptionCount);
+    }
+
     [Fact]
     public void AStageOutOfMovesOffersOneContinueForGoldThenEndsInGameOver()
     {
