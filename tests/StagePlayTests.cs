@@ -25,8 +25,8 @@ public class StagePlayTests : Play
         int stars = PlayerPrefs.GetInt("Stage_102_Star", 0);
         Assert.InRange(stars, 1, 3);
         Assert.Equal(0, PlayerPrefs.GetInt("FailCount", -1));
-        // Besides, the stars pay 2, 3 and 5 coins.
         Assert.Equal("45", Field<UnityEngine.UI.Text>(UIManager.getInstance, "textGetFeverCoin").text);
+        // The gold also holds the stars' 2, 3 and 5 coins.
         Assert.Equal(gold + 45 + new[] { 0, 2, 5, 10 }[stars], PlayerInfoManager.getInstance.Gold);
 
         Find<MenuManager>().OnClickStageEndButton();
