@@ -14,14 +14,14 @@ public partial class DBManager : MonoBehaviour
 	/// Runs once when the scene starts and loads the stage data before any later frame looks it up.
 	/// </summary>
 	void Start () {
-        InitAdv();
+        LoadStageData();
 	}
 
     /// <summary>
     /// Loads the stage data that ships as Resources/StageData. CheckDBData only reports faults in
     /// the text; InputDBData then fills the three stage tables.
     /// </summary>
-    private void InitAdv()
+    private void LoadStageData()
     {
         string text = Resources.Load<TextAsset>("StageData").text;
 
