@@ -13,7 +13,7 @@ public partial class DBManager : MonoBehaviour
         public DataMaster.LimitType limitType;
         public HashSet<DataMaster.GoalType> goalTypes;
 
-        public int stageNum;
+        public int stepNum;
         public int limit;
         
         public int[] starPers;
@@ -57,12 +57,12 @@ public partial class DBManager : MonoBehaviour
         /// Stores references to the arrays and set it receives. InputDBData builds fresh ones for
         /// every record, so no two records share them.
         /// </summary>
-        public StageInfo(int stageNum, DataMaster.LimitType limitType, int limit, HashSet<DataMaster.GoalType> goalTypes, int[] starPers,
+        public StageInfo(int stepNum, DataMaster.LimitType limitType, int limit, HashSet<DataMaster.GoalType> goalTypes, int[] starPers,
                                     int[] starGoals, int[] specialGoals, int[] rockCounts, int rockGoal, int[] jellyCounts, int jellyGoal,
                                     int dropGoal, int dropStart, char dropType, int scoreGoal, int bossCount, int bossHp, char bossSpecialType, int bossSpecialHp,
                                     int ufoWallCount, int[] ufoGoals, int ufoHp, int ufoStart, int overCount, int overGoal, int[] clearStarGoals, int comboGoal, int scoreMax)
         {
-            this.stageNum = stageNum;
+            this.stepNum = stepNum;
             this.limitType = limitType;
             this.limit = limit;
             this.goalTypes = goalTypes;
@@ -119,7 +119,7 @@ public partial class DBManager : MonoBehaviour
         int key;
         DataMaster.LimitType limitType;
         HashSet<DataMaster.GoalType> goalTypes;
-        int stageNum;
+        int stepNum;
         int limit;
         int[] starPer;
         int[] starGoal;
@@ -157,11 +157,11 @@ public partial class DBManager : MonoBehaviour
             // at zero gets an empty set, not null.
             goalTypes = new HashSet<DataMaster.GoalType>();
 
-            stageNum = Convert.ToInt32(lineElem[1]);
+            stepNum = Convert.ToInt32(lineElem[1]);
           
             // Field 0 is the stage and field 1 the step. GetStageKey joins them, so 3 and 7 give
             // key 307.
-            key = GetStageKey(Convert.ToInt32(lineElem[0]), stageNum);
+            key = GetStageKey(Convert.ToInt32(lineElem[0]), stepNum);
             // Any value other than "M" becomes Time. CheckDBData is what rejects values that are
             // neither M nor T.
             limitType = (lineElem[2].Equals("M")) ? DataMaster.LimitType.Move : DataMaster.LimitType.Time;              // Move:(M), Time:(T)
@@ -224,7 +224,7 @@ public partial class DBManager : MonoBehaviour
 
             scoreMax = Convert.ToInt32(lineElem[56]);
 
-            StageInfo stageInfo = new StageInfo(stageNum, limitType, limit, goalTypes, starPer, starGoal, specialGoal, rockCount, rockGoal, jellyCount, jellyGoal, dropGoal, dropStart, dropType, scoreGoal,
+            StageInfo stageInfo = new StageInfo(stepNum, limitType, limit, goalTypes, starPer, starGoal, specialGoal, rockCount, rockGoal, jellyCount, jellyGoal, dropGoal, dropStart, dropType, scoreGoal,
                                                 bossCount, bossHp, bossSpecialType, bossSpecialHp, ufoWallCount, ufoGoal, ufoHp, ufoStart, overCount, overGoal, clearStarGoal, comboGoal, scoreMax);
 
             // A repeated key is treated as the next mission step of the same stage. The first
@@ -261,8 +261,8 @@ public partial class DBManager : MonoBehaviour
         string[] stageElem;
         string[] lineElem;
 
-        // Both start at 0, so the first record is compared against key 0 and stage 0.
-        int pastkey = 0, key = 0, pastStageNum = 0, stageNum = 0;
+        // Both start at 0, so the first record is compared against key 0 and step 0.
+        int pastkey = 0, key = 0, pastStepNum = 0, stepNum = 0;
         
         stageElem = text.Split('!');
         for (int i = 0; i < stageElem.Length; ++i)
@@ -275,40 +275,40 @@ public partial class DBManager : MonoBehaviour
             }
             for (int j = 0; j < lineElem.Length; ++j)
             {
-                // The key and stage in this message belong to the previous record, because the
+                // The key and step in this message belong to the previous record, because the
                 // current record has not been parsed yet.
                 if (lineElem[j].Equals(string.Empty))
                 {
-                    Debug.LogError(string.Format("InputDB Error, key:{0}_{1} elements:{2}", key, stageNum, j));
+                    Debug.LogError(string.Format("InputDB Error, key:{0}_{1} elements:{2}", key, stepNum, j));
                     return;
                 }
             }
 
             key = Convert.ToInt32(lineElem[0]);
-            stageNum = Convert.ToInt32(lineElem[1]);
+            stepNum = Convert.ToInt32(lineElem[1]);
             // Keys must never go down from one record to the next. A drop ends the whole check.
             if (key < pastkey)
             {
-                Debug.LogError(string.Format("InputDB Error, key:{0}_{1} elements:{2}", key, stageNum, 0));
+                Debug.LogError(string.Format("InputDB Error, key:{0}_{1} elements:{2}", key, stepNum, 0));
                 return;
             }
-            else if (stageNum <= pastStageNum)
+            else if (stepNum <= pastStepNum)
             {
                 if (key < pastkey)
                 {
-                    Debug.LogError(string.Format("InputDB Error, key:{0}_{1} elements:{2}", key, stageNum, 1));
+                    Debug.LogError(string.Format("InputDB Error, key:{0}_{1} elements:{2}", key, stepNum, 1));
                     return;
                 }
                 else if (key == pastkey)
-                { Debug.Log(string.Format("InputDB Dup, key:{0}_{1} elements:{2}", key, stageNum, 1)); }
+                { Debug.Log(string.Format("InputDB Dup, key:{0}_{1} elements:{2}", key, stepNum, 1)); }
             }
 
             pastkey = key;
-            pastStageNum = stageNum;
+            pastStepNum = stepNum;
             
             if (!lineElem[2].Equals("M") && !lineElem[2].Equals("T"))
             {
-                Debug.LogError(string.Format("InputDB Error, key:{0}_{1} elements:{2}", key, stageNum, 2));
+                Debug.LogError(string.Format("InputDB Error, key:{0}_{1} elements:{2}", key, stepNum, 2));
                 return;
             }
         }
