@@ -439,8 +439,7 @@ public partial class DBManager : MonoBehaviour
         }
 
         // Returns a copy, so a caller changing the array does not alter the loaded stage data.
-        int[] results = (int[])currStageInfo.starPers.Clone();
-        return results;
+        return (int[])currStageInfo.starPers.Clone();
     }
 
     public int[] GetStarGoalList(int stage, int step, int missionStep)       // 없으면 null
@@ -465,9 +464,7 @@ public partial class DBManager : MonoBehaviour
             currStageInfo = stageInfosTwo[key];
         }
 
-        int[] results = (int[])currStageInfo.starGoals.Clone();
-
-        return results;
+        return (int[])currStageInfo.starGoals.Clone();
     }
 
     public int[] GetSpecialGoalList(int stage, int step, int missionStep)       // 없으면 null
@@ -492,9 +489,7 @@ public partial class DBManager : MonoBehaviour
             currStageInfo = stageInfosTwo[key];
         }
 
-        int[] results = (int[])currStageInfo.specialGoals.Clone();
-
-        return results;
+        return (int[])currStageInfo.specialGoals.Clone();
     }
 
     public int GetGoalScore(int stage, int step, int missionStep)                   // 없으면 -1
@@ -575,8 +570,7 @@ public partial class DBManager : MonoBehaviour
             currStageInfo = stageInfosTwo[key];
         }
 
-        int[] results = (int[])currStageInfo.jellyCounts.Clone();
-        return results;
+        return (int[])currStageInfo.jellyCounts.Clone();
     }
 
     /// <summary>
@@ -691,8 +685,7 @@ public partial class DBManager : MonoBehaviour
             currStageInfo = stageInfosTwo[key];
         }
 
-        int[] results = (int[])currStageInfo.ufoGoals.Clone();
-        return results;
+        return (int[])currStageInfo.ufoGoals.Clone();
     }
 
     public int GetUFOHp(int stage, int step, int missionStep)                   // 없으면 -1
@@ -827,8 +820,7 @@ public partial class DBManager : MonoBehaviour
             currStageInfo = stageInfosTwo[key];
         }
 
-        int[] results = (int[])currStageInfo.rockCounts.Clone();
-        return results;
+        return (int[])currStageInfo.rockCounts.Clone();
     }
 
     public int GetRockGoalCount(int stage, int step, int missionStep)               // 없으면 -1
@@ -1080,8 +1072,7 @@ public partial class DBManager : MonoBehaviour
             currStageInfo = stageInfosTwo[key];
         }
 
-        int[] results = (int[])currStageInfo.clearStarGoals.Clone();
-        return results;
+        return (int[])currStageInfo.clearStarGoals.Clone();
     }
 
     /// <summary>
@@ -1091,9 +1082,7 @@ public partial class DBManager : MonoBehaviour
     /// </summary>
     public int GetStageKey(int stageNum, int stepNum)
     {
-        int key = Convert.ToInt32(string.Format("{0}{1:d2}", stageNum, stepNum));
-
-        return key;
+        return Convert.ToInt32(string.Format("{0}{1:d2}", stageNum, stepNum));
     }
 
     /// <summary>
