@@ -310,55 +310,55 @@ public class PlayerInfoManager : MonoBehaviour {
             Debug.Log(("默认语言ddd" + lang));
             switch (lang) {
                 case SystemLanguage.Indonesian:
-                    langSaveType = Convert.ToInt32(DataMaster.LanguageType.Indonesian);
+                    langSaveType = (int)DataMaster.LanguageType.Indonesian;
                     break;
                 case SystemLanguage.Italian:
-                    langSaveType = Convert.ToInt32(DataMaster.LanguageType.Italian);
+                    langSaveType = (int)DataMaster.LanguageType.Italian;
                     break;
                 case SystemLanguage.Japanese:
-                    langSaveType = Convert.ToInt32(DataMaster.LanguageType.Japanese);
+                    langSaveType = (int)DataMaster.LanguageType.Japanese;
                     break;
                 case SystemLanguage.Korean:
-                    langSaveType = Convert.ToInt32(DataMaster.LanguageType.Korean);
+                    langSaveType = (int)DataMaster.LanguageType.Korean;
                     break;
 
                 case SystemLanguage.Portuguese:
-                    langSaveType = Convert.ToInt32(DataMaster.LanguageType.Portuguese);
+                    langSaveType = (int)DataMaster.LanguageType.Portuguese;
                     break;
                 case SystemLanguage.Russian:
-                    langSaveType = Convert.ToInt32(DataMaster.LanguageType.Russian);
+                    langSaveType = (int)DataMaster.LanguageType.Russian;
                     break;
 
                 case SystemLanguage.Spanish:
-                    langSaveType = Convert.ToInt32(DataMaster.LanguageType.Spanish);
+                    langSaveType = (int)DataMaster.LanguageType.Spanish;
                     break;
                 case SystemLanguage.Thai:
-                    langSaveType = Convert.ToInt32(DataMaster.LanguageType.Thai);
+                    langSaveType = (int)DataMaster.LanguageType.Thai;
                     break;
                 case SystemLanguage.Vietnamese:
-                    langSaveType = Convert.ToInt32(DataMaster.LanguageType.Vietnamese);
+                    langSaveType = (int)DataMaster.LanguageType.Vietnamese;
                     break;
                
 
                 case SystemLanguage.ChineseSimplified:
-                    langSaveType = Convert.ToInt32(DataMaster.LanguageType.ChineseSm);
+                    langSaveType = (int)DataMaster.LanguageType.ChineseSm;
                     break;
                 case SystemLanguage.ChineseTraditional:
-                    langSaveType = Convert.ToInt32(DataMaster.LanguageType.ChineseTr);
+                    langSaveType = (int)DataMaster.LanguageType.ChineseTr;
                     break;
                 // Any system language not listed falls back to English. Plain Chinese maps to the
                 // simplified set.
                 default:
                     if (lang == SystemLanguage.French) {
-                        langSaveType = Convert.ToInt32(DataMaster.LanguageType.French);
+                        langSaveType = (int)DataMaster.LanguageType.French;
                     } else if (lang == SystemLanguage.German) {
-                        langSaveType = Convert.ToInt32(DataMaster.LanguageType.German);
+                        langSaveType = (int)DataMaster.LanguageType.German;
                     }else if (lang == SystemLanguage.Arabic) {
-                        langSaveType = Convert.ToInt32(DataMaster.LanguageType.Arabic);
+                        langSaveType = (int)DataMaster.LanguageType.Arabic;
                     }else if (lang == SystemLanguage.Chinese) {
-                        langSaveType = Convert.ToInt32(DataMaster.LanguageType.ChineseSm);
+                        langSaveType = (int)DataMaster.LanguageType.ChineseSm;
                     } else {
-                        langSaveType = Convert.ToInt32(DataMaster.LanguageType.English);
+                        langSaveType = (int)DataMaster.LanguageType.English;
                     }
                     break;
             }
@@ -467,7 +467,7 @@ public class PlayerInfoManager : MonoBehaviour {
     /// gives 1. For example, 700 of 1000 is 0.7, which gives 2 stars.
     /// </summary>
     public int GetStarNum(int scoreMax) {
-        float scorePercent = Convert.ToSingle(score) / Convert.ToSingle(scoreMax);
+        float scorePercent = (float)score / scoreMax;
         int star;
 
         if (scorePercent >= 1.0f) {
