@@ -27,7 +27,7 @@ public class AudioManager : MonoBehaviour
     }
 
     [SerializeField]
-    private AudioClip[] bombSE = new AudioClip[System.Convert.ToInt32(DataMaster.BombType.End)];
+    private AudioClip[] bombSE = new AudioClip[(int)DataMaster.BombType.End];
 
     [SerializeField]
     private AudioClip blackJellySE;
@@ -38,7 +38,7 @@ public class AudioManager : MonoBehaviour
     private AudioClip bombBornSE;
 
     [SerializeField]
-    private AudioClip[] ballCharSE = new AudioClip[System.Convert.ToInt32(DataMaster.BallType.End)];
+    private AudioClip[] ballCharSE = new AudioClip[(int)DataMaster.BallType.End];
 
     [SerializeField]
     private AudioClip[] ballSE = new AudioClip[12];
@@ -342,7 +342,7 @@ public class AudioManager : MonoBehaviour
     {
         // The enum value is used as the array index. The array length comes from BombType.End, so
         // this holds only while the serialized array keeps that length.
-        StartCoroutine(PlaySEOnce(bombSE[System.Convert.ToInt32(type)]));                                                
+        StartCoroutine(PlaySEOnce(bombSE[(int)type]));                                                
     }
 
     /// <summary>
