@@ -1218,20 +1218,20 @@ public class PlayerInfoManager : MonoBehaviour {
 
     private void ShowOwnedProductPopup() {
         objErrorPopup.SetActive(true);
-        // LangType 0 gets the EN sprite and every other language gets the KR one.
-        imageErrorText.sprite = ((int)LangType == 0 ? ResourceManager.getInstance.ownedTextEN : ResourceManager.getInstance.ownedTextKR);
+        // English gets the EN sprite and every other language gets the KR one.
+        imageErrorText.sprite = (LangType == DataMaster.LanguageType.English ? ResourceManager.getInstance.ownedTextEN : ResourceManager.getInstance.ownedTextKR);
         imageErrorText.SetNativeSize();
     }
 
     private void ShowRestorePopup() {
         objErrorPopup.SetActive(true);
-        imageErrorText.sprite = ((int)LangType == 0 ? ResourceManager.getInstance.restoreTextEN : ResourceManager.getInstance.restoreTextKR);
+        imageErrorText.sprite = (LangType == DataMaster.LanguageType.English ? ResourceManager.getInstance.restoreTextEN : ResourceManager.getInstance.restoreTextKR);
         imageErrorText.SetNativeSize();
     }
 
     public void ShowErrorPopup() {
         objErrorPopup.SetActive(true);
-        imageErrorText.sprite = (int)LangType == 0 ? ResourceManager.getInstance.errorTextEN : ResourceManager.getInstance.errorTextKR;
+        imageErrorText.sprite = LangType == DataMaster.LanguageType.English ? ResourceManager.getInstance.errorTextEN : ResourceManager.getInstance.errorTextKR;
         imageErrorText.SetNativeSize();
     }
 
