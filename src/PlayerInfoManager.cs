@@ -1072,7 +1072,7 @@ public class PlayerInfoManager : MonoBehaviour {
     /// <summary>
     /// Reveals the cards one by one, 0.2 s apart. Close appears 0.8 s after the last card.
     /// </summary>
-    private IEnumerator PlayOpenStarRewardPopup(int item1 = 4, int item2 = 5) {
+    private IEnumerator PlayOpenStarRewardPopup(int firstPrize = 4, int secondPrize = 5) {
         yield return new WaitForSeconds(0.2f);
 
         AudioManager.getInstance.PlayGiftBoxOpenSE();
@@ -1081,8 +1081,8 @@ public class PlayerInfoManager : MonoBehaviour {
         tweenScaleStarRewardBoxEffect.PlayForward();
 
         for (int i = 0; i < imageStarRewardCards.Length; i++) {
-            // The first card shows item1 and every later card shows item2.
-            switch (i == 0 ? item1 : item2) {
+            // The first card shows firstPrize and every later card shows secondPrize.
+            switch (i == 0 ? firstPrize : secondPrize) {
                 case 0:
                     // itemIcons is indexed in reverse of the prize index: Hammer is at 0 and Bomb
                     // at 3.
