@@ -969,18 +969,18 @@ public class UIManager : MonoBehaviour {
             // truncated, and the ones digit is count mod 10, both clamped to 0..9. For example, 37
             // gives 3 and 7. Above 99 the tens digit stays at 9, so 123 shows as 9 and 3. Below 10
             // only one image is used, and it shows the ones digit.
-            int _100 = System.Convert.ToInt32(System.Math.Truncate(System.Convert.ToDouble(count * 0.1f)));
-            int _10 = count%10;
+            int tens = (int)(count * 0.1f);
+            int ones = count%10;
 
-            if(_100 > 9) {
-                _100 = 9;
-            } else if(_100 < 0) {
-                _100 = 0;
+            if(tens > 9) {
+                tens = 9;
+            } else if(tens < 0) {
+                tens = 0;
             }
-            if(_10 > 9) {
-                _10 = 9; 
-            } else if(_10 < 0) {
-                _10 = 0;
+            if(ones > 9) {
+                ones = 9; 
+            } else if(ones < 0) {
+                ones = 0;
             }
 
             if(count >= 10) {
@@ -988,14 +988,14 @@ public class UIManager : MonoBehaviour {
                 imageComboOne.gameObject.SetActive(true);
                 imageComboTenScore.gameObject.SetActive(true);
                 imageComboOneScore.gameObject.SetActive(true);
-                imageComboTen.sprite = imageComboTenScore.sprite = ResourceManager.getInstance.comboCountSprites[_100];
-                imageComboOne.sprite = imageComboOneScore.sprite = ResourceManager.getInstance.comboCountSprites[_10];    
+                imageComboTen.sprite = imageComboTenScore.sprite = ResourceManager.getInstance.comboCountSprites[tens];
+                imageComboOne.sprite = imageComboOneScore.sprite = ResourceManager.getInstance.comboCountSprites[ones];    
             } else {
                 imageComboTen.gameObject.SetActive(true);
                 imageComboOne.gameObject.SetActive(false);
                 imageComboTenScore.gameObject.SetActive(true);
                 imageComboOneScore.gameObject.SetActive(false);
-                imageComboTen.sprite = imageComboTenScore.sprite = ResourceManager.getInstance.comboCountSprites[_10];                                    
+                imageComboTen.sprite = imageComboTenScore.sprite = ResourceManager.getInstance.comboCountSprites[ones];                                    
             }
 
             tweenScaleComboText.ResetToBeginning();
@@ -1245,28 +1245,28 @@ public class UIManager : MonoBehaviour {
     /// starts counting combos.
     /// </summary>
     public void SetTargetComboCount(int count) {
-        int _100 = System.Convert.ToInt32(System.Math.Truncate(System.Convert.ToDouble(count*0.1f)));
-        int _10 = count%10;
+        int tens = (int)(count * 0.1f);
+        int ones = count%10;
 
-        if(_100 > 9) {
-            _100 = 9;
-        } else if(_100 < 0) {
-            _100 = 0;
+        if(tens > 9) {
+            tens = 9;
+        } else if(tens < 0) {
+            tens = 0;
         }
-        if(_10 > 9) {
-            _10 = 9; 
-        } else if(_10 < 0) {
-            _10 = 0;
+        if(ones > 9) {
+            ones = 9; 
+        } else if(ones < 0) {
+            ones = 0;
         }
 
         if(count >= 10) {
             imageGoalComboTen.gameObject.SetActive(true);
             imageGoalComboOne.gameObject.SetActive(true);
-            imageGoalComboTen.sprite = ResourceManager.getInstance.comboCountSprites[_100];
-            imageGoalComboOne.sprite = ResourceManager.getInstance.comboCountSprites[_10];
+            imageGoalComboTen.sprite = ResourceManager.getInstance.comboCountSprites[tens];
+            imageGoalComboOne.sprite = ResourceManager.getInstance.comboCountSprites[ones];
         } else {
             imageGoalComboTen.gameObject.SetActive(true);
-            imageGoalComboTen.sprite = ResourceManager.getInstance.comboCountSprites[_10];
+            imageGoalComboTen.sprite = ResourceManager.getInstance.comboCountSprites[ones];
             imageGoalComboOne.gameObject.SetActive(false);
         }
 
@@ -1604,28 +1604,28 @@ public class UIManager : MonoBehaviour {
 
             // Uses the same tens and ones split and 0..9 clamp as SetComboEffect, applied to the
             // info popup's combo goal.
-            int _100 = System.Convert.ToInt32(System.Math.Truncate(System.Convert.ToDouble(comboCount*0.1f)));
-            int _10 = comboCount%10;
+            int tens = (int)(comboCount * 0.1f);
+            int ones = comboCount%10;
 
-            if(_100 > 9) {
-                _100 = 9;
-            } else if(_100 < 0) {
-                _100 = 0;
+            if(tens > 9) {
+                tens = 9;
+            } else if(tens < 0) {
+                tens = 0;
             }
-            if(_10 > 9) {
-                _10 = 9; 
-            } else if(_10 < 0) {
-                _10 = 0;
+            if(ones > 9) {
+                ones = 9; 
+            } else if(ones < 0) {
+                ones = 0;
             }
 
             if(comboCount >= 10) {
                 imageGoalComboInfoTen.gameObject.SetActive(true);
                 imageGoalComboInfoOne.gameObject.SetActive(true);
-                imageGoalComboInfoTen.sprite = ResourceManager.getInstance.comboCountSprites[_100];
-                imageGoalComboInfoOne.sprite = ResourceManager.getInstance.comboCountSprites[_10];
+                imageGoalComboInfoTen.sprite = ResourceManager.getInstance.comboCountSprites[tens];
+                imageGoalComboInfoOne.sprite = ResourceManager.getInstance.comboCountSprites[ones];
             } else {
                 imageGoalComboInfoTen.gameObject.SetActive(true);
-                imageGoalComboInfoTen.sprite = ResourceManager.getInstance.comboCountSprites[_10];
+                imageGoalComboInfoTen.sprite = ResourceManager.getInstance.comboCountSprites[ones];
                 imageGoalComboInfoOne.gameObject.SetActive(false);
             }
         }
