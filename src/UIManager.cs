@@ -34,9 +34,9 @@ public class UIManager : MonoBehaviour {
     [SerializeField]
     private Text targetBossHpDamage;
     [SerializeField]
-    private Text[] targetBallsCount = new Text[System.Convert.ToInt32(DataMaster.BallType.End)];
+    private Text[] targetBallsCount = new Text[(int)DataMaster.BallType.End];
     [SerializeField]
-    private Text[] targetBombsCount = new Text[System.Convert.ToInt32(DataMaster.BombType.End)];
+    private Text[] targetBombsCount = new Text[(int)DataMaster.BombType.End];
     [SerializeField]
     private Text[] targetUFOHpDamages;
     [SerializeField]
@@ -54,9 +54,9 @@ public class UIManager : MonoBehaviour {
     [SerializeField]
     private Text textGoalInfoBossCount;
     [SerializeField]
-    private Text[] textGoalInfoStarsCount = new Text[System.Convert.ToInt32(DataMaster.BallType.End)];
+    private Text[] textGoalInfoStarsCount = new Text[(int)DataMaster.BallType.End];
     [SerializeField]
-    private Text[] textGoalInfoSpecialsCount = new Text[System.Convert.ToInt32(DataMaster.BombType.End)];
+    private Text[] textGoalInfoSpecialsCount = new Text[(int)DataMaster.BombType.End];
     [SerializeField]
     private Text textGoalInfoRockCount;
     [SerializeField]
@@ -111,9 +111,9 @@ public class UIManager : MonoBehaviour {
     [SerializeField]
     private Image imageGoalInfoBoss;
     [SerializeField]
-    private Image[] imageGoalInfoStars = new Image[System.Convert.ToInt32(DataMaster.BallType.End) + 1];
+    private Image[] imageGoalInfoStars = new Image[(int)DataMaster.BallType.End + 1];
     [SerializeField]
-    private Image[] imageGoalInfoSpecials = new Image[System.Convert.ToInt32(DataMaster.BombType.End)];
+    private Image[] imageGoalInfoSpecials = new Image[(int)DataMaster.BombType.End];
     [SerializeField]
     private Image imageGoalInfoRock;
     [SerializeField]
@@ -253,9 +253,9 @@ public class UIManager : MonoBehaviour {
     [SerializeField]
     private GameObject objImageClear;
     [SerializeField]
-    private GameObject[] objTargetBallSlots = new GameObject[System.Convert.ToInt32(DataMaster.BallType.End) + 1];
+    private GameObject[] objTargetBallSlots = new GameObject[(int)DataMaster.BallType.End + 1];
     [SerializeField]
-    private GameObject[] objTargetBombSlots = new GameObject[System.Convert.ToInt32(DataMaster.BombType.End)];
+    private GameObject[] objTargetBombSlots = new GameObject[(int)DataMaster.BombType.End];
     [SerializeField]
     private GameObject objTargetBossSlot;
     [SerializeField]
@@ -293,9 +293,9 @@ public class UIManager : MonoBehaviour {
     [SerializeField]
     private GameObject objBossClearIconAfter;
     [SerializeField]
-    private GameObject[] objBallsClearIcon = new GameObject[System.Convert.ToInt32(DataMaster.BallType.End) + 1];
+    private GameObject[] objBallsClearIcon = new GameObject[(int)DataMaster.BallType.End + 1];
     [SerializeField]
-    private GameObject[] objBombsClearIcon = new GameObject[System.Convert.ToInt32(DataMaster.BombType.End)];
+    private GameObject[] objBombsClearIcon = new GameObject[(int)DataMaster.BombType.End];
 
     [SerializeField]
     private GameObject objStageReadyEffect;
@@ -351,9 +351,9 @@ public class UIManager : MonoBehaviour {
     [SerializeField]
     private GameObject objInfoGoalRank;
     [SerializeField]
-    private GameObject[] objStarAllClearMarks = new GameObject[System.Convert.ToInt32(DataMaster.BallType.End)];
+    private GameObject[] objStarAllClearMarks = new GameObject[(int)DataMaster.BallType.End];
     [SerializeField]
-    private GameObject[] objStarAllClearMarkInfo = new GameObject[System.Convert.ToInt32(DataMaster.BallType.End)];
+    private GameObject[] objStarAllClearMarkInfo = new GameObject[(int)DataMaster.BallType.End];
 
     [SerializeField]
     private GameObject objNewRecordMark;
@@ -510,7 +510,7 @@ public class UIManager : MonoBehaviour {
     [SerializeField]
     private uTweenAlpha[] tweenAlphaClearStars = new uTweenAlpha[3];
     [SerializeField]
-    private uTweenScale[] targetStarScales = new uTweenScale[System.Convert.ToInt32(DataMaster.BallType.End)];
+    private uTweenScale[] targetStarScales = new uTweenScale[(int)DataMaster.BallType.End];
 
     [SerializeField]
     private TweenPosition tweenPosHitBoss;
@@ -810,7 +810,7 @@ public class UIManager : MonoBehaviour {
             uiScoreMax = 1;
         }
         
-        float per = System.Convert.ToSingle(uiScore) / System.Convert.ToSingle(uiScoreMax);
+        float per = (float)uiScore / uiScoreMax;
 
         // The ratio is never negative for a non-negative score, so the first star appears on the
         // first draw.
@@ -945,7 +945,7 @@ public class UIManager : MonoBehaviour {
 	
 	public void ShowChainEffect(DataMaster.KillEffectType type)
 	{
-		imageChainEffect.sprite = ResourceManager.getInstance.chainEffectSprites[System.Convert.ToInt32(type)];
+		imageChainEffect.sprite = ResourceManager.getInstance.chainEffectSprites[(int)type];
 		imageChainEffect.SetNativeSize();
         StartCoroutine (PlayChainEffect ());
 	}
@@ -1221,7 +1221,7 @@ public class UIManager : MonoBehaviour {
 	
     public void SetBallCount(DataMaster.BallType ballType, int value)
 	{
-		targetBallsCount[System.Convert.ToInt32(ballType)].text = string.Format("{0}", value);
+		targetBallsCount[(int)ballType].text = string.Format("{0}", value);
 	}
 	
 
@@ -2408,12 +2408,12 @@ public class UIManager : MonoBehaviour {
     {
 		if(count <= 0)
         {
-			objBombsClearIcon[System.Convert.ToInt32(type)].SetActive(true);
-			targetBombsCount[System.Convert.ToInt32(type)].text = string.Empty;
+			objBombsClearIcon[(int)type].SetActive(true);
+			targetBombsCount[(int)type].text = string.Empty;
         }
 		else
         {
-            targetBombsCount[System.Convert.ToInt32(type)].text = count.ToString();
+            targetBombsCount[(int)type].text = count.ToString();
         }
     }
 	
@@ -2423,7 +2423,7 @@ public class UIManager : MonoBehaviour {
 	/// </summary>
 	public void ChangeAllClearGoalCount(int index = 0, bool isClear = false)
 	{
-        if(index >= System.Convert.ToInt32(DataMaster.BallType.End)) {
+        if(index >= (int)DataMaster.BallType.End) {
             return;
         }
 
@@ -2493,7 +2493,7 @@ public class UIManager : MonoBehaviour {
         if(countMax < 1) {
             countMax = 1;
         }
-        imageOverGoalGauge.fillAmount = System.Convert.ToSingle(uiOverCount) / System.Convert.ToSingle(countMax);
+        imageOverGoalGauge.fillAmount = (float)uiOverCount / countMax;
         objOverLinkEffect.SetActive(imageOverGoalGauge.fillAmount >= 1f);
 
         textOverLinkGauge.text = uiOverCount.ToString();
@@ -2506,7 +2506,7 @@ public class UIManager : MonoBehaviour {
     /// </summary>
     public void ResetOverLinkGauge() {
         uiOverCount = 0;
-        imageOverGoalGauge.fillAmount = System.Convert.ToSingle(uiOverCount) / System.Convert.ToSingle(uiOverCountMax);
+        imageOverGoalGauge.fillAmount = (float)uiOverCount / uiOverCountMax;
 
         textOverLinkGauge.text = uiOverCount.ToString();
         textOverLinkGaugeMax.text = uiOverCountMax.ToString();
@@ -2665,11 +2665,11 @@ public class UIManager : MonoBehaviour {
                             } else {
                                 _old.ShowReleaseEffect(starPool, type, popPos, scoreTargetPos);
                             }
-                        } else if(targetBallsCount[System.Convert.ToInt32(type)].text != string.Empty && objTargetBallSlots[System.Convert.ToInt32(type)].gameObject.activeSelf) {                
+                        } else if(targetBallsCount[(int)type].text != string.Empty && objTargetBallSlots[(int)type].gameObject.activeSelf) {                
                             // Both positions are world-space, so the difference is scaled by
                             // sizeFix into the pool's canvas units before it is used as a local
                             // target.
-                            targetPos = objTargetBallSlots[System.Convert.ToInt32(type)].GetComponent<RectTransform>().position - starPool.GetComponent<RectTransform>().position;
+                            targetPos = objTargetBallSlots[(int)type].GetComponent<RectTransform>().position - starPool.GetComponent<RectTransform>().position;
                             targetPos *= sizeFix;
                             _old.ShowReleaseEffect(starPool, type, popPos, new Vector2(targetPos.x, targetPos.y));
                         } else {
@@ -2817,7 +2817,7 @@ public class UIManager : MonoBehaviour {
             return;
         }
 
-        int nType = System.Convert.ToInt32(type);
+        int nType = (int)type;
         
         if(!objTargetBallSlots[nType].activeSelf)
         {
@@ -2826,13 +2826,13 @@ public class UIManager : MonoBehaviour {
 
         // An empty text marks a met goal. Checking it here keeps Convert.ToInt32 below from being
         // handed an empty string, which would throw.
-        if(targetBallsCount[System.Convert.ToInt32(type)].text == string.Empty)
+        if(targetBallsCount[nType].text == string.Empty)
         {
             return;
         }
 
-		targetStarScales[System.Convert.ToInt32(type)].ResetToBeginning();
-		targetStarScales[System.Convert.ToInt32(type)].PlayForward();        
+		targetStarScales[nType].ResetToBeginning();
+		targetStarScales[nType].PlayForward();        
 		AudioManager.getInstance.PlayScoreUpSE();
 
         // For an all-clear star goal the slot shows a mark instead of a number, so it only pulses
@@ -2853,8 +2853,8 @@ public class UIManager : MonoBehaviour {
         }
         else
         {
-            objBallsClearIcon[System.Convert.ToInt32(type)].SetActive(true);
-            targetBallsCount[System.Convert.ToInt32(type)].text = string.Empty;
+            objBallsClearIcon[nType].SetActive(true);
+            targetBallsCount[nType].text = string.Empty;
         }        
 	}
 
