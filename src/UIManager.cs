@@ -870,9 +870,9 @@ public class UIManager : MonoBehaviour {
         scoreUpValue.gameObject.SetActive(true);
         scoreUpValue.text = string.Format("+{0}", count);
         pos += Vector2.up * 0.75f;
-        Vector2 _post = ChangeUIVector(pos);
-        tweenPositionScoreUpExpect.from = _post;
-        tweenPositionScoreUpExpect.to = _post + (Vector2.up * 100f);
+        Vector2 uiPos = ChangeUIVector(pos);
+        tweenPositionScoreUpExpect.from = uiPos;
+        tweenPositionScoreUpExpect.to = uiPos + (Vector2.up * 100f);
         tweenPositionScoreUpExpect.ResetToBeginning();
         tweenPositionScoreUpExpect.PlayForward();
         tweenAlphaScoreUpExpect.ResetToBeginning();
@@ -2199,9 +2199,9 @@ public class UIManager : MonoBehaviour {
         chainValue.gameObject.SetActive(true);
         chainValue.text = string.Format("{0}", count);
         pos += Vector2.up * 0.75f;
-        Vector2 _post = ChangeUIVector(pos);
-        tweenPositionChainValue.from = _post;
-        tweenPositionChainValue.to = _post + (Vector2.up * 50f);
+        Vector2 uiPos = ChangeUIVector(pos);
+        tweenPositionChainValue.from = uiPos;
+        tweenPositionChainValue.to = uiPos + (Vector2.up * 50f);
         tweenPositionChainValue.ResetToBeginning();
         tweenPositionChainValue.PlayForward();
     }
@@ -2252,9 +2252,8 @@ public class UIManager : MonoBehaviour {
     /// draws the board.
     /// </summary>
     public Vector2 ChangeUIVector(Vector2 pos) {
-        Vector2 _pos = Camera.main.WorldToViewportPoint(pos);
-        Vector2 _uiPos = canvasScaler.referenceResolution;
-        return new Vector2((_uiPos.x * (_pos.x - 0.5f)), (canvasScaler.referenceResolution.y * (_pos.y - 0.5f)));
+        Vector2 viewportPos = Camera.main.WorldToViewportPoint(pos);
+        return new Vector2((canvasScaler.referenceResolution.x * (viewportPos.x - 0.5f)), (canvasScaler.referenceResolution.y * (viewportPos.y - 0.5f)));
     }
 
     /// <summary>
