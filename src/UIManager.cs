@@ -1467,7 +1467,7 @@ public class UIManager : MonoBehaviour {
 
         yield return new WaitForSeconds(0.75f);
 
-        WaitForSeconds _1sec = new WaitForSeconds(0.15f);
+        WaitForSeconds starDelay = new WaitForSeconds(0.15f);
         for(int i = 0; i < 3; i++) {
             if(i >= preStarCount && i < starCount) {
                 objImageClearStar[i].SetActive(true);
@@ -1478,7 +1478,7 @@ public class UIManager : MonoBehaviour {
 
                 StartGetFeverCoinEffect(i);
             }
-            yield return _1sec;
+            yield return starDelay;
         }
 
         tweenScaleFeverCoinText.PlayForward();
@@ -3155,7 +3155,7 @@ public class UIManager : MonoBehaviour {
         }
 
 		int count = 0;        
-        WaitForSeconds _slow = new WaitForSeconds(0.02f);
+        WaitForSeconds frameDelay = new WaitForSeconds(0.02f);
 		yield return new WaitForSeconds(0.5f);
 
         tweenPositionGetClearCoin[starIndex].gameObject.SetActive(true);
@@ -3165,7 +3165,7 @@ public class UIManager : MonoBehaviour {
 		while(count < 29) {
             imageGetFeverCoin[starIndex].sprite = ResourceManager.getInstance.getCoinSprites[count % 7];
             count++;
-            yield return _slow;
+            yield return frameDelay;
         }
 
         tweenPositionGetClearCoin[starIndex].gameObject.SetActive(false);
