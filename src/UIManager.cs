@@ -1955,19 +1955,19 @@ public class UIManager : MonoBehaviour {
     /// number, not the image index.
     /// </summary>
     IEnumerator PlayShowTutoObject(int step) {
-        int ShowTutoObjectStep = step;
+        int imageIndex = step;
 
-        if(ShowTutoObjectStep == 90 || ShowTutoObjectStep == 91 || ShowTutoObjectStep == 92) {
-            ShowTutoObjectStep = 13;
+        if(imageIndex == 90 || imageIndex == 91 || imageIndex == 92) {
+            imageIndex = 13;
         }
 
         if(step < 93) {
-            if(ShowTutoObjectStep >= ResourceManager.getInstance.tutotialImage.Length) {
-                ShowTutoObjectStep = ResourceManager.getInstance.tutotialImage.Length - 1;
+            if(imageIndex >= ResourceManager.getInstance.tutotialImage.Length) {
+                imageIndex = ResourceManager.getInstance.tutotialImage.Length - 1;
             }
 
             imageTutorialText.gameObject.SetActive(true);
-            imageTutorialText.sprite = ResourceManager.getInstance.tutotialImage[ShowTutoObjectStep];
+            imageTutorialText.sprite = ResourceManager.getInstance.tutotialImage[imageIndex];
             imageTutorialText.SetNativeSize();        
             imageTutorialText.transform.localPosition = Vector3.up * 210f;
         } else {
@@ -2119,13 +2119,13 @@ public class UIManager : MonoBehaviour {
     /// up at y 75. The bounce always moves 15 units toward negative y in local space.
     /// </summary>
     void SetFocusArrowPos(bool isDownPos) {
-        RectTransform _re = objFocusArrow.GetComponent<RectTransform>();
-            if(_re) {
-            _re.localRotation = (isDownPos)? Quaternion.Euler(new Vector3(0f, 0f, 180f)) : Quaternion.Euler(new Vector3(0f, 0f, 0f));                         
-            Vector3 _max = (isDownPos)? new Vector2(0f, -75f) : new Vector2(0f, 75f);
-            _re.localPosition = _max;
-            tweenPositionFocusArrow.from = _max;
-            tweenPositionFocusArrow.to = _max + (Vector3.up * -15f);
+        RectTransform arrowRect = objFocusArrow.GetComponent<RectTransform>();
+            if(arrowRect) {
+            arrowRect.localRotation = (isDownPos)? Quaternion.Euler(new Vector3(0f, 0f, 180f)) : Quaternion.Euler(new Vector3(0f, 0f, 0f));                         
+            Vector3 arrowPos = (isDownPos)? new Vector2(0f, -75f) : new Vector2(0f, 75f);
+            arrowRect.localPosition = arrowPos;
+            tweenPositionFocusArrow.from = arrowPos;
+            tweenPositionFocusArrow.to = arrowPos + (Vector3.up * -15f);
             tweenPositionFocusArrow.ResetToBeginning();
             tweenPositionFocusArrow.PlayForward();
         }
