@@ -2640,8 +2640,8 @@ public class UIManager : MonoBehaviour {
 			scoreTargetPos = new Vector2((canvasScaler.referenceResolution.x * (scoreTargetNomalizedPos.x - 0.5f)), (canvasScaler.referenceResolution.y * (scoreTargetNomalizedPos.y - 0.5f)) + 100);
 		}
 
-        ReleaseEffect _old = releaseEffectObjcet.GetComponent<ReleaseEffect>();
-		if(_old)
+        ReleaseEffect releaseEffect = releaseEffectObjcet.GetComponent<ReleaseEffect>();
+		if(releaseEffect)
         {
             switch(type) {
                 case DataMaster.BallType.Yellow:
@@ -2655,14 +2655,14 @@ public class UIManager : MonoBehaviour {
                             // the early return keeps that object out of releaseEffectList.
                             if(targetBall.BallType == DataMaster.BallType.UFO) {
                                 if(bombType != DataMaster.BombType.End) {
-                                    starPool.Push(_old.gameObject);
+                                    starPool.Push(releaseEffect.gameObject);
                                     StartCoroutine(PlayHitUFOBombEffect(type, popPos, scoreTargetPos, targetBall));
                                     return;
                                 } else {
-                                    _old.ShowReleaseEffect(starPool, type, popPos, scoreTargetPos, DataMaster.BombType.End, true);
+                                    releaseEffect.ShowReleaseEffect(starPool, type, popPos, scoreTargetPos, DataMaster.BombType.End, true);
                                 }
                             } else {
-                                _old.ShowReleaseEffect(starPool, type, popPos, scoreTargetPos);
+                                releaseEffect.ShowReleaseEffect(starPool, type, popPos, scoreTargetPos);
                             }
                         } else if(targetBallsCount[(int)type].text != string.Empty && objTargetBallSlots[(int)type].gameObject.activeSelf) {                
                             // Both positions are world-space, so the difference is scaled by
@@ -2670,40 +2670,40 @@ public class UIManager : MonoBehaviour {
                             // target.
                             targetPos = objTargetBallSlots[(int)type].GetComponent<RectTransform>().position - starPool.GetComponent<RectTransform>().position;
                             targetPos *= sizeFix;
-                            _old.ShowReleaseEffect(starPool, type, popPos, new Vector2(targetPos.x, targetPos.y));
+                            releaseEffect.ShowReleaseEffect(starPool, type, popPos, new Vector2(targetPos.x, targetPos.y));
                         } else {
-                            _old.ShowReleaseEffect(starPool, type, popPos, new Vector2(popPos.x, 800f));
+                            releaseEffect.ShowReleaseEffect(starPool, type, popPos, new Vector2(popPos.x, 800f));
                         }
 					break;
 					case DataMaster.BallType.UFO:
-							_old.ShowReleaseEffect(starPool, type, popPos, new Vector3(popPos.x, 800f, 0f));
+							releaseEffect.ShowReleaseEffect(starPool, type, popPos, new Vector3(popPos.x, 800f, 0f));
 						break;
 				case DataMaster.BallType.Drop:
 						targetPos = objTargetDropSlot.GetComponent<RectTransform>().position - starPool.GetComponent<RectTransform>().position;
                         targetPos *= sizeFix;
-						_old.ShowReleaseEffect(starPool, type, popPos, new Vector2(targetPos.x, targetPos.y), DataMaster.BombType.End, false, spritePick);
+						releaseEffect.ShowReleaseEffect(starPool, type, popPos, new Vector2(targetPos.x, targetPos.y), DataMaster.BombType.End, false, spritePick);
 					break;
 				case DataMaster.BallType.Bomb:
 						if(targetBall) {						
-							_old.ShowReleaseEffect(starPool, type, popPos, scoreTargetPos, bombType);
+							releaseEffect.ShowReleaseEffect(starPool, type, popPos, scoreTargetPos, bombType);
 						} else {
-							_old.ShowReleaseEffect(starPool, type, popPos, new Vector2(popPos.x, -662.5f), bombType);
+							releaseEffect.ShowReleaseEffect(starPool, type, popPos, new Vector2(popPos.x, -662.5f), bombType);
 						}
 					break;
                 case DataMaster.BallType.Over:
                         if(targetOverCount.text != string.Empty && objTargetOverSlot.gameObject.activeSelf) {                
                             targetPos = objTargetOverSlot.GetComponent<RectTransform>().position - starPool.GetComponent<RectTransform>().position;
                             targetPos *= sizeFix;
-                            _old.ShowReleaseEffect(starPool, type, popPos, new Vector2(targetPos.x, targetPos.y));
+                            releaseEffect.ShowReleaseEffect(starPool, type, popPos, new Vector2(targetPos.x, targetPos.y));
                         } else {
-                            _old.ShowReleaseEffect(starPool, type, popPos, new Vector2(popPos.x, 800f));
+                            releaseEffect.ShowReleaseEffect(starPool, type, popPos, new Vector2(popPos.x, 800f));
                         }
                     break;
 			}
             
 			// Every effect that is started is tracked here so ClearAllReleaseEffect can deactivate
 			// any that are still flying when the screen resets.
-			releaseEffectList.Push(_old.gameObject);
+			releaseEffectList.Push(releaseEffect.gameObject);
 		}
 	}
 
