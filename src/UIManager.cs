@@ -1284,7 +1284,7 @@ public class UIManager : MonoBehaviour {
     /// The boss goal counts as met only when no bosses remain and the remaining HP is 0.
     /// </summary>
     public void SetBosssGoalUI(int leftBoss, int bossHp) {
-        bool _isClear = (leftBoss > 0 || bossHp > 0) ? false : true;
+        bool _isClear = !(leftBoss > 0 || bossHp > 0);
 
         objBossClearIconAfter.SetActive(_isClear);
         objBossClearIconBefore.SetActive(!_isClear);
