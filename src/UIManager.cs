@@ -670,7 +670,7 @@ public class UIManager : MonoBehaviour {
         aniWarningBlink.gameObject.SetActive(false);
         SetActiveForceButtonEffect(false);
 
-        for(int i = 0; i < 4; i++) {
+        for(int i = 0; i < (int)DataMaster.ItemType.End; i++) {
             SetItemButtonEffect(i, false);
         }
 
@@ -3035,7 +3035,7 @@ public class UIManager : MonoBehaviour {
     }
 
     public void HideItemEffect() {
-        for(int i = 0; i < 4; i++) {
+        for(int i = 0; i < (int)DataMaster.ItemType.End; i++) {
             SetItemButtonEffect(i, false);
         }
     }
@@ -3046,7 +3046,7 @@ public class UIManager : MonoBehaviour {
     /// here.
     /// </summary>
     public void SetItemButtonEffect(int index, bool isOn) {
-        if(index >= 4) {
+        if(index >= (int)DataMaster.ItemType.End) {
             return;
         }
 
