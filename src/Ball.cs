@@ -125,7 +125,7 @@ public class Ball : MonoBehaviour
     #region Method
     private void SelectBallType(DataMaster.BallType type)
     {
-        int index = Convert.ToInt32(type);
+        int index = (int)type;
 
         ballType = type;
 
@@ -238,7 +238,7 @@ public class Ball : MonoBehaviour
         ballType = DataMaster.BallType.Bomb;
         this.bombType = bombType;
 
-        spriteBall.sprite = spriteBallFront.sprite = ResourceManager.getInstance.bombSprites[Convert.ToInt32(bombType)];
+        spriteBall.sprite = spriteBallFront.sprite = ResourceManager.getInstance.bombSprites[(int)bombType];
         spriteGlow.sprite = ResourceManager.getInstance.bombGlowSprite;
         isItemBomb = false;
 

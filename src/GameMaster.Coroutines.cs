@@ -20,8 +20,8 @@ public partial class GameMaster : MonoBehaviour {
 
 		for (int i = 0; i < 45 - rockCount; i++) {
 			DataMaster.BallType ballType = GetRandomBallType (true);
-			if (ballTypeNumList.Length > Convert.ToInt32(ballType))
-				ballTypeNumList [Convert.ToInt32(ballType)]--;
+			if (ballTypeNumList.Length > (int)ballType)
+				ballTypeNumList [(int)ballType]--;
 			
 			list.Add (ballType);
 		}
@@ -88,8 +88,8 @@ public partial class GameMaster : MonoBehaviour {
 					// ball get a jelly cover, which spreads covers across the list instead of
 					// clustering them at the start. Index k maps to a ball colour by k modulo End;
 					// indices below End give a single cover, higher ones a double cover.
-					if (jellys [k] > 0 && Convert.ToInt32 (ballList [i].BallType) == k % Convert.ToInt32 (DataMaster.BallType.End)) {
-						ballList [i].AddCover (k < Convert.ToInt32 (DataMaster.BallType.End) ? 1 : 2);
+					if (jellys [k] > 0 && (int)ballList [i].BallType == k % (int)DataMaster.BallType.End) {
+						ballList [i].AddCover (k < (int)DataMaster.BallType.End ? 1 : 2);
 						jellys [k]--;
 						failCount = 0;
 						break;
@@ -116,8 +116,8 @@ public partial class GameMaster : MonoBehaviour {
 				// Unlike the spaced pass above, this loop does not break, so one ball can take
 				// covers from every matching jelly index that still has count left.
 				for (int k = 0; k < jellys.Length; k++) {
-					if (jellys [k] > 0 && Convert.ToInt32 (ballList [i].BallType) == k % Convert.ToInt32(DataMaster.BallType.End)) {
-						ballList [i].AddCover (k < Convert.ToInt32 (DataMaster.BallType.End) ? 1 : 2);
+					if (jellys [k] > 0 && (int)ballList [i].BallType == k % (int)DataMaster.BallType.End) {
+						ballList [i].AddCover (k < (int)DataMaster.BallType.End ? 1 : 2);
 						jellys [k]--;
 					} 
 				}

@@ -55,7 +55,7 @@ public class ReleaseEffect : MonoBehaviour
             case DataMaster.BallType.Blue:
                 // Indexed by the ball type's integer value, so both sprite arrays must follow
                 // BallType order for the five colour types.
-                imageBall.sprite = isUfoHit ? ResourceManager.getInstance.ufoHitBallSprites[System.Convert.ToInt32(type)] : ResourceManager.getInstance.ballReleaseSprites[System.Convert.ToInt32(type)];
+                imageBall.sprite = isUfoHit ? ResourceManager.getInstance.ufoHitBallSprites[(int)type] : ResourceManager.getInstance.ballReleaseSprites[(int)type];
                 break;
             case DataMaster.BallType.Drop:
                 if (spritePick != null)
