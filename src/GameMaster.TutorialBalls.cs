@@ -11,7 +11,6 @@ public partial class GameMaster : MonoBehaviour {
 	{
 		Ball ball = null;
 
-		float center = -System.Convert.ToSingle (System.Math.Truncate((float)7 / 2f)) * 0.7f;
 		// A zero-second wait still ends the frame, so each ball appears one frame after the
 		// previous one.
 		WaitForSeconds wait = new WaitForSeconds (0f);

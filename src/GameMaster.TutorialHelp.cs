@@ -253,7 +253,7 @@ public partial class GameMaster : MonoBehaviour {
         float posX;
         // Centres the row on x = 0 with 0.7 spacing; count 4 gives posX = -2 * 0.7 = -1.4, so
         // balls land at -1.4, -0.7, 0, 0.7.
-        posX = -System.Convert.ToSingle(System.Math.Truncate((double)(count * 0.5f))) * 0.7f;
+        posX = -(int)(count * 0.5f) * 0.7f;
 
         // One WaitForSeconds is reused for every pass so the loop does not allocate on each
         // iteration.
@@ -280,7 +280,7 @@ public partial class GameMaster : MonoBehaviour {
         float posX;
         // Uses count + 1 because one extra slot is taken by the boss ball; count 3 gives -2 * 0.7
         // = -1.4 and count 4 gives Truncate(2.5) = 2, so also -1.4.
-        posX = -System.Convert.ToSingle(System.Math.Truncate((double)((count + 1) * 0.5f))) * 0.7f;
+        posX = -(int)((count + 1) * 0.5f) * 0.7f;
 
         var noWait = new WaitForSeconds(0f);
         for (int i = 0; i < count; i++)
