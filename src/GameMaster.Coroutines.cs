@@ -35,19 +35,19 @@ public partial class GameMaster : MonoBehaviour {
 		Shuffle (list);
 		yield return wait;
 		
-		int rockTemp = 0;
+		int rockSpacing = 0;
 		for(int i = 0; i < list.Count; i++){
 			ball = CreateTypeBall (list [i]);
 			if (ball && rockCount > 0) {
 				// The spacing jitters between createRockStep-2 and createRockStep; rand.Next's
 				// upper bound is exclusive. With 5 rocks the step is 9, so a rock lands on indices
 				// divisible by 7, 8 or 9.
-				rockTemp = rand.Next (createRockStep - 2, createRockStep + 1);
+				rockSpacing = rand.Next (createRockStep - 2, createRockStep + 1);
 				// A small step makes the lower bound zero or negative, and i % 0 would throw, so
 				// the divisor is clamped to at least 1.
-				if (rockTemp <= 0)
-					rockTemp = 1;
-				if (i % (rockTemp) == 0) {
+				if (rockSpacing <= 0)
+					rockSpacing = 1;
+				if (i % rockSpacing == 0) {
 					for (int k = 0; k < rocks.Length; k++) {
 						if (rocks [k] > 0) {
 							CreateRockBall (k);

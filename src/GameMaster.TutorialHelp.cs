@@ -321,13 +321,13 @@ public partial class GameMaster : MonoBehaviour {
 
             var markWait = new WaitForSeconds(0.05f);
             UIManager.getInstance.SetActiveHelpMark(true, 0);
-            var count3 = 0;
+            var markCount = 0;
             // Re-aims the mark every 0.05 s for 20 passes, about one second, so it tracks the boss
             // ball as it moves.
-            while (count3 < 20)
+            while (markCount < 20)
             {
                 UIManager.getInstance.SetTargetHelpMark(ufoClone.transform.position);
-                count3++;
+                markCount++;
                 yield return markWait;
             }
             UIManager.getInstance.SetActiveHelpMark(false, 0);
