@@ -241,16 +241,16 @@ public partial class GameMaster : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
 
         UIManager.getInstance.ShowTutoObject(91);
-        // Targets the first live blue ball with Hp 0. If none exists, tuto stays null and the hand
+        // Targets the first live blue ball with Hp 0. If none exists, targetBall stays null and the hand
         // is never moved, but the loop still waits for step 23.
-        Ball tuto = null;
+        Ball targetBall = null;
         for (int i = 0; i < ballList.Count; i++)
         {
             if (ballList[i].BallType == DataMaster.BallType.Blue && !ballList[i].IsDead)
             {
                 if (ballList[i].Hp == 0)
                 {
-                    tuto = ballList[i];
+                    targetBall = ballList[i];
                     break;
                 }
             }
@@ -258,11 +258,11 @@ public partial class GameMaster : MonoBehaviour
 
         while (tutorialStep < 23)
         {
-            if (tuto)
+            if (targetBall)
             {
                 // The hand is redrawn every 0.1 s at 150 UI units above the ball so it follows the
                 // ball as it moves.
-                UIManager.getInstance.SetPositionTutorialHandClick(UIManager.getInstance.ChangeUIVector(tuto.transform.position) + Vector2.up * 150f);
+                UIManager.getInstance.SetPositionTutorialHandClick(UIManager.getInstance.ChangeUIVector(targetBall.transform.position) + Vector2.up * 150f);
             }
             yield return delay;
         }
@@ -420,13 +420,13 @@ public partial class GameMaster : MonoBehaviour
         // ufoHpMax is set before CreateUFOBall so the new UFO is built with a maximum of 9.
         ufoHpMax = 9;
 
-        Ball tuto = CreateUFOBall(0);
+        Ball targetBall = CreateUFOBall(0);
 
-        tuto.transform.localPosition = new Vector2(0f, 4f);
+        targetBall.transform.localPosition = new Vector2(0f, 4f);
 
         yield return new WaitForSeconds(0.5f);
 
-        tuto = null;
+        targetBall = null;
         // The three bombs sit at x -0.7, 0 and 0.7 on the same row, y 4, as the UFO.
         CreateBomb(new Vector2(-0.7f, 4f), DataMaster.BombType.BombS);
         CreateBomb(new Vector2(0, 4f), DataMaster.BombType.BombM);
@@ -439,16 +439,16 @@ public partial class GameMaster : MonoBehaviour
         {
             if (ballList[i].BallType == DataMaster.BallType.Bomb && !ballList[i].IsDead)
             {
-                tuto = ballList[i];
+                targetBall = ballList[i];
                 break;
             }
         }
 
         while (tutorialStep < 31)
         {
-            if (tuto)
+            if (targetBall)
             {
-                UIManager.getInstance.SetPositionTutorialHandClick(UIManager.getInstance.ChangeUIVector(tuto.transform.position) + Vector2.up * 150f);
+                UIManager.getInstance.SetPositionTutorialHandClick(UIManager.getInstance.ChangeUIVector(targetBall.transform.position) + Vector2.up * 150f);
             }
             yield return delay;
         }
@@ -459,16 +459,16 @@ public partial class GameMaster : MonoBehaviour
         {
             if (ballList[i].BallType == DataMaster.BallType.Bomb && !ballList[i].IsDead)
             {
-                tuto = ballList[i];
+                targetBall = ballList[i];
                 break;
             }
         }
 
         while (tutorialStep < 32)
         {
-            if (tuto)
+            if (targetBall)
             {
-                UIManager.getInstance.SetPositionTutorialHandClick(UIManager.getInstance.ChangeUIVector(tuto.transform.position) + Vector2.up * 150f);
+                UIManager.getInstance.SetPositionTutorialHandClick(UIManager.getInstance.ChangeUIVector(targetBall.transform.position) + Vector2.up * 150f);
             }
             yield return delay;
         }
@@ -477,16 +477,16 @@ public partial class GameMaster : MonoBehaviour
         {
             if (ballList[i].BallType == DataMaster.BallType.Bomb && !ballList[i].IsDead)
             {
-                tuto = ballList[i];
+                targetBall = ballList[i];
                 break;
             }
         }
 
         while (tutorialStep < 33)
         {
-            if (tuto)
+            if (targetBall)
             {
-                UIManager.getInstance.SetPositionTutorialHandClick(UIManager.getInstance.ChangeUIVector(tuto.transform.position) + Vector2.up * 150f);
+                UIManager.getInstance.SetPositionTutorialHandClick(UIManager.getInstance.ChangeUIVector(targetBall.transform.position) + Vector2.up * 150f);
             }
             yield return delay;
         }
@@ -495,18 +495,18 @@ public partial class GameMaster : MonoBehaviour
 
         yield return new WaitForSeconds(0.5f);
 
-        tuto = null;
+        targetBall = null;
         for (int i = 0; i < ballList.Count; i++)
         {
             if (ballList[i].BallType == DataMaster.BallType.UFO && !ballList[i].IsDead)
             {
-                tuto = ballList[i];
+                targetBall = ballList[i];
                 break;
             }
         }
         // A damage of 999 is far above ufoHpMax 9, so any UFO still alive is finished and the
         // tutorial ends in a clear.
-        if(tuto)DamageToUFO(tuto, 999);
+        if(targetBall)DamageToUFO(targetBall, 999);
 
         isTuturialMission = false;
 
@@ -591,7 +591,7 @@ public partial class GameMaster : MonoBehaviour
         UIManager.getInstance.HideTutoFocusObject();
 
         UIManager.getInstance.ShowTutoObject(93);
-        Ball tuto = null;
+        Ball targetBall = null;
         for (int i = 0; i < ballList.Count; i++)
         {
             // Picks the first live ball whose BallType value is below 5 and whose BallNum is above
@@ -602,7 +602,7 @@ public partial class GameMaster : MonoBehaviour
                 {
                     if (ballList[i].BallNum > 16)
                     {
-                        tuto = ballList[i];
+                        targetBall = ballList[i];
                         break;
                     }
                 }
@@ -611,9 +611,9 @@ public partial class GameMaster : MonoBehaviour
 
         while (tutorialStep < 27)
         {
-            if (tuto)
+            if (targetBall)
             {
-                UIManager.getInstance.SetPositionTutorialHandClick(UIManager.getInstance.ChangeUIVector(tuto.transform.position) + Vector2.up * 150f);
+                UIManager.getInstance.SetPositionTutorialHandClick(UIManager.getInstance.ChangeUIVector(targetBall.transform.position) + Vector2.up * 150f);
             }
             yield return delay;
         }
@@ -625,16 +625,16 @@ public partial class GameMaster : MonoBehaviour
             {
                 if (ballList[i].BallType == DataMaster.BallType.Bomb && !ballList[i].IsDead)
                 {
-                    tuto = ballList[i];
+                    targetBall = ballList[i];
                     break;
                 }
             }
 
             while (tutorialStep < 28)
             {
-                if (tuto)
+                if (targetBall)
                 {
-                    UIManager.getInstance.SetPositionTutorialHandClick(UIManager.getInstance.ChangeUIVector(tuto.transform.position) + Vector2.up * 150f);
+                    UIManager.getInstance.SetPositionTutorialHandClick(UIManager.getInstance.ChangeUIVector(targetBall.transform.position) + Vector2.up * 150f);
                 }
                 yield return delay;
             }
