@@ -269,7 +269,7 @@ public partial class GameMaster : MonoBehaviour {
     }
 
     /// <summary>
-    /// Places a centred row of yellow starting balls at y = 4, plus a boss ball for counts 3 and 4,
+    /// Places a centred row of yellow starting balls at y = 4, plus a UFO ball for counts 3 and 4,
     /// then points at it.
     /// </summary>
     IEnumerator AimExceptionUFOBall(int count)
@@ -278,18 +278,18 @@ public partial class GameMaster : MonoBehaviour {
         Ball ufoClone = null;
 
         float posX;
-        // Uses count + 1 because one extra slot is taken by the boss ball; count 3 gives -2 * 0.7
+        // Uses count + 1 because one extra slot is taken by the UFO ball; count 3 gives -2 * 0.7
         // = -1.4 and count 4 gives Truncate(2.5) = 2, so also -1.4.
         posX = -(int)((count + 1) * 0.5f) * 0.7f;
 
         var noWait = new WaitForSeconds(0f);
         for (int i = 0; i < count; i++)
         {
-            // With four balls the boss ball takes the middle slot, after two yellow balls, and
+            // With four balls the UFO ball takes the middle slot, after two yellow balls, and
             // shifts the rest one step right.
             if (count == 4 && i == 2)
             {
-                // ufoHpMax is set before CreateUFOBall so the new boss ball is made with this HP.
+                // ufoHpMax is set before CreateUFOBall so the new UFO ball is made with this HP.
                 ufoHpMax = 4;
                 ufoClone = CreateUFOBall(0);
                 ufoClone.transform.localPosition = new Vector2(posX, 4f);
@@ -303,8 +303,8 @@ public partial class GameMaster : MonoBehaviour {
             yield return noWait;
         }
 
-        // With three balls the boss ball goes last, at the slot the loop left in posX. Any count
-        // other than 3 or 4 places no boss ball and skips the pointer mark.
+        // With three balls the UFO ball goes last, at the slot the loop left in posX. Any count
+        // other than 3 or 4 places no UFO ball and skips the pointer mark.
         if (count == 3)
         {
             ufoHpMax = 3;
@@ -313,7 +313,7 @@ public partial class GameMaster : MonoBehaviour {
         }
         yield return new WaitForSeconds(0.5f);
 
-        // ufoClone stays null unless a boss ball was made, so this check keeps the mark from
+        // ufoClone stays null unless a UFO ball was made, so this check keeps the mark from
         // following a missing object.
         if (ufoClone != null)
         {
@@ -322,7 +322,7 @@ public partial class GameMaster : MonoBehaviour {
             var markWait = new WaitForSeconds(0.05f);
             UIManager.getInstance.SetActiveHelpMark(true, 0);
             var markCount = 0;
-            // Re-aims the mark every 0.05 s for 20 passes, about one second, so it tracks the boss
+            // Re-aims the mark every 0.05 s for 20 passes, about one second, so it tracks the UFO
             // ball as it moves.
             while (markCount < 20)
             {
