@@ -40,7 +40,7 @@ public partial class GameMaster : MonoBehaviour
 
         //생성된 볼 중 일부를 폭탄으로 변경
         int ballIndex = 21;
-        // The bombs are placed by list index, so each is made only when CreateBalls has already
+        // The bombs are placed by list index, so each is made only when CreateStageMissionBall has
         // added enough balls in the 2 seconds before. If fewer exist, one or both bombs are
         // skipped, and the search below may find no target.
         if (ballList.Count > ballIndex)

@@ -282,7 +282,7 @@ public partial class GameMaster : MonoBehaviour
 
         yield return new WaitForSeconds(0.5f);
 
-        // Only the first bomb in ballList is queued and given a blast area; BombPlay then runs on
+        // Only the first bomb in ballList is queued and given a blast area; BombFlowNew then runs on
         // that queue.
         for (int i = 0; i < ballList.Count; i++)
         {
