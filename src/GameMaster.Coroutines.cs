@@ -178,14 +178,9 @@ public partial class GameMaster : MonoBehaviour {
 		
 		isBombPlaying = true;
 
-		bool isSaveUI = false;
 		bool isFirst = true;
 
 		while (bombList.Count > 0) {
-			if (!isSaveUI) {
-				isSaveUI = true;
-			}
-
 			Ball ball = bombList.Pop ();
 
 			// The first bomb skips the pause and SetBombArea, so the first blast plays at once.
