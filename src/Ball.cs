@@ -913,9 +913,9 @@ public class Ball : MonoBehaviour
     public void ChangeBallType(DataMaster.BallType type)
     {
         // This reads the old type and hp before any Init call resets them. Casting to int and
-        // comparing with 4 counts the first five enum values as colored balls, which only holds
+        // comparing with Blue counts the first five enum values as colored balls, which only holds
         // while Yellow through Blue come first in BallType.
-        bool isWithJelly = ((int)ballType <= 4 && hp > 0);
+        bool isWithJelly = ((int)ballType <= (int)DataMaster.BallType.Blue && hp > 0);
 
         switch(type)
         {

@@ -594,9 +594,9 @@ public partial class GameMaster : MonoBehaviour
         Ball targetBall = null;
         for (int i = 0; i < ballList.Count; i++)
         {
-            // Picks the first live ball whose BallType value is below 5 and whose BallNum is above
+            // Picks the first live ball whose BallType value is below End and whose BallNum is above
             // 16.
-            if ((int)ballList[i].BallType < 5)
+            if ((int)ballList[i].BallType < (int)DataMaster.BallType.End)
             {
                 if (!ballList[i].IsDead)
                 {
