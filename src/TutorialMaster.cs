@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Has no behaviour yet; Start is empty.
+/// Has no behaviour; Start is empty.
 /// </summary>
 public class TutorialMaster : MonoBehaviour
 {
