@@ -19,13 +19,13 @@ public class HeadScene : MonoBehaviour {
 		// スリープを無効にする
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		// ディスプレイの比率を計算
-		float x = Screen.height;
-		float y = Screen.width;
+		float height = Screen.height;
+		float width = Screen.width;
 		float ratio = 1.78f;
-		if (y > 0) {
+		if (width > 0) {
 			// The ratio is height over width. For example, 1920/1080 gives about 1.78, which
 			// matches the fallback used when the width is zero.
-			ratio = x / y;
+			ratio = height / width;
 		}
 		PlayerPrefs.SetFloat ("DisplayRatio", ratio);
 
