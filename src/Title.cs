@@ -30,16 +30,16 @@ public class Title : MonoBehaviour
         DataMaster.LanguageType languageType = DataMaster.LanguageType.English;
         // -1 means no saved choice, so the device language decides; only Korean is mapped, every
         // other system language stays English.
-        int systemLanguage = PlayerPrefs.GetInt("Language", -1);
+        int savedLanguage = PlayerPrefs.GetInt("Language", -1);
 
-        if(systemLanguage == -1) {
+        if(savedLanguage == -1) {
             if(Application.systemLanguage == SystemLanguage.Korean) {
                 languageType = DataMaster.LanguageType.Korean;
             }
         } else {
             // The saved int is cast straight to the enum, so a value outside it reaches the
             // default case below.
-            languageType = (DataMaster.LanguageType)systemLanguage;
+            languageType = (DataMaster.LanguageType)savedLanguage;
         }
 
         // Only Korean players are asked, and only until "Agreement" is saved as 1.
