@@ -136,38 +136,38 @@ public class SlotStage : MonoBehaviour {
         if(this.imageGoalIcon && this.isFirstSet) {
             LimitType limitType = DBManager.getInstance.GetLimitType(this.stageNum, this.stepNum, 0);
             DataMaster.GoalType goalType = GoalType.End;
-            HashSet<GoalType> hash = DBManager.getInstance.GetGoalType(this.stageNum, this.stepNum, 0);
-            if(hash != null && hash.Count > 0) {
+            HashSet<GoalType> goalTypes = DBManager.getInstance.GetGoalType(this.stageNum, this.stepNum, 0);
+            if(goalTypes != null && goalTypes.Count > 0) {
                 // The first match in this order wins. For example, a stage with both Boss and
                 // Jelly goals shows the Boss icon.
-                if (goalType == GoalType.End && hash.Contains(GoalType.ClearAllStar))
+                if (goalType == GoalType.End && goalTypes.Contains(GoalType.ClearAllStar))
                     goalType = GoalType.ClearAllStar;
 
-                if (goalType == GoalType.End && hash.Contains(GoalType.Boss))
+                if (goalType == GoalType.End && goalTypes.Contains(GoalType.Boss))
                     goalType = GoalType.Boss;
 
-                if (goalType == GoalType.End && hash.Contains(GoalType.Drop))
+                if (goalType == GoalType.End && goalTypes.Contains(GoalType.Drop))
                     goalType = GoalType.Drop;
 
-                if (goalType == GoalType.End && hash.Contains(GoalType.Jelly))
+                if (goalType == GoalType.End && goalTypes.Contains(GoalType.Jelly))
                     goalType = GoalType.Jelly;
 
-                if (goalType == GoalType.End && hash.Contains(GoalType.Rock))
+                if (goalType == GoalType.End && goalTypes.Contains(GoalType.Rock))
                     goalType = GoalType.Rock;
 
-                if (goalType == GoalType.End && hash.Contains(GoalType.Special))
+                if (goalType == GoalType.End && goalTypes.Contains(GoalType.Special))
                     goalType = GoalType.Special;
 
-                if (goalType == GoalType.End && hash.Contains(GoalType.UFO))
+                if (goalType == GoalType.End && goalTypes.Contains(GoalType.UFO))
                     goalType = GoalType.UFO;
 
-                if (goalType == GoalType.End && hash.Contains(GoalType.Over))
+                if (goalType == GoalType.End && goalTypes.Contains(GoalType.Over))
                     goalType = GoalType.Over;
 
-                if (goalType == GoalType.End && hash.Contains(GoalType.Star))
+                if (goalType == GoalType.End && goalTypes.Contains(GoalType.Star))
                     goalType = GoalType.Star;
 
-                if (goalType == GoalType.End && hash.Contains(GoalType.Combo))
+                if (goalType == GoalType.End && goalTypes.Contains(GoalType.Combo))
                     goalType = GoalType.Combo;
 
                 // A non-empty goal set with none of the listed goals falls back to Score.
