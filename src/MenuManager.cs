@@ -132,7 +132,7 @@ public class MenuManager : MonoBehaviour
 	[SerializeField]
 	private GameObject[]                         objRankGameFrames               = new GameObject[5];
 	[SerializeField]
-	private GameObject[]                         objInfoStarAllClearMark         = new GameObject[Convert.ToInt32(DataMaster.BallType.End)];
+	private GameObject[]                         objInfoStarAllClearMark         = new GameObject[(int)DataMaster.BallType.End];
 	[SerializeField]
 	private GameObject[]                         objGetDailyRewardMarks          = null;
 	[SerializeField]
@@ -147,9 +147,9 @@ public class MenuManager : MonoBehaviour
 	private GameObject                           objMissionStepTutoArrow         = null;
 
 	[SerializeField]
-	private RectTransform[]                      transSlotGoalStars              = new RectTransform[Convert.ToInt32(DataMaster.BallType.End)];
+	private RectTransform[]                      transSlotGoalStars              = new RectTransform[(int)DataMaster.BallType.End];
 	[SerializeField]
-	private RectTransform[]                      transSlotGoalSpecials           = new RectTransform[Convert.ToInt32(DataMaster.BombType.End)];
+	private RectTransform[]                      transSlotGoalSpecials           = new RectTransform[(int)DataMaster.BombType.End];
 	[SerializeField]
 	private RectTransform                        transSlotGoalBoss               = null;
 	[SerializeField]
@@ -237,9 +237,9 @@ public class MenuManager : MonoBehaviour
 	[SerializeField]
 	private Text[]                               textScoreStar                   = new Text[3];
 	[SerializeField]
-	private Text[]                               textGoalStarsCount              = new Text[Convert.ToInt32(DataMaster.BallType.End)];
+	private Text[]                               textGoalStarsCount              = new Text[(int)DataMaster.BallType.End];
 	[SerializeField]
-	private Text[]                               textGoalSpecialsCount           = new Text[Convert.ToInt32(DataMaster.BombType.End)];
+	private Text[]                               textGoalSpecialsCount           = new Text[(int)DataMaster.BombType.End];
 	[SerializeField]
 	private Text                                 textRankGameTimeBest            = null;
 	[SerializeField]
@@ -393,7 +393,7 @@ public class MenuManager : MonoBehaviour
 		}
     }
 
-	private bool[]                              useItem                         = new bool[Convert.ToInt32(DataMaster.ItemType.End)];
+	private bool[]                              useItem                         = new bool[(int)DataMaster.ItemType.End];
 
 	private int                                 lastStage                       = 0;
 	private int                                 lastStep                        = 0;
@@ -1396,7 +1396,7 @@ public class MenuManager : MonoBehaviour
 		if(goalType.Contains(DataMaster.GoalType.Combo))
 		{
 			int comboGoalCount = DBManager.getInstance.GetComboGoalCount (PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum, missionStep);
-			int tenCount =  Convert.ToInt32(Math.Truncate( Convert.ToDouble(comboGoalCount * 0.1f) ));
+			int tenCount = (int)(comboGoalCount * 0.1f);
 			int oneCount = comboGoalCount % 10;
 			if (tenCount > 9) {
 				tenCount = 9;
@@ -2026,7 +2026,7 @@ public class MenuManager : MonoBehaviour
 	{
 		objOptionLangPopup.SetActive (true);
 		for (int i = 0; i < imageLangCheckMarks.Length; ++i) {
-			imageLangCheckMarks [i].gameObject.SetActive (Convert.ToInt32 (PlayerInfoManager.getInstance.LangType) == i);
+			imageLangCheckMarks [i].gameObject.SetActive ((int)PlayerInfoManager.getInstance.LangType == i);
 		}
     }
 
@@ -2315,7 +2315,7 @@ public class MenuManager : MonoBehaviour
 
 	public void OnClickItemSelect(int index)
 	{
-		if (index >= Convert.ToInt32 (DataMaster.ItemType.End)) {
+		if (index >= (int)DataMaster.ItemType.End) {
 			return;
 		}
 	}
