@@ -1069,7 +1069,7 @@ public class MenuManager : MonoBehaviour
 
 	private IEnumerator PlayUnlockNewStage(int stageNum)
 	{
-		float offset = 19840f - 1280f * (float)stageNum;
+		float offset = 19840f - 1280f * stageNum;
 		tweenPosScroll.from = Vector3.up * (offset + 1280f);
 		tweenPosScroll.to = Vector3.up * offset;
 		tweenPosScroll.ResetToBeginning ();
@@ -1091,7 +1091,6 @@ public class MenuManager : MonoBehaviour
 	private IEnumerator PlayTitleTouch()
 	{
 		bool isLoadedTitleAd = false;
-		WaitForSeconds wsPopupDelay = new WaitForSeconds(0.1f);
 		tweenScaleTitleButtonNormal.enabled = false;
 		tweenScaleTitleButtonClick.ResetToBeginning ();
 		tweenScaleTitleButtonClick.PlayForward ();
