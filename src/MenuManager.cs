@@ -1829,9 +1829,9 @@ public class MenuManager : MonoBehaviour
 			float nowStageCenterPositionY = mainFrameCenterPositionY - mainFrameHeight * (PlayerInfoManager.getInstance.StageNum - 1) - upScrollValue;
 			float mainFrameYRange = scrollContentHeight - mainFrameHeight;
 
-			float optionPopupVerticalScrollValue = nowStageCenterPositionY / mainFrameYRange + 0.5f;
+			float nowStageVerticalScrollValue = nowStageCenterPositionY / mainFrameYRange + 0.5f;
 
-			scrollRect.verticalNormalizedPosition = 1f - optionPopupVerticalScrollValue;
+			scrollRect.verticalNormalizedPosition = 1f - nowStageVerticalScrollValue;
 		}
     }
 
