@@ -1,5 +1,6 @@
-// Stand-in for Unity's UI, event system and events (not a rebuild of them): plain state that the code
-// sets and reads back. Nothing is drawn; a button's handler is called by the host or a test.
+// Stand-in for Unity's UI, event system, events and scene manager (not a rebuild of them): plain state
+// that the code sets and reads back. Nothing is drawn; a button's handler is called by the host or a
+// test; a scene loads over a few frames of the player loop.
 using System.Collections.Generic;
 
 namespace UnityEngine.UI
