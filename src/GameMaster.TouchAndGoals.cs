@@ -316,7 +316,7 @@ public partial class GameMaster : MonoBehaviour {
 												UIManager.getInstance.SetActiveForceButtonEffect(false);
 
 												if ((int)this.touchBall.BallType < 5) {
-													AudioManager.getInstance.PlayBallCharSE(Convert.ToInt32(this.touchBall.BallType));
+													AudioManager.getInstance.PlayBallCharSE((int)this.touchBall.BallType);
 												}
 											}
 										}
@@ -516,7 +516,7 @@ public partial class GameMaster : MonoBehaviour {
 	/// 스타박스 연쇄소거 수 변경
 	/// </summary>
 	private void ChangeGoalCount(DataMaster.BallType type, int value) {
-		int index = Convert.ToInt32(type);
+		int index = (int)type;
 		// Ball types numbered past the end of the goal array have no goal and are ignored.
 		if (index >= this.starGoalCounts.Length) {
 			return;
@@ -538,7 +538,7 @@ public partial class GameMaster : MonoBehaviour {
 	/// <param name="type"></param>
 	/// <param name="value"></param>
 	private void ChangeBombGoalCount(DataMaster.BombType type, int value = 1) {
-		int index = Convert.ToInt32(type);
+		int index = (int)type;
 		if (index >= this.bombGoalCounts.Length) {
 			return;
 		}
@@ -635,7 +635,7 @@ public partial class GameMaster : MonoBehaviour {
 	private void ChangeBossHpUI(int hp) {
 		// Splits HP into two digit sprites: 37 gives tens 3 and ones 7. Both digits are clamped to
 		// 0–9, so any HP of 100 or more shows a 9 in the tens place.
-		int tens = Convert.ToInt32(Math.Truncate(Convert.ToDouble(hp * 0.1f)));
+		int tens = (int)(hp * 0.1f);
 		int ones = hp % 10;
 
 		if (tens > 9) {
@@ -667,7 +667,7 @@ public partial class GameMaster : MonoBehaviour {
 			return;
 		}
 
-		int tens = Convert.ToInt32(Math.Truncate(Convert.ToDouble(ufoBall.Hp * 0.1f)));
+		int tens = (int)(ufoBall.Hp * 0.1f);
 		int ones = ufoBall.Hp % 10;
 
 		if (tens > 9) {
@@ -936,7 +936,7 @@ public partial class GameMaster : MonoBehaviour {
 					for (int j = 0; j < this.ballList.Count; j++) {
 						if (!this.ballList[j].IsDead) {
 							// 현재 업데이트 하는 타입의 공이 있는 경우만 업데이트하도록 한다 - 바뀌지 않을 수도 있기 때문에
-							if (Convert.ToInt32(this.ballList[j].BallType) == i) {
+							if ((int)this.ballList[j].BallType == i) {
 								// 모두 클리어가 안됨.
 								isAllClear = false;
 
