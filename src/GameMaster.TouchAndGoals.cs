@@ -56,10 +56,9 @@ public partial class GameMaster : MonoBehaviour {
 							}
 						}
 					} else {
-						// Only types numbered 0 to 6, Link or UFO can be chained. Types below 5
-						// are the plain colours, and several checks below rely on that `< 5`
-						// split.
-						if ((int)this.touchBall.BallType <= 6 || this.touchBall.BallType == DataMaster.BallType.Link || this.touchBall.BallType == DataMaster.BallType.UFO) {
+						// Only types up to Bomb, Link or UFO can be chained. Types below End are
+						// the plain colours, and several checks below rely on that split.
+						if (this.touchBall.BallType <= DataMaster.BallType.Bomb || this.touchBall.BallType == DataMaster.BallType.Link || this.touchBall.BallType == DataMaster.BallType.UFO) {
 							if (!this.touchBall.IsMarked) {
 								if (this.checkList.Count > 0) {
 									this.lastCheckBall = this.checkList[this.checkList.Count - 1];
@@ -79,7 +78,7 @@ public partial class GameMaster : MonoBehaviour {
 										if (Vector2.Distance(this.lastCheckBall.transform.localPosition, this.touchBall.transform.localPosition) <= 1.3000001f) {
 											this.checkList.Add(this.touchBall);
 
-											if ((int)this.touchBall.BallType < 5) {
+											if (this.touchBall.BallType < DataMaster.BallType.End) {
 												// 일반공 (색별)일경우 다른 색은 체크 못함
 												this.DisableCheckCol(this.touchBall.BallType);
 											} else if (this.touchBall.BallType == DataMaster.BallType.Link) {
@@ -178,7 +177,7 @@ public partial class GameMaster : MonoBehaviour {
 															// Rainbow and Bomb items only accept plain-coloured
 															// balls with no jelly (Hp 0). Any other target falls
 															// through to CancelUseItem below.
-															if (this.touchBall.Hp == 0 && (int)this.touchBall.BallType < 5) {
+															if (this.touchBall.Hp == 0 && this.touchBall.BallType < DataMaster.BallType.End) {
 																AudioManager.getInstance.PlayLinkBallSE();
 																this.ChangeToLinkBall(this.touchBall);
 																isUseItem = true;
@@ -191,7 +190,7 @@ public partial class GameMaster : MonoBehaviour {
 														
 													case DataMaster.ItemType.Hammer: {
 														// 장애물 제거
-														if ((int)this.touchBall.BallType < 5) {
+														if (this.touchBall.BallType < DataMaster.BallType.End) {
 															AudioManager.getInstance.PlayHammerSE();
 
 															if (this.touchBall.Hp > 0) {
@@ -220,7 +219,7 @@ public partial class GameMaster : MonoBehaviour {
 
 													case DataMaster.ItemType.Pallette: {
 														// 일반공 일괄제거
-														if ((int)this.touchBall.BallType < 5) {
+														if (this.touchBall.BallType < DataMaster.BallType.End) {
 															bool isDestroy = false;
 															bool isSuccessEffect = false;
 
@@ -265,7 +264,7 @@ public partial class GameMaster : MonoBehaviour {
 
 													case DataMaster.ItemType.Bomb: {
 														// 폭파공으로 변경
-														if (this.touchBall.Hp == 0 && (int)this.touchBall.BallType < 5) {
+														if (this.touchBall.Hp == 0 && this.touchBall.BallType < DataMaster.BallType.End) {
 															AudioManager.getInstance.PlayLinkBallSE();
 															this.ChangeToItemBomb(this.touchBall);
 
@@ -294,7 +293,7 @@ public partial class GameMaster : MonoBehaviour {
 											} else {
 												this.lastCheckBall = this.touchBall;
 												this.checkList.Add(this.touchBall);
-												if ((int)this.touchBall.BallType < 5) {
+												if (this.touchBall.BallType < DataMaster.BallType.End) {
 													// 일반공
 													this.DisableCheckCol(this.touchBall.BallType);
 												}
@@ -315,7 +314,7 @@ public partial class GameMaster : MonoBehaviour {
 
 												UIManager.getInstance.SetActiveForceButtonEffect(false);
 
-												if ((int)this.touchBall.BallType < 5) {
+												if (this.touchBall.BallType < DataMaster.BallType.End) {
 													AudioManager.getInstance.PlayBallCharSE((int)this.touchBall.BallType);
 												}
 											}
@@ -475,7 +474,7 @@ public partial class GameMaster : MonoBehaviour {
 					if (!this.isFeverTime) {
 						this.ShowBombArea();
 					}
-				} else if ((int)this.touchBall.BallType < 5) {
+				} else if (this.touchBall.BallType < DataMaster.BallType.End) {
 					// During fever time, touching a plain ball destroys its whole match at once.
 					// This only happens when no destroy sequence is running and deadList is empty.
 					if (this.isFeverTime) {
@@ -483,7 +482,7 @@ public partial class GameMaster : MonoBehaviour {
 							if (this.deadList.Count == 0) {
 								if (this.touchBall && !this.touchBall.IsDead) {
 									if (!this.touchBall.IsMarked) {
-										if ((int)this.touchBall.BallType < 5 || this.touchBall.BallType == DataMaster.BallType.Link || this.touchBall.BallType == DataMaster.BallType.UFO) {
+										if (this.touchBall.BallType < DataMaster.BallType.End || this.touchBall.BallType == DataMaster.BallType.Link || this.touchBall.BallType == DataMaster.BallType.UFO) {
 											this.DestroyMatchBalls(this.touchBall);
 											this.AddScore(this.GetBallsScore(this.deadList.Count));
 											this.StartCoroutine(this.WaitBallReleaseComplete(this.deadList, true));
