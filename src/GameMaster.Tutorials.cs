@@ -138,13 +138,13 @@ public partial class GameMaster : MonoBehaviour
     {
         // The table from the database is indexed by bomb type, so it needs at least as many
         // entries as bombGoalCounts.
-        int[] temp = DBManager.getInstance.GetSpecialGoalList(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum, missionStep);
-        UIManager.getInstance.InitBombCountSlots(temp);
+        int[] specialGoals = DBManager.getInstance.GetSpecialGoalList(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum, missionStep);
+        UIManager.getInstance.InitBombCountSlots(specialGoals);
 
         for (int i = 0; i < bombGoalCounts.Length; i++)
         {
             // The max copy keeps the starting target while the live count goes down during play.
-            bombGoalCountsMax[i] = bombGoalCounts[i] = temp[i];
+            bombGoalCountsMax[i] = bombGoalCounts[i] = specialGoals[i];
             UIManager.getInstance.ChangeBombCount((DataMaster.BombType)i, bombGoalCounts[i]);
         }
     }
@@ -271,14 +271,14 @@ public partial class GameMaster : MonoBehaviour
     {
         // The star goal and clear-star lists are indexed by ball type and must be at least as long
         // as starGoalCounts.
-        int[] temp = DBManager.getInstance.GetStarGoalList(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum, missionStep);
-        int[] temp2 = DBManager.getInstance.GetClearStarList(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum, missionStep);
+        int[] starGoals = DBManager.getInstance.GetStarGoalList(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum, missionStep);
+        int[] clearStars = DBManager.getInstance.GetClearStarList(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum, missionStep);
 
-        UIManager.getInstance.InitBallCountSlots(temp, temp2);
+        UIManager.getInstance.InitBallCountSlots(starGoals, clearStars);
         for (int i = 0; i < starGoalCounts.Length; i++)
         {
-            starGoalCountsMax[i] = starGoalCounts[i] = temp[i];
-            clearStarGoalCounts[i] = temp2[i];
+            starGoalCountsMax[i] = starGoalCounts[i] = starGoals[i];
+            clearStarGoalCounts[i] = clearStars[i];
             // The slot shows the starting target from the max array, not the live count.
             UIManager.getInstance.SetBallCount((DataMaster.BallType)i, starGoalCountsMax[i]);
         }
