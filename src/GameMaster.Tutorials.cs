@@ -1394,7 +1394,7 @@ public partial class GameMaster : MonoBehaviour
         }
     }
 
-    IEnumerator CreateItemTutorialBalls(int step = -1)
+    IEnumerator CreateItemTutorialBalls(int itemIndex = -1)
     {
         int count1 = 0;
         int count2 = 0;
@@ -1406,7 +1406,7 @@ public partial class GameMaster : MonoBehaviour
 
         WaitForSeconds ballCheckDelayTuto = new WaitForSeconds(0.65f);
 
-        // Always 80 balls. The step index picks the colour pattern by spawn order.
+        // Always 80 balls. The item index picks the colour pattern by spawn order.
         for (int i = 0; i < 80; i++)
         {
             yield return ballCheckDelayTuto;
@@ -1416,12 +1416,12 @@ public partial class GameMaster : MonoBehaviour
 
             Ball ball = ballTemp.GetComponent<Ball>();
 
-            if (step < 0)
+            if (itemIndex < 0)
             {
                 ball.ChangeBallType(DataMaster.BallType.Yellow);
             }
 
-            else if (step == (int)DataMaster.ItemType.Hammer)
+            else if (itemIndex == (int)DataMaster.ItemType.Hammer)
             {
                 // The hammer pattern alternates blocks of 10: 0-9 yellow, 10-19 blue, 20-29
                 // yellow, and so on up to 70-79 blue.
@@ -1437,7 +1437,7 @@ public partial class GameMaster : MonoBehaviour
                 count1++;
             }
 
-            else if (step == (int)DataMaster.ItemType.Rainbow)
+            else if (itemIndex == (int)DataMaster.ItemType.Rainbow)
             {
                 // In the rainbow pattern, index 0-18 is yellow. Indexes 19, 38-40, 58-59 and 78-79
                 // fall through to Star; each blue run starts where a green one ends.
@@ -1461,7 +1461,7 @@ public partial class GameMaster : MonoBehaviour
                 count2++;
             }
 
-            else if (step == (int)DataMaster.ItemType.Pallette)
+            else if (itemIndex == (int)DataMaster.ItemType.Pallette)
             {
                 if (count3 < 40)
                 {
@@ -1475,7 +1475,7 @@ public partial class GameMaster : MonoBehaviour
                 count3++;
             }
 
-            else if (step == (int)DataMaster.ItemType.Bomb)
+            else if (itemIndex == (int)DataMaster.ItemType.Bomb)
             {
                 // In the bomb pattern, indexes 52-53 and 78-79 match no branch and keep the
                 // prefab's default colour.
