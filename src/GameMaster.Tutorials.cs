@@ -1289,13 +1289,14 @@ public partial class GameMaster : MonoBehaviour
 
     IEnumerator CreateTutorialUFONBalls(int count)
     {
-        // num, dir and iter control a spiral walk around the grid point (2,4). dir 1 is right, 2
-        // is down, 3 is left, 0 is up. Every second turn the run length grows by one. x and y are
-        // tracked, but the balls made inside the spiral are not placed from them or parented.
-        int num = 2;
+        // segmentCountdown, dir and runLength control a spiral walk around the grid point (2,4).
+        // dir 1 is right, 2 is down, 3 is left, 0 is up. Every second turn the run length grows by
+        // one. x and y are tracked, but the balls made inside the spiral are not placed from them
+        // or parented.
+        int segmentCountdown = 2;
         int x = 2;
         int y = 4;
-        int iter = 1;
+        int runLength = 1;
         int ufoBallCount = 5;
         int dir = 1;
 
@@ -1314,12 +1315,13 @@ public partial class GameMaster : MonoBehaviour
 
             ballList.Add(ufoBall);
 
-            // A spiral segment runs on every third pass, when num has counted down from 2 to 0.
-            if (num <= 0)
+            // A spiral segment runs on every third pass, when segmentCountdown has counted down
+            // from 2 to 0.
+            if (segmentCountdown <= 0)
             {
                 int repeatCount = 0;
 
-                while (repeatCount < iter)
+                while (repeatCount < runLength)
                 {
                     //오른쪽으로 이동
                     if (dir == 1)
@@ -1371,13 +1373,13 @@ public partial class GameMaster : MonoBehaviour
 
                 if (dir == 0 || dir == 2)
                 {
-                    iter++;
+                    runLength++;
                 }
 
-                num = 2;
+                segmentCountdown = 2;
             }
 
-            num--;
+            segmentCountdown--;
         }
 
         ballTypePerSum = 0;
