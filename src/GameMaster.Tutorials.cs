@@ -1724,10 +1724,10 @@ public partial class GameMaster : MonoBehaviour
         retryCount = -1;
         if (PlayerInfoManager.getInstance.StageNum == 1)
         {
-            string nextMission = string.Format("{0}_{1}missiongiveup", PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum);
+            string giveUpEvent = string.Format("{0}_{1}missiongiveup", PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum);
 
-            AnalyticsManager.getInstance.googleAnalytics.LogEvent(nextMission, nextMission, nextMission, 1);
-            AnalyticsManager.getInstance.googleAnalytics.LogScreen(nextMission);
+            AnalyticsManager.getInstance.googleAnalytics.LogEvent(giveUpEvent, giveUpEvent, giveUpEvent, 1);
+            AnalyticsManager.getInstance.googleAnalytics.LogScreen(giveUpEvent);
         }
         UIManager.getInstance.HideGameContinueUI();
         GameOver();
