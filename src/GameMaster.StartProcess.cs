@@ -41,7 +41,7 @@ public partial class GameMaster : MonoBehaviour
         yield return new WaitForSeconds(0.75f);
         // Stays true unless a tutorial plays for this stage and step. When false, the black frame
         // is left on and the start banner is skipped, because the tutorial owns the screen.
-        bool showJumpButton = true;
+        bool noTutorial = true;
         if (PlayerInfoManager.getInstance.StageNum == 1)
         {
             switch (PlayerInfoManager.getInstance.StepNum)
@@ -53,7 +53,7 @@ public partial class GameMaster : MonoBehaviour
             case 5:
                 break;
             case 4:
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial5());
                 // Each tutorial runs as its own coroutine; this wait only gives it a two-second
                 // head start before bosses and extra balls are added, it does not wait for the
@@ -67,32 +67,32 @@ public partial class GameMaster : MonoBehaviour
             switch (PlayerInfoManager.getInstance.StepNum)
             {
             case 1:
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial14(0));
                 yield return new WaitForSeconds(2f);
                 break;
             case 2:
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial6());
                 yield return new WaitForSeconds(2f);
                 break;
             case 3:
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial17());
                 yield return new WaitForSeconds(2f);
                 break;
             case 4:
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial24(4));
                 yield return new WaitForSeconds(2f);
                 break;
             case 5:
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial24(5));
                 yield return new WaitForSeconds(2f);
                 break;
             case 6:
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial9());
                 yield return new WaitForSeconds(2f);
                 break;
@@ -106,27 +106,27 @@ public partial class GameMaster : MonoBehaviour
             case 4:
                 break;
             case 1:
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial24(5));
                 yield return new WaitForSeconds(2f);
                 break;
             case 2:
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial11());
                 yield return new WaitForSeconds(2f);
                 break;
             case 3:
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial24(1));
                 yield return new WaitForSeconds(2f);
                 break;
             case 5:
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial24(7));
                 yield return new WaitForSeconds(2f);
                 break;
             case 6:
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial24(7));
                 yield return new WaitForSeconds(2f);
                 break;
@@ -137,18 +137,18 @@ public partial class GameMaster : MonoBehaviour
             switch (PlayerInfoManager.getInstance.StepNum)
             {
             case 1:
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial7());
                 yield return new WaitForSeconds(2f);
                 break;
             case 3:
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial14(2));
                 yield return new WaitForSeconds(2f);
                 break;
             case 6:
             case 7:
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial27());
                 yield return new WaitForSeconds(2f);
                 break;
@@ -158,25 +158,25 @@ public partial class GameMaster : MonoBehaviour
         {
             if (PlayerInfoManager.getInstance.StepNum == 4)
             {
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial14(3));
                 yield return new WaitForSeconds(2f);
             }
             else if (PlayerInfoManager.getInstance.StepNum == 6)
             {
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial10());
                 yield return new WaitForSeconds(2f);
             }
             else if (PlayerInfoManager.getInstance.StepNum == 10)
             {
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial22());
                 yield return new WaitForSeconds(2f);
             }
             else if (PlayerInfoManager.getInstance.StepNum == 11)
             {
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial24(6));
                 yield return new WaitForSeconds(2f);
             }
@@ -185,19 +185,19 @@ public partial class GameMaster : MonoBehaviour
         {
             if (PlayerInfoManager.getInstance.StepNum == 1)
             {
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial8());
                 yield return new WaitForSeconds(2f);
             }
             else if (PlayerInfoManager.getInstance.StepNum == 2)
             {
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial24(3));
                 yield return new WaitForSeconds(2f);
             }
             else if (PlayerInfoManager.getInstance.StepNum == 8)
             {
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial20());
                 yield return new WaitForSeconds(2f);
             }
@@ -206,13 +206,13 @@ public partial class GameMaster : MonoBehaviour
         {
             if (PlayerInfoManager.getInstance.StepNum == 2)
             {
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial24(8));
                 yield return new WaitForSeconds(2f);
             }
             else if (PlayerInfoManager.getInstance.StepNum == 3)
             {
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial24(8));
                 yield return new WaitForSeconds(2f);
             }
@@ -221,7 +221,7 @@ public partial class GameMaster : MonoBehaviour
         {
             if (PlayerInfoManager.getInstance.StepNum == 1)
             {
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial7());
                 yield return new WaitForSeconds(2f);
             }
@@ -230,7 +230,7 @@ public partial class GameMaster : MonoBehaviour
         {
             if (PlayerInfoManager.getInstance.StepNum == 6)
             {
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial7());
                 yield return new WaitForSeconds(2f);
             }
@@ -240,12 +240,12 @@ public partial class GameMaster : MonoBehaviour
             switch (PlayerInfoManager.getInstance.StepNum)
             {
             case 8:
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial21());
                 yield return new WaitForSeconds(2f);
                 break;
             case 9:
-                showJumpButton = false;
+                noTutorial = false;
                 StartCoroutine(PlayTutorial24(6));
                 yield return new WaitForSeconds(2f);
                 break;
@@ -253,7 +253,7 @@ public partial class GameMaster : MonoBehaviour
         }
         // Runs for every stage, with or without a tutorial.
         yield return new WaitForSeconds(0.75f);
-        if (showJumpButton)
+        if (noTutorial)
         {
             UIManager.getInstance.SetActiveBlackFrame(false);
         }
@@ -295,7 +295,7 @@ public partial class GameMaster : MonoBehaviour
             yield return new WaitForSeconds(1.5f);
         }
         yield return new WaitForSeconds(0.5f);
-        if (showJumpButton)
+        if (noTutorial)
         {
             // Stage 1 step 1 never gets the start banner, even when no tutorial is playing.
             if (PlayerInfoManager.getInstance.StageNum != 1 || PlayerInfoManager.getInstance.StepNum != 1)
