@@ -336,9 +336,9 @@ public partial class GameMaster : MonoBehaviour
             // Stage 1 only. The event name is built from stage and step, for example stage 1 step
             // 3 gives "1_3missionstart", and the same string is used for category, action, label
             // and screen.
-            string s = string.Format("{0}_{1}missionstart", PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum);
-            AnalyticsManager.getInstance.googleAnalytics.LogEvent(s, s, s, 1L);
-            AnalyticsManager.getInstance.googleAnalytics.LogScreen(s);
+            string eventName = string.Format("{0}_{1}missionstart", PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum);
+            AnalyticsManager.getInstance.googleAnalytics.LogEvent(eventName, eventName, eventName, 1L);
+            AnalyticsManager.getInstance.googleAnalytics.LogScreen(eventName);
         }
         // The banner ad is hidden again at the end of the intro, as well as at the start.
         AdManager.getInstance.HideBannerAD();
