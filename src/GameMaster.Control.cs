@@ -1039,7 +1039,7 @@ public partial class GameMaster : MonoBehaviour
 
     private void StageClear()
     {
-        StartCoroutine(Stage1StartClearProcess());
+        StartCoroutine(StageClearProcess());
     }
 
     /*******************************

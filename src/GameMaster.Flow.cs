@@ -338,7 +338,7 @@ public partial class GameMaster : MonoBehaviour
         StartCoroutine(BombFlow());
     }
 
-    IEnumerator Stage1StartClearProcess()
+    IEnumerator StageClearProcess()
     {
         isStageClear = true;
 
