@@ -407,11 +407,11 @@ public partial class GameMaster : MonoBehaviour
         }
 
         // Stage 1-1 always gets fever, whatever time is left.
-        bool isStage1 = PlayerInfoManager.getInstance.StageNum == 1 && PlayerInfoManager.getInstance.StepNum == 1;
+        bool isStage1Step1 = PlayerInfoManager.getInstance.StageNum == 1 && PlayerInfoManager.getInstance.StepNum == 1;
 
         // Other stages enter fever only on a first-time clear with time left. Stages 3-4 and 7-1
         // never get it; those stages go straight to GameSetReady.
-        if (!isStage1 && !(isNewStageClear && leftTime > 0 && !(PlayerInfoManager.getInstance.StageNum == 3 && PlayerInfoManager.getInstance.StepNum == 4) && !(PlayerInfoManager.getInstance.StageNum == 7 && PlayerInfoManager.getInstance.StepNum == 1)))
+        if (!isStage1Step1 && !(isNewStageClear && leftTime > 0 && !(PlayerInfoManager.getInstance.StageNum == 3 && PlayerInfoManager.getInstance.StepNum == 4) && !(PlayerInfoManager.getInstance.StageNum == 7 && PlayerInfoManager.getInstance.StepNum == 1)))
         {
             GameSetReady();
 
@@ -468,12 +468,12 @@ public partial class GameMaster : MonoBehaviour
         //1스테이지 처리
         if (PlayerInfoManager.getInstance.StageNum == 1 && PlayerInfoManager.getInstance.StepNum == 1)
         {
-            string tempStrStage = "1_1pokkitimeend";
+            string strFeverEnd = "1_1pokkitimeend";
 
             //분석 확인 트래픽 시작////////////////////////////////////////////
-            AnalyticsManager.getInstance.googleAnalytics.LogEvent(tempStrStage, tempStrStage, tempStrStage, 1);
+            AnalyticsManager.getInstance.googleAnalytics.LogEvent(strFeverEnd, strFeverEnd, strFeverEnd, 1);
 
-            AnalyticsManager.getInstance.googleAnalytics.LogScreen(tempStrStage);
+            AnalyticsManager.getInstance.googleAnalytics.LogScreen(strFeverEnd);
             //분석 확인 트래픽 끝////////////////////////////////////////////
 
 
