@@ -90,8 +90,7 @@ public partial class GameMaster : MonoBehaviour
 
         yield return new WaitForSeconds(0.5f);
 
-        // The boss goal UI is redrawn after a short delay, presumably once the start UI has
-        // settled.
+        // The boss goal UI is redrawn half a second after the start UI.
         if(bossBall)
         {
             UIManager.getInstance.SetBosssGoalUI(leftBoss, bossHp);
