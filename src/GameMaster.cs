@@ -273,20 +273,11 @@ public partial class GameMaster : MonoBehaviour
 
     private void SetBallTypePercent()
     {
-        int count = 0;
-        for (int i = 0; i < starGoalCountsMax.Length; i++)
-        {
-            if (starGoalCountsMax[i] != 0)
-            {
-                count++;
-            }
-        }
+        int[] starPerList = DBManager.getInstance.GetStarPerList(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum, missionStep);
 
-        int[] starBallStack = DBManager.getInstance.GetStarPerList(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum, missionStep);
-
-        for (int i = 0; i < starBallStack.Length; i++)
+        for (int i = 0; i < starPerList.Length; i++)
         {
-            if (starBallStack[i] > 200)
+            if (starPerList[i] > 200)
             {
                 float per = 1;
 
@@ -314,11 +305,11 @@ public partial class GameMaster : MonoBehaviour
                     per *= 1.15f;
                 }
 
-                starBallStack[i] = Convert.ToInt32(200 * per);
+                starPerList[i] = Convert.ToInt32(200 * per);
             }
 
-            ballTypeNumList[i] = Convert.ToInt32(starBallStack[i] * 45 * 0.001f);
-            ballTypePerSum += starBallStack[i];
+            ballTypeNumList[i] = Convert.ToInt32(starPerList[i] * 45 * 0.001f);
+            ballTypePerSum += starPerList[i];
 
             if (ballTypePerList.Length > i)
             {
