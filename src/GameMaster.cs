@@ -442,7 +442,7 @@ public partial class GameMaster : MonoBehaviour
         bool isExistLink = false;
         bool isExistMatch = false;
 
-        int[] balltype = new int[5];
+        int[] ballTypeCounts = new int[(int)DataMaster.BallType.End];
         int ballIndex = 0;
         int totalBallCount = 0;
 
@@ -457,25 +457,25 @@ public partial class GameMaster : MonoBehaviour
                 isExistLink = true;
             }
 
-            ballIndex = Convert.ToInt32(ballList[i].BallType);
+            ballIndex = (int)ballList[i].BallType;
 
-            if (Convert.ToInt32(DataMaster.BallType.End) > ballIndex && balltype.Length > ballIndex)
+            if ((int)DataMaster.BallType.End > ballIndex && ballTypeCounts.Length > ballIndex)
             {
-                balltype[ballIndex]++;
+                ballTypeCounts[ballIndex]++;
                 totalBallCount++;
             }
         }
 
-        for (int i = 0; i < balltype.Length; i++)
+        for (int i = 0; i < ballTypeCounts.Length; i++)
         {
             if (!isExistMatch)
             {
-                if (balltype[i] >= 3 && clearStarGoalCounts[i] > 0)
+                if (ballTypeCounts[i] >= 3 && clearStarGoalCounts[i] > 0)
                 {
                     isExistMatch = true;
                     break;
                 }
-                else if (balltype[i] >= 6 && clearStarGoalCounts[i] <= 0)
+                else if (ballTypeCounts[i] >= 6 && clearStarGoalCounts[i] <= 0)
                 {
                     isExistMatch = true;
                     break;
