@@ -520,7 +520,7 @@ public partial class GameMaster : MonoBehaviour
                     ballList[i].ShowGlowEffect();
                 }
             }
-            yield return new WaitForSeconds((float)3);
+            yield return new WaitForSeconds(3f);
         }
     }
 
@@ -542,13 +542,12 @@ public partial class GameMaster : MonoBehaviour
         }
 
         Ball ball = obj.GetComponent<Ball>();
-        int tempHp = hp;
 
         if (ball)
         {
             SetBallCreatePos(ball);
 
-            ball.InitRock(tempHp);
+            ball.InitRock(hp);
 
             rockList.Add(ball);
             ballList.Add(ball);
