@@ -145,13 +145,12 @@ public partial class GameMaster : MonoBehaviour {
 	private Ball CreateRandomBall(bool isFirstSet = false) {
 		GameObject ballObj = ballPool.Pop();
 		if (!ballObj) { return null; }
-		Ball ball = ballObj.GetComponent<Ball>(); ;
-		DataMaster.BallType ballType = DataMaster.BallType.Yellow;
-		ballType = GetRandomBallType(isFirstSet);
+		Ball ball = ballObj.GetComponent<Ball>();
+		DataMaster.BallType ballType = GetRandomBallType(isFirstSet);
 		// Taking a type out of the pool lowers its remaining count. DestroyBall adds it back, so
 		// counts track the balls on the board. Types beyond the array length are not counted.
-		if (ballTypeNumList.Length > Convert.ToInt32(ballType)) {
-			ballTypeNumList[Convert.ToInt32(ballType)]--;
+		if (ballTypeNumList.Length > (int)ballType) {
+			ballTypeNumList[(int)ballType]--;
 		}
 		if (ball) {
 			SetBallCreatePos(ball);
@@ -187,7 +186,7 @@ public partial class GameMaster : MonoBehaviour {
 						// running total, so ballTypePerList must hold rising thresholds for the
 						// loop to pick by weight.
 						if (random <= ballTypePerList[i]) {
-							if (i == Convert.ToInt32(denyType))
+							if (i == (int)denyType)
 							{
 								// A roll that lands on denyType rerolls. If denyType is the only
 								// reachable type, the recursion never ends.
@@ -412,7 +411,7 @@ public partial class GameMaster : MonoBehaviour {
 	IEnumerator PlayAddScore(int value = 1) {
 		// The score is added in about 20 steps; a value under 20 goes up 1 per tick. For 250:
 		// steps of 12, ending with a 10.
-		int addValue = (int)(value / 20); //20분할
+		int addValue = value / 20; //20분할
 		if (addValue < 1) { addValue = 1; }
 
 		while (value > 0) {
@@ -921,8 +920,8 @@ public partial class GameMaster : MonoBehaviour {
 	private void DestroyBall(Ball ball, bool isCoin = false) {
 		if (!ball) { return; }
 		// Returns the type to the pool counts that CreateRandomBall draws from.
-		if (ballTypeNumList.Length > Convert.ToInt32(ball.BallType)) {
-			ballTypeNumList[Convert.ToInt32(ball.BallType)]++;
+		if (ballTypeNumList.Length > (int)ball.BallType) {
+			ballTypeNumList[(int)ball.BallType]++;
 		}
 		if(isCoin) {
 			feverCount++;
