@@ -209,17 +209,17 @@ public partial class GameMaster : MonoBehaviour {
 		GameObject ballObj = ballPool.Pop();
 		if (!ballObj) { return null; }
 		//보스종류에 따른 폭탄
-		DataMaster.BombType qType = DataMaster.BombType.End;
-		char bombType = DBManager.getInstance.GetBossType(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum, missionStep);
-		switch (bombType) {
+		DataMaster.BombType bombType = DataMaster.BombType.End;
+		char bossType = DBManager.getInstance.GetBossType(PlayerInfoManager.getInstance.StageNum, PlayerInfoManager.getInstance.StepNum, missionStep);
+		switch (bossType) {
 			case ('A'):
-				qType = DataMaster.BombType.BombS;
+				bombType = DataMaster.BombType.BombS;
 				break;
 			case ('B'):
-				qType = DataMaster.BombType.BombM;
+				bombType = DataMaster.BombType.BombM;
 				break;
 			case ('C'):
-				qType = DataMaster.BombType.BombL;
+				bombType = DataMaster.BombType.BombL;
 				break;
 			default:
 				break;
@@ -227,9 +227,9 @@ public partial class GameMaster : MonoBehaviour {
 		Ball ball = ballObj.GetComponent<Ball>();
 		if (ball) {
 			ball.transform.localPosition = new Vector2(0, 4f);
-			ball.InitBoss(qType);		
-			objImageBossHp.SetActive(qType == DataMaster.BombType.End);
-			if(qType == DataMaster.BombType.End) {
+			ball.InitBoss(bombType);		
+			objImageBossHp.SetActive(bombType == DataMaster.BombType.End);
+			if(bombType == DataMaster.BombType.End) {
 				SetBossHpTarget(ball);
 			}
 			bossBall = ball;
