@@ -475,9 +475,9 @@ public partial class GameMaster : MonoBehaviour {
 	}
 
 	private void MatchCheck() {
-		bool isPerfect = false;
+		bool isBombBorn = false;
 		int deadCount = 0;
-		Dictionary<DataMaster.BallType, int> _dicMatchScore = new Dictionary<DataMaster.BallType, int>();
+		Dictionary<DataMaster.BallType, int> killDic = new Dictionary<DataMaster.BallType, int>();
 		if (isTuturialMission) {
 			for (int i = 0; i < checkList.Count; i++) {
 				
@@ -523,22 +523,22 @@ public partial class GameMaster : MonoBehaviour {
 			//UFO damage
 			if (leftUFO > 0 && isTargetUFO) {
 				//UFO찾기
-				List<Ball> tempLists = new List<Ball>();
-				int itemCount = 0;
+				List<Ball> ufoBalls = new List<Ball>();
+				int nonUFOCount = 0;
 				for (int i = 0; i < checkList.Count; i++) {
 					if (checkList[i].BallType == DataMaster.BallType.UFO) {
-						tempLists.Add(checkList[i]);
+						ufoBalls.Add(checkList[i]);
 					}
 				}
 				//UFO제외 숫자 세기
 				for (int i = 0; i < checkList.Count; i++) {
 					if (checkList[i].BallType != DataMaster.BallType.UFO) {
-						itemCount++;
+						nonUFOCount++;
 					}
 				}
 				//UFO 대미지 주기
-				for (int i = 0; i < tempLists.Count; i++) {
-					DamageToUFO(tempLists[i], itemCount);
+				for (int i = 0; i < ufoBalls.Count; i++) {
+					DamageToUFO(ufoBalls[i], nonUFOCount);
 				}
 				isTargetUFO = false;
 			}
@@ -562,11 +562,11 @@ public partial class GameMaster : MonoBehaviour {
 
 					// Link balls count toward deadCount but not toward colour goals.
 					if(checkList[i].BallType != DataMaster.BallType.Link) {
-						if(_dicMatchScore.ContainsKey(checkList[i].BallType)) {
-							_dicMatchScore[checkList[i].BallType]++;
+						if(killDic.ContainsKey(checkList[i].BallType)) {
+							killDic[checkList[i].BallType]++;
 						}
 						else {
-							_dicMatchScore.Add(checkList[i].BallType, 1);
+							killDic.Add(checkList[i].BallType, 1);
 
 						}
 					}
@@ -582,7 +582,7 @@ public partial class GameMaster : MonoBehaviour {
 			DataMaster.BombType bombType = DataMaster.BombType.BombS;
 			// 6 or more deaths make a bomb: 10 or more give BombL, 8 or 9 give BombM, 6 or 7 give
 			// BombS.
-			isPerfect = deadCount >= 6;
+			isBombBorn = deadCount >= 6;
 			if (deadCount >= 10) {
 				AudioManager.getInstance.PlayPerfectSE();
 				UIManager.getInstance.ShowChainEffect(DataMaster.KillEffectType.Perfect);
@@ -618,13 +618,13 @@ public partial class GameMaster : MonoBehaviour {
 			}
 
 			//폭탄 몇개가 나오나 설정
-			if(isPerfect) {
+			if(isBombBorn) {
 				AudioManager.getInstance.PlayBombBornSE();
 				CreateBomb(targetBall, bombType);
 				ChangeBombGoalCount(bombType, 1);
 			}
 
-			foreach (var dic in _dicMatchScore)
+			foreach (var dic in killDic)
 			{
 				ChangeGoalCount(dic.Key, dic.Value);
 			}
@@ -679,23 +679,23 @@ public partial class GameMaster : MonoBehaviour {
 			//UFO damage
 			if(leftUFO > 0 && isTargetUFO) {
 				//UFO찾기
-				List<Ball> tempLists = new List<Ball>();
+				List<Ball> ufoBalls = new List<Ball>();
 				// Each UFO in the chain takes one hit per non-UFO ball in the chain (HitUFO).
-				int itemCount = 0;
+				int nonUFOCount = 0;
 				for (int i = 0; i < checkList.Count; i++) {
 					if (checkList[i].BallType == DataMaster.BallType.UFO) {
-						tempLists.Add(checkList[i]);
+						ufoBalls.Add(checkList[i]);
 					}
 				}
 				//UFO제외 숫자 세기
 				for (int i = 0; i < checkList.Count; i++) {
 					if (checkList[i].BallType != DataMaster.BallType.UFO) {
-						itemCount++;
+						nonUFOCount++;
 					}
 				}
 				//UFO 대미지 주기
-				for (int i = 0; i < tempLists.Count; i++) {
-					DamageToUFO(tempLists[i], itemCount);
+				for (int i = 0; i < ufoBalls.Count; i++) {
+					DamageToUFO(ufoBalls[i], nonUFOCount);
 				}
 				isTargetUFO = false;
 			}
