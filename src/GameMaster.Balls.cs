@@ -347,12 +347,12 @@ public partial class GameMaster : MonoBehaviour {
 
 	private void SetUFOHpTarget(Ball ball) {
 		if (!ball) { return; }
-		int num = ball.BallNum;
-		if (num >= objImageUFOHps.Length) { return; }
-		objImageUFOHps[num].SetActive(true);
-		objImageUFOHps[num].transform.SetParent(ball.transform);
-		objImageUFOHps[num].transform.localPosition = Vector2.zero;
-		objImageUFOHps[num].transform.localRotation = Quaternion.identity;
+		int ufoIndex = ball.BallNum;
+		if (ufoIndex >= objImageUFOHps.Length) { return; }
+		objImageUFOHps[ufoIndex].SetActive(true);
+		objImageUFOHps[ufoIndex].transform.SetParent(ball.transform);
+		objImageUFOHps[ufoIndex].transform.localPosition = Vector2.zero;
+		objImageUFOHps[ufoIndex].transform.localRotation = Quaternion.identity;
 	}
 
 	private void SetBossHpTarget(Ball ball) {
