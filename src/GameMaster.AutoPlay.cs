@@ -23,12 +23,12 @@ public partial class GameMaster : MonoBehaviour {
         else
         {
 
-            // max_count counts the non-UFO balls in the current candidate group. max_count2 is the
-            // best such count so far, and max_color_ball is the seed ball of that best group.
-            int max_count = 0;
-            int max_count2 = 0;
-            int max_color = 0;
-            Ball max_color_ball = null;
+            // group_count counts the non-UFO balls in the current candidate group. best_count is the
+            // best such count so far, and best_ball is the seed ball of that best group.
+            int group_count = 0;
+            int best_count = 0;
+            int color_index = 0;
+            Ball best_ball = null;
             bool is_star = false;
             bool is_jelly = false;
             bool is_ufo = false;
@@ -63,16 +63,16 @@ public partial class GameMaster : MonoBehaviour {
                     if (starGoalCounts.Length > Convert.ToInt32(ballList[i].BallType) && starGoalCounts[Convert.ToInt32(ballList[i].BallType)] <= 0)
                         continue;
 
-                    max_count = 0;
+                    group_count = 0;
                     FindMatchBalls(ballList[i], false);
 
                     for (int j = 0; j < recommandList.Count; j++)
                     {
                         if (recommandList[j].BallType != DataMaster.BallType.UFO)
-                            max_count++;
+                            group_count++;
                     }
 
-                    if (max_count >= matchSuccessCount)
+                    if (group_count >= matchSuccessCount)
                         break;
 
                     yield return null;
@@ -82,7 +82,7 @@ public partial class GameMaster : MonoBehaviour {
                 // found group and ends, or falls through to the next scan.
                 while (true)
                 {
-                    if (max_count >= matchSuccessCount)
+                    if (group_count >= matchSuccessCount)
                     {
                         HideAllGlowBall();
                         for (int i = 0; i < recommandList.Count; i++)
@@ -104,23 +104,23 @@ public partial class GameMaster : MonoBehaviour {
                         yield break;
                     }
 
-                    max_count = 0;
+                    group_count = 0;
                     FindMatchBalls(ballList[i], false);
 
                     for (int j = 0; j < recommandList.Count; j++)
                     {
                         if (recommandList[j].BallType != DataMaster.BallType.UFO)
-                            max_count++;
+                            group_count++;
                     }
 
-                    if (max_count >= matchSuccessCount)
+                    if (group_count >= matchSuccessCount)
                         break;
                     yield return null;
                 }
 
                 while (true)
                 {
-                    if (max_count >= matchSuccessCount)
+                    if (group_count >= matchSuccessCount)
                     {
                         HideAllGlowBall();
                         for (int i = 0; i < recommandList.Count; i++)
@@ -161,24 +161,24 @@ public partial class GameMaster : MonoBehaviour {
                             yield break;
                         }
 
-                        max_count = 0;
+                        group_count = 0;
                         FindMatchBalls(ballList[i], false);
 
                         for (int j = 0; j < recommandList.Count; j++)
                         {
                             if (recommandList[j].BallType != DataMaster.BallType.UFO)
-                                max_count++;
+                                group_count++;
 
                         }
 
                         // Groups under 10 are skipped without yielding, so this scan can cover
                         // many balls in a single frame.
-                        if (max_count < 10)
+                        if (group_count < 10)
                         {
                             continue;
                         }
 
-                        if (max_count >= matchSuccessCount)
+                        if (group_count >= matchSuccessCount)
                             break;
 
                         yield return null;
@@ -187,7 +187,7 @@ public partial class GameMaster : MonoBehaviour {
 
                     while (true)
                     {
-                        if (max_count >= 10)
+                        if (group_count >= 10)
                         {
                             HideAllGlowBall();
                             for (int i = 0; i < recommandList.Count; i++)
@@ -210,22 +210,22 @@ public partial class GameMaster : MonoBehaviour {
                             yield break;
                         }
 
-                        max_count = 0;
+                        group_count = 0;
                         FindMatchBalls(ballList[i], false);
 
                         for (int j = 0; j < recommandList.Count; j++)
                         {
                             if (recommandList[j].BallType != DataMaster.BallType.UFO)
-                                max_count++;
+                                group_count++;
 
                         }
 
-                        if (max_count >= 10 || max_count < 8)
+                        if (group_count >= 10 || group_count < 8)
                         {
                             continue;
                         }
 
-                        if (max_count >= 8)
+                        if (group_count >= 8)
                             break;
 
                         yield return null;
@@ -234,7 +234,7 @@ public partial class GameMaster : MonoBehaviour {
 
                     while (true)
                     {
-                        if (max_count >= 8 && max_count < 10)
+                        if (group_count >= 8 && group_count < 10)
                         {
                             HideAllGlowBall();
                             for (int i = 0; i < recommandList.Count; i++)
@@ -257,17 +257,17 @@ public partial class GameMaster : MonoBehaviour {
                             yield break;
                         }
 
-                        max_count = 0;
+                        group_count = 0;
                         FindMatchBalls(ballList[i], false);
 
                         for (int j = 0; j < recommandList.Count; j++)
                         {
                             if (recommandList[j].BallType != DataMaster.BallType.UFO)
-                                max_count++;
+                                group_count++;
 
                         }
 
-                        if (max_count >= 8 || max_count < 6)
+                        if (group_count >= 8 || group_count < 6)
                         {
                             continue;
                         }
@@ -275,7 +275,7 @@ public partial class GameMaster : MonoBehaviour {
                         // A group of 6 or 7 breaks here only when matchSuccessCount is 7 or less.
                         // The check below still shows a group of 6 or more even after the loop
                         // ends without a break.
-                        if (max_count >= matchSuccessCount)
+                        if (group_count >= matchSuccessCount)
                             break;
 
                         yield return null;
@@ -284,7 +284,7 @@ public partial class GameMaster : MonoBehaviour {
 
                     while (true)
                     {
-                        if (max_count >= 6)
+                        if (group_count >= 6)
                         {
                             HideAllGlowBall();
                             for (int i = 0; i < recommandList.Count; i++)
@@ -306,15 +306,15 @@ public partial class GameMaster : MonoBehaviour {
                     yield break;
                 }
 
-                max_color = Convert.ToInt32(ballList[i].BallType);
+                color_index = Convert.ToInt32(ballList[i].BallType);
                 // Once a star-colour group has been chosen, colours without an open star goal are
                 // no longer taken. In the same way, is_jelly, is_ufo and is_rock below lock the
                 // choice to groups that still hit that goal.
-                if (!isClearStarGoal && starGoalCounts.Length > max_color && starGoalCounts[max_color] < 1 && is_star)
+                if (!isClearStarGoal && starGoalCounts.Length > color_index && starGoalCounts[color_index] < 1 && is_star)
                     continue;
                 
 
-                max_count = 0;
+                group_count = 0;
                 find_jelly = false;
                 find_ufo = false;
                 find_rock = false;
@@ -323,7 +323,7 @@ public partial class GameMaster : MonoBehaviour {
                 for (int j = 0; j < recommandList.Count; j++)
                 {
                     if (recommandList[j].BallType != DataMaster.BallType.UFO)
-                        max_count++;
+                        group_count++;
                     
                     // A ball of type below 5 with Hp above 0 counts as jelly that this group would
                     // hit.
@@ -350,75 +350,75 @@ public partial class GameMaster : MonoBehaviour {
                 // Goal priority is star, then jelly, then UFO, then rock, then size alone. The
                 // first group that serves the open goal is taken whatever its size, and after that
                 // only larger groups replace it.
-                if (max_count >= matchSuccessCount)
+                if (group_count >= matchSuccessCount)
                 {
                     if (!isClearStarGoal)
                     {
-                        if (!is_star && (starGoalCounts.Length > max_color) && starGoalCounts[max_color] > 0)
+                        if (!is_star && (starGoalCounts.Length > color_index) && starGoalCounts[color_index] > 0)
                         {
                             
-                            max_count2 = max_count;
-                            max_color_ball = ballList[i];
+                            best_count = group_count;
+                            best_ball = ballList[i];
 
                             is_star = true;
                         }
-                        else if (max_count > max_count2)
+                        else if (group_count > best_count)
                         {
-                            max_count2 = max_count;
-                            max_color_ball = ballList[i];
+                            best_count = group_count;
+                            best_ball = ballList[i];
                         }
                     }
                     else if (!isClearJellyGoal)
                     {
                         if (!is_jelly && find_jelly)
                         {
-                            max_count2 = max_count;
-                            max_color_ball = ballList[i];
+                            best_count = group_count;
+                            best_ball = ballList[i];
 
                             is_jelly = true;
                         }
-                        else if (max_count > max_count2)
+                        else if (group_count > best_count)
                         {
-                            max_count2 = max_count;
-                            max_color_ball = ballList[i];
+                            best_count = group_count;
+                            best_ball = ballList[i];
                         }
                     }
                     else if(!isClearUFOGoal)
                     {
                         if(!is_ufo && find_ufo)
                         {
-                            max_count2 = max_count;
-                            max_color_ball = ballList[i];
+                            best_count = group_count;
+                            best_ball = ballList[i];
 
                             is_ufo = true;
                         }
-                        else if (max_count > max_count2)
+                        else if (group_count > best_count)
                         {
-                            max_count2 = max_count;
-                            max_color_ball = ballList[i];
+                            best_count = group_count;
+                            best_ball = ballList[i];
                         }
                     }
                     else if(!isClearRockGoal)
                     {
                         if(!is_rock && find_rock)
                         {
-                            max_count2 = max_count;
-                            max_color_ball = ballList[i];
+                            best_count = group_count;
+                            best_ball = ballList[i];
 
                             is_rock = true;
                         }
-                        else if (max_count > max_count2)
+                        else if (group_count > best_count)
                         {
-                            max_count2 = max_count;
-                            max_color_ball = ballList[i];
+                            best_count = group_count;
+                            best_ball = ballList[i];
                         }
                     }
                     else
                     {
-                            if (max_count > max_count2)
+                            if (group_count > best_count)
                             {
-                                max_count2 = max_count;
-                                max_color_ball = ballList[i];
+                                best_count = group_count;
+                                best_ball = ballList[i];
                             }
                     }
                 }
@@ -433,15 +433,15 @@ public partial class GameMaster : MonoBehaviour {
 
             // The best seed is searched again, because recommandList holds whichever ball the scan
             // visited last, not the best group.
-            if (max_color_ball != null)
+            if (best_ball != null)
             {
-                max_count = 0;
-                FindMatchBalls(max_color_ball, false);
+                group_count = 0;
+                FindMatchBalls(best_ball, false);
 
                 for (int j = 0; j < recommandList.Count; j++)
                 {
                     if (recommandList[j].BallType != DataMaster.BallType.UFO)
-                        max_count++;
+                        group_count++;
                 }
             }
 
@@ -452,20 +452,20 @@ public partial class GameMaster : MonoBehaviour {
             }
 
             // As a fallback, the first group that can match at all is used.
-            if (max_count < matchSuccessCount)
+            if (group_count < matchSuccessCount)
             {
                 for (int i = 0; i < ballList.Count; i++)
                 {
-                    max_count = 0;
+                    group_count = 0;
                     FindMatchBalls(ballList[i], false);
 
                     for (int j = 0; j < recommandList.Count; j++)
                     {
                         if (recommandList[j].BallType != DataMaster.BallType.UFO)
-                            max_count++;
+                            group_count++;
                     }
 
-                    if (max_count >= matchSuccessCount)
+                    if (group_count >= matchSuccessCount)
                         break;
 
                     yield return null;
@@ -479,7 +479,7 @@ public partial class GameMaster : MonoBehaviour {
                     yield break;
                 }
 
-                if (max_count >= matchSuccessCount)
+                if (group_count >= matchSuccessCount)
                 {
                     HideAllGlowBall();
                     for (int i = 0; i < recommandList.Count; i++)
