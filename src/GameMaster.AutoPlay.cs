@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using System;
 
 
 public partial class GameMaster : MonoBehaviour {
@@ -60,7 +59,7 @@ public partial class GameMaster : MonoBehaviour {
                     if (ballList[i].BallType >= DataMaster.BallType.UFO)
                         continue;
 
-                    if (starGoalCounts.Length > Convert.ToInt32(ballList[i].BallType) && starGoalCounts[Convert.ToInt32(ballList[i].BallType)] <= 0)
+                    if (starGoalCounts.Length > (int)ballList[i].BallType && starGoalCounts[(int)ballList[i].BallType] <= 0)
                         continue;
 
                     group_count = 0;
@@ -150,7 +149,7 @@ public partial class GameMaster : MonoBehaviour {
             if (!isClearSpecialGoal)
             {
 
-                if (bombGoalCounts.Length > 2 && bombGoalCounts[2] > 0)
+                if (bombGoalCounts.Length > (int)DataMaster.BombType.BombL && bombGoalCounts[(int)DataMaster.BombType.BombL] > 0)
                 {
 
                     for (int i = 0; i < ballList.Count; i++)
@@ -199,7 +198,7 @@ public partial class GameMaster : MonoBehaviour {
                         break;
                     }
                 }
-                if (bombGoalCounts.Length > 1 && bombGoalCounts[1] > 0)
+                if (bombGoalCounts.Length > (int)DataMaster.BombType.BombM && bombGoalCounts[(int)DataMaster.BombType.BombM] > 0)
                 {
 
                     for (int i = 0; i < ballList.Count; i++)
@@ -246,7 +245,7 @@ public partial class GameMaster : MonoBehaviour {
                         break;
                     }
                 }
-                if (bombGoalCounts.Length > 0 && bombGoalCounts[0] > 0)
+                if (bombGoalCounts.Length > (int)DataMaster.BombType.BombS && bombGoalCounts[(int)DataMaster.BombType.BombS] > 0)
                 {
 
                     for (int i = 0; i < ballList.Count; i++)
@@ -306,7 +305,7 @@ public partial class GameMaster : MonoBehaviour {
                     yield break;
                 }
 
-                color_index = Convert.ToInt32(ballList[i].BallType);
+                color_index = (int)ballList[i].BallType;
                 // Once a star-colour group has been chosen, colours without an open star goal are
                 // no longer taken. In the same way, is_jelly, is_ufo and is_rock below lock the
                 // choice to groups that still hit that goal.
@@ -325,9 +324,8 @@ public partial class GameMaster : MonoBehaviour {
                     if (recommandList[j].BallType != DataMaster.BallType.UFO)
                         group_count++;
                     
-                    // A ball of type below 5 with Hp above 0 counts as jelly that this group would
-                    // hit.
-                    if(!find_jelly && !isClearJellyGoal && (int)recommandList[j].BallType < 5 && recommandList[j].Hp > 0)
+                    // A plain-colour ball with Hp above 0 counts as jelly that this group would hit.
+                    if(!find_jelly && !isClearJellyGoal && recommandList[j].BallType < DataMaster.BallType.End && recommandList[j].Hp > 0)
                         find_jelly = true;
 
                     if(!find_ufo && !isClearUFOGoal && recommandList[j].BallType == DataMaster.BallType.UFO && recommandList[j].Hp > 0)
