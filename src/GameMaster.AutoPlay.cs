@@ -687,7 +687,7 @@ public partial class GameMaster : MonoBehaviour {
     }
 
 
-    IEnumerator CheckAutoStarShow()
+    IEnumerator LogBallListCounts()
     {
         WaitForSeconds delay = new WaitForSeconds(0.5f);
         while (isGameMode)
@@ -713,7 +713,7 @@ public partial class GameMaster : MonoBehaviour {
         WaitForSeconds delay2 = new WaitForSeconds(0.1f);
 
         bool is_fever_coin = false;
-        bool is_fever_temp = false;
+        bool is_fever_ball = false;
 
         isDestroyPlaying = true;
 
@@ -724,7 +724,7 @@ public partial class GameMaster : MonoBehaviour {
 
         while (balls.Count > 0)
         {
-            is_fever_temp = false;
+            is_fever_ball = false;
             Ball ball = balls.Pop();
 
             if (!isFastAni)
@@ -736,7 +736,7 @@ public partial class GameMaster : MonoBehaviour {
                 if (!is_fever_coin)
                     is_fever_coin = true;
 
-                is_fever_temp = true;
+                is_fever_ball = true;
             }
             
             if (ball.BallType < DataMaster.BallType.UFO)
@@ -745,7 +745,7 @@ public partial class GameMaster : MonoBehaviour {
                 // depends on its place among the ordinary balls popped. Rocks always give 30.
                 UIManager.getInstance.ShowScoreUpUI(ball.transform.position, GetBallScore(get_score_idx++));
 
-                if (is_fever_temp)
+                if (is_fever_ball)
                     UIManager.getInstance.ShowGetCoinEffect(ball.transform.position);
 
 
@@ -762,11 +762,11 @@ public partial class GameMaster : MonoBehaviour {
 
             if (isEnableRebornBall == true)
             {
-                RebornBall(ball, is_fever_temp);
+                RebornBall(ball, is_fever_ball);
             }
             else
             {
-                DestroyBall(ball, is_fever_temp);
+                DestroyBall(ball, is_fever_ball);
             }
 
             if (isFastAni)
