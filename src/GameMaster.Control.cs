@@ -76,7 +76,7 @@ public partial class GameMaster : MonoBehaviour
         Ball target;
         Dictionary<DataMaster.BallType, int> killDic = new Dictionary<DataMaster.BallType, int>();
         int destroyBallCount = 0;
-        Ball[] destroyBall = bomb.GetBombAreaBalls();
+        Ball[] areaBalls = bomb.GetBombAreaBalls();
         bool isPlayCoinGet = false;
         bool isFeverBool = false;
 
@@ -90,9 +90,9 @@ public partial class GameMaster : MonoBehaviour
             StartCoroutine("ComboCounter");
         }
 
-        for (int i = 0; i < destroyBall.Length; i++)
+        for (int i = 0; i < areaBalls.Length; i++)
         {
-            target = destroyBall[i];
+            target = areaBalls[i];
             isFeverBool = false;
 
             switch (target.BallType)
