@@ -1183,37 +1183,37 @@ public partial class GameMaster : MonoBehaviour
 
     public void ClearAllBombEffect()
     {
-        GameObject temp;
+        GameObject effect;
 
         while(bombSEffectList.Count > 0)
         {
-            temp = bombSEffectList.Pop();
+            effect = bombSEffectList.Pop();
 
             // Only active effects go back to the pool. Inactive ones are assumed to have been
             // returned already and are just dropped.
-            if(temp && temp.activeSelf)
+            if(effect && effect.activeSelf)
             {
-                bombSPool.Push(temp);
+                bombSPool.Push(effect);
             }
         }
 
         while (bombMEffectList.Count > 0)
         {
-            temp = bombMEffectList.Pop();
+            effect = bombMEffectList.Pop();
 
-            if (temp && temp.activeSelf)
+            if (effect && effect.activeSelf)
             {
-                bombMPool.Push(temp);
+                bombMPool.Push(effect);
             }
         }
 
         while (bombLEffectList.Count > 0)
         {
-            temp = bombLEffectList.Pop();
+            effect = bombLEffectList.Pop();
 
-            if (temp && temp.activeSelf)
+            if (effect && effect.activeSelf)
             {
-                bombLPool.Push(temp);
+                bombLPool.Push(effect);
             }
         }
     }
