@@ -530,7 +530,7 @@ public partial class GameMaster : MonoBehaviour
         }
 
         // The item tutorial ball pattern starts from a reset step counter.
-        isItemTutorialStep = 0;
+        itemTutorialStep = 0;
         StartCoroutine(CreateItemTutorialBalls((int)DataMaster.ItemType.Rainbow));
 
         UIManager.getInstance.SetActiveAllBlackFrame(true);
@@ -759,7 +759,7 @@ public partial class GameMaster : MonoBehaviour
 
         if (itemIndex == 0)
         {
-            isItemTutorialStep = 0;
+            itemTutorialStep = 0;
             StartCoroutine(CreateItemTutorialBalls((int)DataMaster.ItemType.Hammer));
 
             UIManager.getInstance.SetActiveAllBlackFrame(true);
@@ -781,7 +781,7 @@ public partial class GameMaster : MonoBehaviour
 
         else if (itemIndex == 1)
         {
-            isItemTutorialStep = 0;
+            itemTutorialStep = 0;
             StartCoroutine(CreateItemTutorialBalls((int)DataMaster.ItemType.Rainbow));
 
             UIManager.getInstance.SetActiveAllBlackFrame(true);
@@ -803,7 +803,7 @@ public partial class GameMaster : MonoBehaviour
 
         else if (itemIndex == 2)
         {
-            isItemTutorialStep = 0;
+            itemTutorialStep = 0;
             StartCoroutine(CreateItemTutorialBalls((int)DataMaster.ItemType.Pallette));
 
             UIManager.getInstance.SetActiveAllBlackFrame(true);
@@ -825,7 +825,7 @@ public partial class GameMaster : MonoBehaviour
 
         else if (itemIndex == 3)
         {
-            isItemTutorialStep = 0;
+            itemTutorialStep = 0;
             StartCoroutine(CreateItemTutorialBalls((int)DataMaster.ItemType.Bomb));
 
             UIManager.getInstance.SetActiveAllBlackFrame(true);

@@ -187,7 +187,7 @@ public partial class GameMaster : MonoBehaviour
     private int matchSuccessCount = 0;
     private int missionStep = 0;
     private int missionStepMax = 0;
-    private int isItemTutorialStep = 0;
+    private int itemTutorialStep = 0;
 
     private float shuffleGaugeValue = 0f;
 
