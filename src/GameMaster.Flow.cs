@@ -445,7 +445,7 @@ public partial class GameMaster : MonoBehaviour
         UIManager.getInstance.SetActiveForceButton(false);
 
         // All four item buttons are disabled during fever.
-        for(int i = 0; i < 4; ++i)
+        for(int i = 0; i < (int)DataMaster.ItemType.End; ++i)
         {
             UIManager.getInstance.SetItemButton(i, false);
         }
@@ -563,7 +563,7 @@ public partial class GameMaster : MonoBehaviour
 
         UIManager.getInstance.SetActiveForceButton(false);
 
-        for (int i = 0; i < 4; ++i)
+        for (int i = 0; i < (int)DataMaster.ItemType.End; ++i)
         {
             UIManager.getInstance.SetItemButton(i, false);
         }

@@ -1179,7 +1179,7 @@ public partial class GameMaster : MonoBehaviour {
 		this.ResetShuffleGauge();
 
 		// [버튼관련]
-		for (int i = 0; i < 4; i++) {
+		for (int i = 0; i < (int)DataMaster.ItemType.End; i++) {
 			UIManager.getInstance.SetItemButton(i, false);
 		}
 

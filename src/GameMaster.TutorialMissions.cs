@@ -16,7 +16,7 @@ public partial class GameMaster : MonoBehaviour
         // The force and item buttons stay locked during the tutorial so the only input that counts
         // is the touch the tutorial asks for; the mission's start unlocks them again.
         UIManager.getInstance.SetActiveForceButton(false);
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < (int)DataMaster.ItemType.End; i++)
         {
             UIManager.getInstance.SetItemButton(i, false);
         }
@@ -125,7 +125,7 @@ public partial class GameMaster : MonoBehaviour
         WaitForSeconds time = new WaitForSeconds(0.1f);
 
         UIManager.getInstance.SetActiveForceButton(false);
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < (int)DataMaster.ItemType.End; i++)
         {
             UIManager.getInstance.SetItemButton(i, false);
         }
@@ -216,7 +216,7 @@ public partial class GameMaster : MonoBehaviour
         WaitForSeconds time = new WaitForSeconds(0.1f);
 
         UIManager.getInstance.SetActiveForceButton(false);
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < (int)DataMaster.ItemType.End; i++)
         {
             UIManager.getInstance.SetItemButton(i, false);
         }
@@ -466,7 +466,7 @@ public partial class GameMaster : MonoBehaviour
         yield return new WaitForSeconds(0.59f);
 
         //튜토리얼 점핑 막아놓은거
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < (int)DataMaster.ItemType.End; i++)
         {
             UIManager.getInstance.SetItemButton(i, false);
         }

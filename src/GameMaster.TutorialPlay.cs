@@ -179,7 +179,7 @@ public partial class GameMaster : MonoBehaviour
 
         UIManager.getInstance.SetActiveForceButton(false);
 
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < (int)DataMaster.ItemType.End; i++)
         {
             UIManager.getInstance.SetItemButton(i, false);
         }
@@ -216,7 +216,7 @@ public partial class GameMaster : MonoBehaviour
 
         // The loop variable is unused: all four passes enable button 1 only, so button 1 is the
         // only item button this tutorial enables after all four were disabled above.
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < (int)DataMaster.ItemType.End; i++)
         {
             UIManager.getInstance.SetItemButton(1, true);
         }
@@ -364,7 +364,7 @@ public partial class GameMaster : MonoBehaviour
 
         UIManager.getInstance.SetActiveForceButton(false);
 
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < (int)DataMaster.ItemType.End; i++)
         {
             UIManager.getInstance.SetItemButton(i, false);
         }
