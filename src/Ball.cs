@@ -912,10 +912,10 @@ public class Ball : MonoBehaviour
     #region Trans Form
     public void ChangeBallType(DataMaster.BallType type)
     {
-        // This reads the old type and hp before any Init call resets them. Casting to int and
-        // comparing with Blue counts the first five enum values as colored balls, which only holds
-        // while Yellow through Blue come first in BallType.
-        bool isWithJelly = ((int)ballType <= (int)DataMaster.BallType.Blue && hp > 0);
+        // This reads the old type and hp before any Init call resets them. Comparing with Blue
+        // counts the first five enum values as colored balls, which only holds while Yellow
+        // through Blue come first in BallType.
+        bool isWithJelly = (ballType <= DataMaster.BallType.Blue && hp > 0);
 
         switch(type)
         {
